@@ -1,0 +1,1 @@
+namespace MSPAINT { static class Program { static void Main(string[] args) { } } }

@@ -1,0 +1,1 @@
+namespace SmartConnect { static class Program { static void Main(string[] args) { } } }

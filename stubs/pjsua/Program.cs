@@ -1,0 +1,1 @@
+namespace pjsua { static class Program { static void Main(string[] args) { } } }
