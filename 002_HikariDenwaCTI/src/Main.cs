@@ -19,6 +19,7 @@ using System.Configuration;
 using System.ServiceModel;
 using Microsoft.VisualBasic.FileIO;
 using System.Security.Cryptography;
+using Hikari_Denwa_CTI_Popup;
 
 namespace Hikari_Denwa_CTI
 {
@@ -952,7 +953,7 @@ namespace Hikari_Denwa_CTI
                                 " --username=" + Properties.Settings.Default.user_id +
                                 " --password=" + Properties.Settings.Default.passwd +
                                 " --local-port=" + Properties.Settings.Default.port +
-                                " --log-file=" + sa_app_data +
+                                " --log-file=\"" + sa_app_data + "\"" +
                                 " --log-level=6 --app-log-level=0 --no-tones";
                         p.StartInfo.CreateNoWindow = true;
                         p.StartInfo.UseShellExecute = false;
@@ -980,7 +981,7 @@ namespace Hikari_Denwa_CTI
                                 " --registrar=sip:" + Properties.Settings.Default.sip_svr_addr +
                                 " --realm=* " +
                                 " --local-port=" + Properties.Settings.Default.port +
-                                " --log-file=" + sa_app_data +
+                                " --log-file=\"" + sa_app_data + "\"" +
                                 " --log-level=6 --app-log-level=0 --no-tones";
                         p.StartInfo.CreateNoWindow = true;
                         p.StartInfo.UseShellExecute = false;
@@ -1047,7 +1048,8 @@ namespace Hikari_Denwa_CTI
                     }
                 }
 
-                if (p.Responding)
+                // 窓の無い子プロセス（Mono では Responding が常に false）にも q を送る
+                if (p.Responding || p.MainWindowHandle == IntPtr.Zero)
                 {
                     StreamWriter sout = p.StandardInput;
                     // "q" followed by a newline is the quit command read from pjsua's console

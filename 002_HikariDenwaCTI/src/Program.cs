@@ -10,6 +10,7 @@ using System.Windows.Forms;
 using Microsoft.Win32;
 
 using log4net;
+using Hikari_Denwa_CTI_Popup;
 
 namespace Hikari_Denwa_CTI
 {
@@ -107,7 +108,7 @@ namespace Hikari_Denwa_CTI
                 }
 
                 // SDFファイルの参照先を切り替え
-                string iDataPath = System.Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData) + @"\AGRIMO.JP\ひかり電話ＣＴＩ\hd_cti.sdf";
+                string iDataPath = System.Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData) + @"\EVNENIA.JP\ひかり電話ＣＴＩ\hd_cti.sdf";
                 // プロファイルのアプリケーションフォルダのSDF
                 if (System.IO.File.Exists(iDataPath) == true)
                 {
@@ -306,14 +307,14 @@ namespace Hikari_Denwa_CTI
                 }
 
                 // 念のためプロファイルのアプリケーションフォルダのSDF以外は削除し、EXE終了時に残すゴミはない前提とする
-                var allfiles = Directory.EnumerateFiles(System.Environment.GetFolderPath(System.Environment.SpecialFolder.ApplicationData) + @"\AGRIMO.JP\ひかり電話ＣＴＩ", "*", SearchOption.AllDirectories);
+                var allfiles = Directory.EnumerateFiles(System.Environment.GetFolderPath(System.Environment.SpecialFolder.ApplicationData) + @"\EVNENIA.JP\ひかり電話ＣＴＩ", "*", SearchOption.AllDirectories);
                 foreach (string fN in allfiles)
                 {
                     // Every file under the application-data folder is deleted except paths
                     // containing "hd_cti.sdf" or "\Logs". The match is on the whole path as a
                     // substring, so a file in any folder whose name contains either text is also
                     // kept.
-                    if (fN.IndexOf("hd_cti.sdf") < 0 && fN.IndexOf("\\Logs") < 0)
+                    if (fN.IndexOf("hd_cti.sdf") < 0 && fN.IndexOf(Path.DirectorySeparatorChar + "Logs") < 0)
                     {
                         System.IO.File.Delete(fN);
                     }

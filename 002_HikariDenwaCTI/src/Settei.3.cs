@@ -1,4 +1,5 @@
 using System;
+using Hikari_Denwa_CTI_Popup;
 using System.Windows.Forms;
 
 namespace Hikari_Denwa_CTI

@@ -8,6 +8,7 @@ using System.IO;
 using System.Data.SqlServerCe;
 using System.Collections;
 using Newtonsoft.Json;
+using Hikari_Denwa_CTI_Popup;
 
 namespace Hikari_Denwa_CTI
 {
@@ -119,7 +120,7 @@ namespace Hikari_Denwa_CTI
         {
             //出力用のファイルを開く
             using (FileStream fs = new FileStream(
-                fileName, FileMode.OpenOrCreate, FileAccess.Write))
+                fileName, FileMode.Create, FileAccess.Write))
             {
                 //ストリームから読み込み、書き込む
                 int readSize;
@@ -199,7 +200,7 @@ namespace Hikari_Denwa_CTI
 
                     System.Data.DataRow custRow = customersTable.NewRow();
                     custRow["id"] = count;
-                    custRow["path"] = f.FullName;
+                    custRow["path"] = f.FullName.Replace(Path.DirectorySeparatorChar, '\\'); //サーバーの一覧と同じくWindowsの区切り（\）で持つ
                     custRow["cre_date"] = f.CreationTime;
                     custRow["upd_date"] = f.LastWriteTime;
                     custRow["acc_date"] = f.LastAccessTime;

@@ -12,6 +12,7 @@ using GhostscriptSharp;
 using Hikari_Denwa_CTI.Properties;
 using System.ServiceModel;
 using MailKit;
+using Hikari_Denwa_CTI_Popup;
 
 namespace Hikari_Denwa_CTI
 {
@@ -364,7 +365,7 @@ namespace Hikari_Denwa_CTI
             {
                 string save_path = txt_file_path.Text;
                 string fName;
-                fName = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData) + @"\AGRIMO.JP\ひかり電話ＣＴＩ" + @"\hd_cti.sdf";
+                fName = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData) + @"\EVNENIA.JP\ひかり電話ＣＴＩ" + @"\hd_cti.sdf";
                 // If the database is missing from the per-user application data folder, the copy
                 // falls back to hd_cti.sdf at the root of the current drive.
                 if (File.Exists(fName))

@@ -1,4 +1,5 @@
 using System;
+using Hikari_Denwa_CTI_Popup;
 using System.Data;
 using System.Data.SqlServerCe;
 using System.Data.Common;

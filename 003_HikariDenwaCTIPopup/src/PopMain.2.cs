@@ -133,7 +133,7 @@ namespace Hikari_Denwa_CTI_Popup
 
                     // Only the exact value "1" selects the fixed title and fixed body. Any other
                     // value uses the templates.
-                    if (Hikari_Denwa_CTI_Popup.Properties.Settings.Default.chk_mail_tsuuchi_houhou == "1")
+                    if (Hikari_Denwa_CTI_Popup.Properties.Settings.Default.Toast_tuuchi == "1")
                     {
                         tTitle = Hikari_Denwa_CTI_Popup.Properties.Settings.Default.Toast_Title;
                         // The date prints zero-padded, with a Japanese unit suffix after each

@@ -437,7 +437,7 @@ namespace Hikari_Denwa_CTI_Popup
             {
                 if (dgv_ichiran_mail.RowCount > 0)
                 {
-                    dgv_ichiran_mail.CurrentCell = dgv_ichiran_mail[3, 0];
+                    dgv_ichiran_mail.CurrentCell = dgv_ichiran_mail[1, 0];
                 }
             }
         }

@@ -101,7 +101,7 @@ namespace Hikari_Denwa_CTI_Popup
         private System.Windows.Forms.Label label6;
         public System.Windows.Forms.TextBox txt_corp_name;
         private System.Windows.Forms.Label label7;
-        private System.Windows.Forms.TextBox txt_filename;
+        public System.Windows.Forms.TextBox txt_filename;
         private System.Windows.Forms.MaskedTextBox txt_mobile;
         private System.Windows.Forms.MaskedTextBox txt_fax;
         private System.Windows.Forms.MaskedTextBox txt_tel1;

@@ -159,7 +159,7 @@ namespace Hikari_Denwa_CTI_Popup
         /// </summary>
         /// <param name="atai"></param>
         /// <returns></returns>
-        private string sql_atai(object atai, int mode)
+        private string sql_atai(object atai, int mode = 1)
         {
             string sqlatai = "";
             // Null, an empty string and all-whitespace input all become the bare SQL keyword null,
