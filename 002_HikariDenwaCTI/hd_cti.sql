@@ -122,14 +122,14 @@ CREATE TABLE setting (
 
 INSERT INTO setting (
     id, port, top_most, tyakushin_dousa, tou_saisei_kaisu, mitou_saisei_kaisu,
-    RecvSvr_Port, SendSvr_Port, RecvSvr_SSL, SendSvr_SSL, SMTP_Auth, RecvPoring, RecvPoringFlag,
+    RecvSvr_Port, SendSvr_Addr, SendSvr_Port, RecvSvr_SSL, SendSvr_SSL, SMTP_Auth, RecvPoring, RecvPoringFlag,
     Tsuuchi2, Tsuuchi3, MojiCode2, MojiCode3, Oshirase, chk_web_2, chk_web_3, chk_web_4, chk_web_5,
     listen_port, popup_disp, disp_posi_normal, disp_poji_mini,
     popupMini_box_argb, popupMini_back_argb, chk_mail_tsuuchi_houhou, trb_toumeido,
     chk_no_disp_on_fax, Toast_Title, Toast_tuuchi
 ) VALUES (
     '01', '5060', 'OFF', '0', '1', '1',
-    '110', '25', '0', '0', '0', 5, '0',
+    '110', 'localhost', '25', '0', '0', '0', 5, '0',
     '0', '0', 'iso-2022-jp', 'iso-2022-jp', '0', '0', '0', '0', '0',
     '3000', '1', '0', '2',
     '-64', '-986896', '1', 100,

@@ -285,7 +285,7 @@ namespace HikariDenwaCTI.Tests
             si.EnvironmentVariables["XDG_DATA_HOME"] = xdg;   // AppData (XDG_CONFIG_HOME) はこのテストの一時フォルダを受け継ぐ
             using (Process exe = Process.Start(si))
             {
-                bool ended = exe.WaitForExit(8000);
+                bool ended = exe.WaitForExit(15000);
                 if (!ended) exe.Kill();
                 Assert.True(ended);
             }

@@ -322,7 +322,7 @@ namespace HikariDenwaCTI.Tests.Tray
 
                     Assert.Equal(DialogResult.Yes, Wizard("rbtn_syokika", null, f => { }));
                     Assert.Equal("ON", Get("InnorDB_Syokika"));
-                    Assert.DoesNotContain("エラー", m.All);
+                    Assert.Equal(5, m.Texts.Count); // 確認３回と警告２回だけ（エラー表示なし）
                 }
             }
             finally

@@ -269,7 +269,10 @@ namespace HikariDenwaCTI.Tests.Tray
                     var h = f.Handle;
                     var list = (DataTable)Call(f, "get_File_Ichiran", srv + "/Hikari Denwa CTI", "[CHK_CTI_FOLDER_ALL]");
                     cli.fps = new PopSocket { receive_jsondata = JsonConvert.SerializeObject(list.DataSet) };
-                    Call(f, "backgroundWorker1_DoWork", null, null);
+                    // 一覧を受け取ったときと同じくバックグラウンドで動かし、終わるまでメッセージを回す
+                    var bw = Field<System.ComponentModel.BackgroundWorker>(f, "backgroundWorker1");
+                    f.chk_cti_folder_callback();
+                    while (bw.IsBusy && sw.ElapsedMilliseconds < 60000) Application.DoEvents();
                 }
                 finally { sc.Kill(); sc.WaitForExit(); }
 

@@ -143,8 +143,9 @@ namespace HikariDenwaCTI.Tests.Tray
             finally
             {
                 // このテストの HOME で動いているもの (2 つのプログラムとスマートコネクト・ライセンスサーバー) を止める
-                foreach (string p in Directory.GetDirectories("/proc").Where(d => char.IsDigit(Path.GetFileName(d)[0])))
-                    try { if (File.ReadAllText(p + "/environ").Split('\0').Contains("HOME=" + home)) Process.GetProcessById(int.Parse(Path.GetFileName(p))).Kill(); } catch { }
+                var mine = Directory.GetDirectories("/proc").Where(d => { try { return File.ReadAllText(d + "/environ").Split('\0').Contains("HOME=" + home); } catch { return false; } });
+                Process.Start("kill", string.Join(" ", mine.Select(Path.GetFileName))).WaitForExit();
+                Pump(() => { try { new TcpClient("127.0.0.1", 54215).Close(); return false; } catch { return true; } });
             }
         }
 
@@ -261,7 +262,7 @@ namespace HikariDenwaCTI.Tests.Tray
                     Pump(() => { while (c.Available > 0) got.Add((byte)c.GetStream().ReadByte()); return got.Count > 1 && got[got.Count - 1] == '\n'; }, 3000);
                     return Sjis.GetString(got.ToArray());
                 };
-                Func<TcpClient, string> rest = c => { Pump(() => false, 300); var d = new byte[c.Available]; c.GetStream().Read(d, 0, d.Length); return Sjis.GetString(d); };
+                Func<TcpClient, string> rest = c => { Pump(() => false, 300); var d = new byte[c.Available]; if (d.Length > 0) c.GetStream().Read(d, 0, d.Length); return Sjis.GetString(d); };
 
                 string call = "日時:2026/01/01 10:00 着信:0312345678 自局:0300000001";
                 Assert.Equal("", ask(a, call));          // 送った本人には返さない
@@ -390,7 +391,7 @@ namespace HikariDenwaCTI.Tests.Tray
                 string version = null;
                 When<version_info>(f => { version = Field<Label>(f, "lbl_version").Text; f.Close(); });
                 Click(m, "toolStripMenuItem2_Click");
-                Assert.Equal("バージョン " + Application.ProductVersion, version);
+                Assert.Equal("バージョン " + typeof(Main).Assembly.GetName().Version, version);
             }
         }
 
