@@ -2214,6 +2214,8 @@ namespace Hikari_Denwa_CTI
             this.listBoxClient.FormattingEnabled = true;
             this.listBoxClient.ItemHeight = 12;
             this.listBoxClient.Location = new System.Drawing.Point(0, 12);
+            // 高さ0のリストボックスでは項目を選択できない（Mono）ため、最小の高さを持たせる
+            this.listBoxClient.MinimumSize = new System.Drawing.Size(0, 40);
             this.listBoxClient.Name = "listBoxClient";
             this.listBoxClient.SelectionMode = System.Windows.Forms.SelectionMode.MultiSimple;
             this.listBoxClient.Size = new System.Drawing.Size(94, 0);

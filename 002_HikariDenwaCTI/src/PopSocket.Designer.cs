@@ -34,8 +34,6 @@ namespace Hikari_Denwa_CTI
             this.textBoxWrite = new System.Windows.Forms.TextBox();
             this.butSend = new System.Windows.Forms.Button();
             this.label2 = new System.Windows.Forms.Label();
-            this.textBoxRead = new System.Windows.Forms.TextBox();
-            this.label3 = new System.Windows.Forms.Label();
             this.textBoxLog = new System.Windows.Forms.TextBox();
             this.SuspendLayout();
             // 
@@ -92,47 +90,26 @@ namespace Hikari_Denwa_CTI
             this.label2.AutoSize = true;
             this.label2.Location = new System.Drawing.Point(12, 92);
             this.label2.Name = "label2";
-            this.label2.Size = new System.Drawing.Size(53, 12);
+            this.label2.Size = new System.Drawing.Size(25, 12);
             this.label2.TabIndex = 5;
-            this.label2.Text = "受信データ";
-            // 
-            // textBoxRead
-            // 
-            this.textBoxRead.Location = new System.Drawing.Point(12, 107);
-            this.textBoxRead.Multiline = true;
-            this.textBoxRead.Name = "textBoxRead";
-            this.textBoxRead.ReadOnly = true;
-            this.textBoxRead.ScrollBars = System.Windows.Forms.ScrollBars.Vertical;
-            this.textBoxRead.Size = new System.Drawing.Size(400, 90);
-            this.textBoxRead.TabIndex = 6;
-            // 
-            // label3
-            // 
-            this.label3.AutoSize = true;
-            this.label3.Location = new System.Drawing.Point(12, 207);
-            this.label3.Name = "label3";
-            this.label3.Size = new System.Drawing.Size(25, 12);
-            this.label3.TabIndex = 7;
-            this.label3.Text = "ログ";
+            this.label2.Text = "ログ";
             // 
             // textBoxLog
             // 
-            this.textBoxLog.Location = new System.Drawing.Point(12, 222);
+            this.textBoxLog.Location = new System.Drawing.Point(12, 107);
             this.textBoxLog.Multiline = true;
             this.textBoxLog.Name = "textBoxLog";
             this.textBoxLog.ReadOnly = true;
             this.textBoxLog.ScrollBars = System.Windows.Forms.ScrollBars.Vertical;
-            this.textBoxLog.Size = new System.Drawing.Size(400, 70);
-            this.textBoxLog.TabIndex = 8;
+            this.textBoxLog.Size = new System.Drawing.Size(400, 90);
+            this.textBoxLog.TabIndex = 6;
             // 
             // PopSocket
             // 
             this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 12F);
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
-            this.ClientSize = new System.Drawing.Size(424, 304);
+            this.ClientSize = new System.Drawing.Size(424, 209);
             this.Controls.Add(this.textBoxLog);
-            this.Controls.Add(this.label3);
-            this.Controls.Add(this.textBoxRead);
             this.Controls.Add(this.label2);
             this.Controls.Add(this.butSend);
             this.Controls.Add(this.textBoxWrite);
@@ -162,8 +139,6 @@ namespace Hikari_Denwa_CTI
         public System.Windows.Forms.TextBox textBoxWrite;
         private System.Windows.Forms.Button butSend;
         private System.Windows.Forms.Label label2;
-        private System.Windows.Forms.TextBox textBoxRead;
-        private System.Windows.Forms.Label label3;
         private System.Windows.Forms.TextBox textBoxLog;
     }
 }

@@ -116,10 +116,11 @@ namespace Hikari_Denwa_CTI
                 while ((size = ns.Read(buf, 0, buf.Length)) > 0)
                 {
                     ms.Write(buf, 0, size);
-                    byte[] data = ms.ToArray();
-                    if (data.Length >= 2 && data[data.Length - 2] == '\r' && data[data.Length - 1] == '\n')
+                    byte[] data = ms.GetBuffer();
+                    int len = (int)ms.Length;
+                    if (len >= 2 && data[len - 2] == '\r' && data[len - 1] == '\n')
                     {
-                        string text = ecSjis.GetString(data, 0, data.Length - 2);
+                        string text = ecSjis.GetString(data, 0, len - 2);
                         ms.SetLength(0);
                         this.BeginInvoke((Action)delegate { WriteReadText(text); });
                     }
@@ -137,7 +138,7 @@ namespace Hikari_Denwa_CTI
             try
             {
                 receive_jsondata = text;
-                textBoxRead.AppendText(text + "\r\n");
+                WriteLog("受信:" + text.Length.ToString() + "文字");
 
                 WCF_Connect fwcf = ((Main)this.Owner).fwcf;
                 if (fwcf == null)

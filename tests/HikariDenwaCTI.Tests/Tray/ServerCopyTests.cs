@@ -103,10 +103,14 @@ namespace HikariDenwaCTI.Tests.Tray
         {
             var sc = Process.Start(new ProcessStartInfo("mono", "\"" + Bin + "SmartConnectService.exe\"") { UseShellExecute = false, RedirectStandardOutput = true });
             sc.StandardOutput.ReadLine();   // 開始しました
-            var ch = ChannelFactory<Hikari_Denwa_CTI.FileManagerServiceReference.IFileManagerServiceLibraryChannel>.CreateChannel(new BasicHttpBinding(),
-                new EndpointAddress("http://localhost:54215/nsFileManagerServiceLibrary.FileManagerServiceLibrary"));
-            ch.SetItem(new Hikari_Denwa_CTI.FileManagerServiceReference.ItemInfo { MyDocument = myDocument });
-            ch.Close();
+            // Main と同じく UI スレッドの外から呼ぶ (Mono の WCF は WinForms の SynchronizationContext 上で止まることがある)
+            System.Threading.Tasks.Task.Run(() =>
+            {
+                var ch = ChannelFactory<Hikari_Denwa_CTI.FileManagerServiceReference.IFileManagerServiceLibraryChannel>.CreateChannel(new BasicHttpBinding(),
+                    new EndpointAddress("http://localhost:54215/nsFileManagerServiceLibrary.FileManagerServiceLibrary"));
+                ch.SetItem(new Hikari_Denwa_CTI.FileManagerServiceReference.ItemInfo { MyDocument = myDocument });
+                ch.Close();
+            }).Wait();
             return sc;
         }
 

@@ -16,6 +16,7 @@ using System.Runtime.InteropServices;
 using System.ServiceModel;
 using System.Text;
 using System.Threading;
+using System.Threading.Tasks;
 using System.Windows.Forms;
 using Hikari_Denwa_CTI;
 using Microsoft.Win32;
@@ -244,13 +245,10 @@ namespace HikariDenwaCTI.Tests.Tray
         public void Relay_sends_call_notice_to_other_clients_answers_sql_and_folder_queries_and_drops_closed_clients()
         {
             File.WriteAllText(Docs + "picture/relay.jpg", "p");
-            File.WriteAllText(Docs + "mail/INBOX/relay.eml", "m");
-            using (var m = new Main())
+            File.WriteAllText(Docs + "mail/relay.eml", "m");   // mail の下のフォルダのものはメール受信 (タイマー) が消すことがある
+            using (Main m = Start())   // Program と同じく表示した Main (Main_Load が中継を始める)
             {
-                IntPtr h = m.Handle;
-                int port = FreePort();
-                m.textBoxPortNo.Text = port.ToString();
-                m.StartSock();
+                int port = int.Parse((string)S["listen_port"]);
                 var list = Field<ListBox>(m, "listBoxClient");
                 TcpClient a = null, b = null;
                 Assert.True(Pump(() => { try { a = a ?? new TcpClient("127.0.0.1", port); b = b ?? new TcpClient("127.0.0.1", port); } catch { } return list.Items.Count == 2; }));
@@ -270,7 +268,6 @@ namespace HikariDenwaCTI.Tests.Tray
                 Assert.Equal("", ask(a, "着信:0312345678 自局:0300000001"));   // 日時・着信・自局がそろわないものは中継しない
                 Assert.Equal("", rest(b));
 
-                Assert.Equal("{\"データ\":[{\"VERSION\":\"3.4\"}]}\r\n", ask(a, "[SQL_QUERY]SELECT VERSION FROM M_DB_VER WHERE ID = '01'"));
                 Assert.Equal("{\"データ\":[]}\r\n", ask(a, "[SQL_QUERY]SELECT x FROM no_table"));
                 Assert.Equal("", rest(b));
                 var wcf = new WCF_Connect();
@@ -278,13 +275,14 @@ namespace HikariDenwaCTI.Tests.Tray
                 string[] part = files("[CHK_CTI_FOLDER]"), all = files("[CHK_CTI_FOLDER_ALL]");
                 Assert.Contains(part, x => x.EndsWith("\\Hikari Denwa CTI\\picture\\relay.jpg"));
                 Assert.DoesNotContain(part, x => x.Contains("\\mail\\"));
-                Assert.Contains(all, x => x.EndsWith("\\Hikari Denwa CTI\\mail\\INBOX\\relay.eml"));
+                Assert.Contains(all, x => x.EndsWith("\\Hikari Denwa CTI\\mail\\relay.eml"));
 
                 b.Close();
                 Assert.True(Pump(() => list.Items.Count == 1));
                 Assert.Equal("1", S["client_count"]);
+                Assert.Equal("{\"データ\":[{\"VERSION\":\"3.4\"}]}\r\n", ask(a, "[SQL_QUERY]SELECT VERSION FROM M_DB_VER WHERE ID = '01'"));   // 1 台だけでも返信する
                 a.Close();
-                m.StopSock();
+                m.Close();
             }
         }
 
@@ -365,12 +363,16 @@ namespace HikariDenwaCTI.Tests.Tray
             try
             {
                 sc.StandardOutput.ReadLine();   // 開始しました
-                using (var m = new Main()) Assert.True((bool)Call(m, "wcf_set_env"));
-                var binding = new BasicHttpBinding { TransferMode = TransferMode.Streamed };
-                var ch = ChannelFactory<Hikari_Denwa_CTI.FileManagerServiceReference.IFileManagerServiceLibraryChannel>.CreateChannel(binding,
-                    new EndpointAddress("http://localhost:54215/nsFileManagerServiceLibrary.FileManagerServiceLibrary"));
-                var item = ch.GetItem();
-                ch.Close();
+                // Main のタイマーと同じく UI スレッドの外で呼ぶ (Mono の WCF は WinForms の SynchronizationContext 上で止まることがある)
+                using (var m = new Main()) Assert.True(Task.Run(() => (bool)Call(m, "wcf_set_env")).Result);
+                var item = Task.Run(() =>
+                {
+                    var ch = ChannelFactory<Hikari_Denwa_CTI.FileManagerServiceReference.IFileManagerServiceLibraryChannel>.CreateChannel(
+                        new BasicHttpBinding { TransferMode = TransferMode.Streamed }, new EndpointAddress("http://localhost:54215/nsFileManagerServiceLibrary.FileManagerServiceLibrary"));
+                    var it = ch.GetItem();
+                    ch.Close();
+                    return it;
+                }).Result;
                 Assert.Equal(new[] { Environment.GetFolderPath(Environment.SpecialFolder.Personal), xdg, Environment.MachineName },
                              new[] { item.MyDocument, item.AppData, item.MachineName });
             }
