@@ -1,7 +1,6 @@
 using System;
 using System.Data;
 using System.Data.SqlServerCe;
-using System.IO;
 using System.Net.Sockets;
 using Newtonsoft.Json;
 
@@ -163,61 +162,19 @@ namespace Hikari_Denwa_CTI
         }
 
         /// <summary>
-        /// ドキュメントのHikari Denwa CTIフォルダにあるすべてのファイルを列挙し、JSONで返す
-        /// （WCF_Connect.get_File_Ichiranと同じ形）。パスはWindowsと同じ区切り（\）で返す。
-        /// [CHK_CTI_FOLDER]のときはメールフォルダのファイルを除く。
+        /// ドキュメントのHikari Denwa CTIフォルダのファイル一覧（WCF_Connect.get_File_Ichiran）をJSONで返す。
+        /// 失敗したときは空のテーブル「データ」を返す。
         /// </summary>
         private string get_File_Ichiran(string text)
         {
-            DataTable customersTable = new DataTable("データ");
-            DataSet ds3 = new DataSet();
-            ds3.Tables.Add(customersTable);
-
-            customersTable.Columns.Add("id", System.Type.GetType("System.Int32"));
-            customersTable.Columns.Add("path", System.Type.GetType("System.String"));
-            customersTable.Columns.Add("cre_date", System.Type.GetType("System.DateTime"));
-            customersTable.Columns.Add("upd_date", System.Type.GetType("System.DateTime"));
-            customersTable.Columns.Add("acc_date", System.Type.GetType("System.DateTime"));
-            customersTable.Columns.Add("length", System.Type.GetType("System.Int64"));
-            customersTable.PrimaryKey = new DataColumn[] { customersTable.Columns["id"] };
-
-            try
+            DataTable dt = WCF_Connect.get_File_Ichiran(Environment.GetFolderPath(Environment.SpecialFolder.Personal) + @"\Hikari Denwa CTI", text);
+            if (dt == null)
             {
-                string path = Environment.GetFolderPath(Environment.SpecialFolder.Personal) + @"\Hikari Denwa CTI";
-                DirectoryInfo di = new DirectoryInfo(path);
-
-                int count = 0;
-                foreach (FileInfo f in di.EnumerateFiles("*", SearchOption.AllDirectories))
-                {
-                    string fpath = f.FullName.Replace(Path.DirectorySeparatorChar, '\\');
-
-                    //添付フォルダのファイルはここでは収集しない
-                    if (text.StartsWith("[CHK_CTI_FOLDER]"))
-                    {
-                        if ((fpath.IndexOf("\\mail\\") >= 0) || (fpath.IndexOf("\\mail2\\") >= 0) || (fpath.IndexOf("\\mail3\\") >= 0))
-                        {
-                            continue;
-                        }
-                    }
-
-                    DataRow custRow = customersTable.NewRow();
-                    custRow["id"] = count;
-                    custRow["path"] = fpath;
-                    custRow["cre_date"] = f.CreationTime;
-                    custRow["upd_date"] = f.LastWriteTime;
-                    custRow["acc_date"] = f.LastAccessTime;
-                    custRow["length"] = f.Length;
-
-                    customersTable.Rows.Add(custRow);
-                    count++;
-                }
-            }
-            catch (Exception ex)
-            {
-                frm.WriteLog("エラー：" + ex.Message);
+                dt = new DataTable("データ");
+                new DataSet().Tables.Add(dt);
             }
 
-            return JsonConvert.SerializeObject(ds3);
+            return JsonConvert.SerializeObject(dt.DataSet);
         }
     }
 }

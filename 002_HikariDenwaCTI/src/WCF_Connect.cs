@@ -160,7 +160,7 @@ namespace Hikari_Denwa_CTI
         /// </summary>       
         /// <param name="path">ファイルを列挙するフォルダ</param>
         /// <returns></returns>
-        private DataTable get_File_Ichiran(string path, string text)
+        public static DataTable get_File_Ichiran(string path, string text)
         {
 
             System.Data.DataTable dt = null;
@@ -189,10 +189,12 @@ namespace Hikari_Denwa_CTI
 
                 foreach (FileInfo f in files)
                 {
+                    string fpath = f.FullName.Replace(Path.DirectorySeparatorChar, '\\'); //サーバーの一覧と同じくWindowsの区切り（\）で持つ
+
                     //添付フォルダのファイルはここでは収集しない
                     if (text.StartsWith("[CHK_CTI_FOLDER]"))
                     {
-                        if ((f.FullName.IndexOf("\\mail\\") >= 0) || (f.FullName.IndexOf("\\mail2\\") >= 0) || (f.FullName.IndexOf("\\mail3\\") >= 0))
+                        if ((fpath.IndexOf("\\mail\\") >= 0) || (fpath.IndexOf("\\mail2\\") >= 0) || (fpath.IndexOf("\\mail3\\") >= 0))
                         {
                             continue;
                         }
@@ -200,7 +202,7 @@ namespace Hikari_Denwa_CTI
 
                     System.Data.DataRow custRow = customersTable.NewRow();
                     custRow["id"] = count;
-                    custRow["path"] = f.FullName.Replace(Path.DirectorySeparatorChar, '\\'); //サーバーの一覧と同じくWindowsの区切り（\）で持つ
+                    custRow["path"] = fpath;
                     custRow["cre_date"] = f.CreationTime;
                     custRow["upd_date"] = f.LastWriteTime;
                     custRow["acc_date"] = f.LastAccessTime;

@@ -271,7 +271,7 @@ namespace HikariDenwaCTI.Tests.Tray
                 try
                 {
                     var h = f.Handle;
-                    var list = (DataTable)Call(f, "get_File_Ichiran", srv + "/Hikari Denwa CTI", "[CHK_CTI_FOLDER_ALL]");
+                    var list = WCF_Connect.get_File_Ichiran(srv + "/Hikari Denwa CTI", "[CHK_CTI_FOLDER_ALL]");
                     cli.fps = new PopSocket { receive_jsondata = JsonConvert.SerializeObject(list.DataSet) };
                     // 一覧を受け取ったときと同じくバックグラウンドで動かし、終わるまでメッセージを回す
                     var bw = Field<System.ComponentModel.BackgroundWorker>(f, "backgroundWorker1");
