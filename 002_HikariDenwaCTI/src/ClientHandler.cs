@@ -1,6 +1,7 @@
-using System;
+﻿using System;
 using System.Data;
 using System.Data.SqlServerCe;
+using System.IO;
 using System.Net.Sockets;
 using Newtonsoft.Json;
 
@@ -162,12 +163,20 @@ namespace Hikari_Denwa_CTI
         }
 
         /// <summary>
+        /// 稼働中の内部データベースをdb_backupにコピーしてから、
         /// ドキュメントのHikari Denwa CTIフォルダのファイル一覧（WCF_Connect.get_File_Ichiran）をJSONで返す。
         /// 失敗したときは空のテーブル「データ」を返す。
         /// </summary>
         private string get_File_Ichiran(string text)
         {
-            DataTable dt = WCF_Connect.get_File_Ichiran(Environment.GetFolderPath(Environment.SpecialFolder.Personal) + @"\Hikari Denwa CTI", text);
+            string cti_folder = Environment.GetFolderPath(Environment.SpecialFolder.Personal) + @"\Hikari Denwa CTI";
+            string db_file = Properties.Settings.Default.App_Data.Replace("Data Source=", "");
+            if (File.Exists(db_file))
+            {
+                File.Copy(db_file, cti_folder + @"\db_backup\hd_cti.sdf", true);
+            }
+
+            DataTable dt = WCF_Connect.get_File_Ichiran(cti_folder, text);
             if (dt == null)
             {
                 dt = new DataTable("データ");

@@ -110,6 +110,24 @@ namespace Hikari_Denwa_CTI
             Close();
         }
 
+        // 入力した顧客IDが登録済みなら、その顧客情報を表示する（更新は入力し直した項目だけが変わる）
+        private void txt_id_Leave(object sender, EventArgs e)
+        {
+            try
+            {
+                long id;
+                if (!long.TryParse(txt_id.Text.Trim(), out id))
+                {
+                    return;
+                }
+                select_kokyaku_from_DB(id);
+            }
+            catch (Exception ex)
+            {
+                Logs_MessageBox.Show(ex.Message, "エラー", MessageBoxButtons.OK, MessageBoxIcon.Error);
+            }
+        }
+
         /// <summary>
         /// 顧客情報の入力チェック（ポップアップの登録と同じ規則）。
         /// 問題がなければ ""、あれば メッセージを返し、err_no に項目の番号を返す。
@@ -252,6 +270,47 @@ namespace Hikari_Denwa_CTI
                 cmd.Parameters.AddWithValue("@" + koumoku[i], sql_param(data));
             }
             cmd.ExecuteNonQuery();
+        }
+
+        /// <summary>
+        /// 顧客IDの顧客情報を画面に表示（未登録なら入力中の内容はそのまま）
+        /// </summary>
+        private bool select_kokyaku_from_DB(long id)
+        {
+            bool status = false;
+
+            SqlCeConnection cn = new SqlCeConnection(Properties.Settings.Default.App_Data);
+            cn.Open();
+            try
+            {
+                string sql = "SELECT " + string.Join(", ", koumoku) + " FROM m_kokyaku WHERE id = @id";
+
+                DataSet ds = new DataSet();
+                using (SqlCeDataAdapter adapter = new SqlCeDataAdapter(sql, cn))
+                {
+                    adapter.SelectCommand.Parameters.AddWithValue("@id", id);
+                    adapter.Fill(ds);
+                    adapter.Dispose();
+                }
+                if (ds.Tables[0].Rows.Count > 0)
+                {
+                    for (int i = 1; i < koumoku.Length; i++)
+                    {
+                        txt_koumoku[i].Text = ds.Tables[0].Rows[0][i].ToString();
+                    }
+                }
+                status = true;
+            }
+            catch (Exception ex)
+            {
+                Logs_MessageBox.Show(ex.Message, "エラー", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                status = false;
+            }
+            finally
+            {
+                cn.Close();
+            }
+            return status;
         }
 
         /// <summary>

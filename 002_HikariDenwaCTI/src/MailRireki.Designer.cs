@@ -30,7 +30,6 @@ namespace Hikari_Denwa_CTI
         {
             this.dgv_ichiran_mail = new System.Windows.Forms.DataGridView();
             this.label1 = new System.Windows.Forms.Label();
-            this.btn_all_delete = new System.Windows.Forms.Button();
             this.btn_close = new System.Windows.Forms.Button();
             ((System.ComponentModel.ISupportInitialize)(this.dgv_ichiran_mail)).BeginInit();
             this.SuspendLayout();
@@ -59,22 +58,12 @@ namespace Hikari_Denwa_CTI
             this.label1.TabIndex = 1;
             this.label1.Text = "行をダブルクリックすると、メールを開きます。";
             // 
-            // btn_all_delete
-            // 
-            this.btn_all_delete.Location = new System.Drawing.Point(598, 385);
-            this.btn_all_delete.Name = "btn_all_delete";
-            this.btn_all_delete.Size = new System.Drawing.Size(75, 23);
-            this.btn_all_delete.TabIndex = 2;
-            this.btn_all_delete.Text = "全履歴削除";
-            this.btn_all_delete.UseVisualStyleBackColor = true;
-            this.btn_all_delete.Click += new System.EventHandler(this.btn_all_delete_Click);
-            // 
             // btn_close
             // 
             this.btn_close.Location = new System.Drawing.Point(713, 385);
             this.btn_close.Name = "btn_close";
             this.btn_close.Size = new System.Drawing.Size(75, 23);
-            this.btn_close.TabIndex = 3;
+            this.btn_close.TabIndex = 2;
             this.btn_close.Text = "閉じる";
             this.btn_close.UseVisualStyleBackColor = true;
             this.btn_close.Click += new System.EventHandler(this.btn_close_Click);
@@ -85,7 +74,6 @@ namespace Hikari_Denwa_CTI
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
             this.ClientSize = new System.Drawing.Size(800, 420);
             this.Controls.Add(this.btn_close);
-            this.Controls.Add(this.btn_all_delete);
             this.Controls.Add(this.label1);
             this.Controls.Add(this.dgv_ichiran_mail);
             this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedSingle;
@@ -105,7 +93,6 @@ namespace Hikari_Denwa_CTI
 
         private System.Windows.Forms.DataGridView dgv_ichiran_mail;
         private System.Windows.Forms.Label label1;
-        private System.Windows.Forms.Button btn_all_delete;
         private System.Windows.Forms.Button btn_close;
     }
 }

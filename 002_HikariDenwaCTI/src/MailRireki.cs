@@ -61,47 +61,6 @@ namespace Hikari_Denwa_CTI
         }
 
         /// <summary>
-        /// 全履歴削除（メール履歴は次回の起動時のメール受信で再構築される）
-        /// </summary>
-        private void btn_all_delete_Click(object sender, EventArgs e)
-        {
-            try
-            {
-                if (Logs_MessageBox.Show("メール履歴をすべて削除しますか？", "確認", MessageBoxButtons.OKCancel, MessageBoxIcon.Question) != DialogResult.OK)
-                {
-                    return;
-                }
-
-                SqlCeConnection cn = new SqlCeConnection(Properties.Settings.Default.App_Data);
-                cn.Open();
-                SqlCeTransaction tr = cn.BeginTransaction();
-                SqlCeCommand cmd = cn.CreateCommand();
-                cmd.Transaction = tr;
-                try
-                {
-                    cmd.CommandText = "DELETE FROM mail_rireki";
-                    cmd.ExecuteNonQuery();
-                    tr.Commit();
-                }
-                catch (Exception ex)
-                {
-                    tr.Rollback();
-                    Logs_MessageBox.Show(ex.Message, "エラー", MessageBoxButtons.OK, MessageBoxIcon.Error);
-                }
-                finally
-                {
-                    cn.Close();
-                }
-
-                select_mail_rireki_from_DB();
-            }
-            catch (Exception ex)
-            {
-                Logs_MessageBox.Show(ex.Message, "エラー", MessageBoxButtons.OK, MessageBoxIcon.Error);
-            }
-        }
-
-        /// <summary>
         /// メールファイルのパス（Documents\Hikari Denwa CTI\mail\メールボックス\UID.eml、メール受信時の保存先）
         /// </summary>
         internal static string get_mail_file_path(string mail_box, string uid)

@@ -690,12 +690,14 @@ namespace Hikari_Denwa_CTI_Popup
         {
             try
             {
-                //対応日付、種別、対応内容のセルが更新されたら、編集済フラグを更新
-                if ((1 <= e.ColumnIndex && e.ColumnIndex <= 3) && e.RowIndex >= 0 && e.RowIndex <= dgv_ichiran.Rows.Count)
+                //件名、内容、ステータスのセルが更新されたら、編集済フラグを更新
+                //（最新の情報に更新の後はステータスの列の位置が変わるので、列は名前で見る）
+                string col = e.ColumnIndex >= 0 ? dgv_ichiran.Columns[e.ColumnIndex].Name : "";
+                if ((col == "件名" || col == "内容" || col == "ステータス") && e.RowIndex >= 0 && e.RowIndex <= dgv_ichiran.Rows.Count)
                 {
-                    // Column 4 holds the edited flag. Only edits to columns 1–3 set it, and this
+                    // 変更フラグ holds the edited flag. Only edits to these columns set it, and this
                     // handler never resets it to anything else.
-                    dgv_ichiran.Rows[e.RowIndex].Cells[4].Value = "1";
+                    dgv_ichiran.Rows[e.RowIndex].Cells["変更フラグ"].Value = "1";
                 }
             }
             catch (Exception ex)

@@ -403,6 +403,7 @@ namespace HikariDenwaCTI.Tests
         [Fact]
         public void Job12_ChangedRowLocksUntilReload()
         {
+            Sql("INSERT INTO m_status (id, status) VALUES (1, '対応中')", "INSERT INTO m_status (id, status) VALUES (2, '完了')");
             PopMain f = Open();
             Sql("UPDATE m_kokyaku SET biko = '他の端末' WHERE id = 9001");   // 他のユーザーの更新で rowver が変わる
             Click(f, "btn_input_Click");
@@ -411,8 +412,10 @@ namespace HikariDenwaCTI.Tests
             Click(f, "btn_douki_Click");
             Assert.Equal("他の端末", F<TextBox>(f, "txt_biko").Text);
             Assert.True(F<Button>(f, "btn_input").Visible && !F<Label>(f, "lbl_message").Visible);
+            F<DataGridView>(f, "dgv_ichiran").Rows[1].Cells["ステータス"].Value = "完了";   // 更新後の一覧で変えたステータスも保存される
             Click(f, "btn_input_Click");
             Assert.Equal("更新しました。", msgs.Last());
+            Assert.Equal("完了", Q("SELECT status FROM taiou_rireki WHERE kenmei = '見積依頼'")[0][0]);
         }
 
         [Fact]

@@ -91,6 +91,7 @@ namespace HikariDenwaCTI.Tests.Tray
         [Fact]
         public void Kokyaku_registers_new_customer_found_by_popup_updates_after_confirmation_and_refuses_missing_field()
         {
+            Exec("UPDATE m_kokyaku SET busyo = '営業部', yubin_no = '100-0001' WHERE id = 1");
             using (var m = new Msg())
             using (var f = new Kokyaku())
             {
@@ -105,10 +106,12 @@ namespace HikariDenwaCTI.Tests.Tray
                     Click(f, "btn_input_Click");
                     Assert.Equal("4", Ctl<TextBox>(f, "txt_id").Text);
 
+                    // 登録済みの顧客IDを入力して次の項目へ移ると、その顧客が表示される
+                    Ctl<TextBox>(f, "txt_id").Focus();
                     Ctl<TextBox>(f, "txt_id").Text = "1";
+                    Ctl<TextBox>(f, "txt_corp_name").Focus();
+                    Assert.Equal("A商事|山田|営業部", Ctl<TextBox>(f, "txt_corp_name").Text + "|" + Ctl<TextBox>(f, "txt_name").Text + "|" + Ctl<TextBox>(f, "txt_busyo").Text);
                     Ctl<TextBox>(f, "txt_corp_name").Text = "A商事（更新）";
-                    Ctl<TextBox>(f, "txt_corp_kana").Text = "えーしょうじ";
-                    Ctl<TextBox>(f, "txt_tel1").Text = "03-1111-2222";
                     Click(f, "btn_input_Click");
 
                     Ctl<TextBox>(f, "txt_id").Text = "9";
@@ -120,7 +123,8 @@ namespace HikariDenwaCTI.Tests.Tray
             }
             DataRow r = Sql("SELECT * FROM m_kokyaku WHERE id = 3").Rows[0];
             Assert.Equal("新規商事|鈴木|03-5555-6666|メモ", r["corp_name"] + "|" + r["name"] + "|" + r["tel1"] + "|" + r["biko"]);
-            Assert.Equal("A商事（更新）", Sql("SELECT corp_name FROM m_kokyaku WHERE id = 1").Rows[0][0]);
+            r = Sql("SELECT * FROM m_kokyaku WHERE id = 1").Rows[0];
+            Assert.Equal("A商事（更新）|山田|営業部|100-0001", r["corp_name"] + "|" + r["name"] + "|" + r["busyo"] + "|" + r["yubin_no"]);   // 入力し直さなかった項目はそのまま
             Assert.Equal(0, Sql("SELECT * FROM m_kokyaku WHERE id = 9").Rows.Count);
 
             // 着信したポップアップが、その電話番号で新しい顧客を見つける

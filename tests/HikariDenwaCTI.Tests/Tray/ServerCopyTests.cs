@@ -122,29 +122,54 @@ namespace HikariDenwaCTI.Tests.Tray
             return m;
         }
 
-        // ---- 1. サーバーのデータのコピー: 中継への問い合わせ、スマートコネクト、DB の取り込み (選んだ設定だけ)、設定の読み込み ----
+        // サーバーとクライアントの間の中継。両方がこのプロセスの設定 (App_Data) を使うので、ファイル一覧の問い合わせへの
+        // 返信を渡す前に App_Data をクライアントの DB に替える (サーバーは返信の前に稼働中の DB を db_backup へコピーする)
+        int Proxy(int serverPort)
+        {
+            var l = new TcpListener(IPAddress.Loopback, 0);
+            l.Start();
+            new System.Threading.Thread(() =>
+            {
+                TcpClient c = l.AcceptTcpClient(), s = new TcpClient("127.0.0.1", serverPort);
+                l.Stop();
+                bool asked = false;
+                new System.Threading.Thread(() => Pipe(c, s, d => asked |= Encoding.ASCII.GetString(d).StartsWith("[CHK_CTI_FOLDER"))) { IsBackground = true }.Start();
+                Pipe(s, c, d => { if (asked) S["App_Data"] = "Data Source=" + db; });
+            }) { IsBackground = true }.Start();
+            return ((IPEndPoint)l.LocalEndpoint).Port;
+        }
+
+        static void Pipe(TcpClient from, TcpClient to, Action<byte[]> seen)
+        {
+            var b = new byte[65536];
+            int n;
+            try { while ((n = from.GetStream().Read(b, 0, b.Length)) > 0) { seen(b.Take(n).ToArray()); to.GetStream().Write(b, 0, n); } } catch { }
+        }
+
+        // ---- 1. サーバーのデータのコピー: 中継への問い合わせ、稼働中のサーバーの DB、スマートコネクト、DB の取り込み (選んだ設定だけ)、設定の読み込み ----
         // (Main のメニューは最後に Application.Restart でテストの実行自体を再起動するので、メニューと同じ順にフォームを開く)
         [Fact]
         public void Copy_from_server_imports_tables_and_chosen_settings_and_reloads_them()
         {
-            string backup = Docs + "/db_backup/hd_cti.sdf";
-            File.Copy(Bin + "hd_cti.sdf", backup);
-            Exec(backup, "INSERT INTO m_kokyaku (id, corp_name, corp_name_kana, name, tel1) VALUES (7, 'サーバー商事', 'さーばーしょうじ', '山田', '03-1111-2222')");
-            Exec(backup, "UPDATE setting SET tou_mess = 'サーバー応答', USER_NM = 'サーバー太郎', site_1 = 'サーバー検索' WHERE id = '01'");
+            // サーバーの稼働中の DB (一度も終了していないので db_backup は無い)
+            string live = tmp + "/server.sdf";
+            File.Copy(Bin + "hd_cti.sdf", live);
+            Exec(live, "INSERT INTO m_kokyaku (id, corp_name, corp_name_kana, name, tel1) VALUES (7, 'サーバー商事', 'さーばーしょうじ', '山田', '03-1111-2222')");
+            Exec(live, "UPDATE setting SET tou_mess = 'サーバー応答', USER_NM = 'サーバー太郎', site_1 = 'サーバー検索' WHERE id = '01'");
             Exec(db, "INSERT INTO m_kokyaku (id, corp_name, corp_name_kana, name, tel1) VALUES (1, 'ローカル商事', 'ろーかるしょうじ', '鈴木', '06-5555-6666')");
             Exec(db, "UPDATE setting SET tou_mess = 'ローカル応答', USER_NM = 'ローカル花子', site_1 = 'ローカル検索' WHERE id = '01'");
             var keepTime = new DateTime(2024, 1, 2, 3, 4, 5);
             File.WriteAllText(Docs + "/keep.txt", "x");
             File.SetLastWriteTime(Docs + "/keep.txt", keepTime);
-            File.SetLastWriteTime(backup, keepTime);
-            Set("listen_port", FreePort().ToString());
+            int serverPort = FreePort();
+            Set("App_Data", "Data Source=" + live, "listen_port", Proxy(serverPort).ToString());
 
             var sc = SmartConnect(Home);
             using (var srv = new Main())
             using (var cli = new Main())
             {
                 var h = srv.Handle;
-                srv.textBoxPortNo.Text = (string)S["listen_port"];
+                srv.textBoxPortNo.Text = serverPort.ToString();
                 srv.StartSock();
                 try
                 {

@@ -174,7 +174,7 @@ namespace HikariDenwaCTI.Tests.Tray
         }
 
         [Fact]
-        public void Expired_trial_warns_starts_no_sip_child_and_refuses_server_copy_licensed_counts_nothing()
+        public void Expired_trial_warns_and_starts_no_sip_child()
         {
             Set("NK", "0", "cmb_dijest_ninsyou", "行わない", "sip_svr_addr", "127.0.0.1", "inner_number", "201", "port", FreePort().ToString());
             using (Main m = Start())
@@ -183,18 +183,6 @@ namespace HikariDenwaCTI.Tests.Tray
                 Assert.Equal("-1", S["NK"]);
                 Assert.Null(Field<Process>(m, "p"));
                 Assert.Contains("体験版モード終了", Field<NotifyIcon>(m, "notifyIcon1").BalloonTipText);
-                Click(m, "toolStripMenuItem9_Click");
-                Assert.StartsWith("体験版モードでの起動制限回数に達しましたので、", msgs.Last());
-                m.Close();
-            }
-            msgs.Clear();
-            Set("TM", "OFF+S", "NK", "0");
-            using (Main m = Start())
-            {
-                Assert.Empty(msgs);
-                Assert.Equal("0", S["NK"]);
-                Assert.False(Field<ToolStripMenuItem>(m, "ライセンス登録ToolStripMenuItem").Visible);
-                Assert.NotNull(Field<Process>(m, "p"));
                 m.Close();
             }
         }
