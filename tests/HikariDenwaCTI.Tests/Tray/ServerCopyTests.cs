@@ -117,7 +117,7 @@ namespace HikariDenwaCTI.Tests.Tray
         // Main が止めるタイマー (Main_Load が作る) を用意した、メニューから使う Main
         static Main Tray()
         {
-            var m = new Main();
+            var m = StartTests.NewMain();
             foreach (string t in new[] { "timer_mail", "timer_wcf" }) m.GetType().GetField(t, NP).SetValue(m, new System.Timers.Timer());
             return m;
         }
@@ -165,8 +165,8 @@ namespace HikariDenwaCTI.Tests.Tray
             Set("App_Data", "Data Source=" + live, "listen_port", Proxy(serverPort).ToString());
 
             var sc = SmartConnect(Home);
-            using (var srv = new Main())
-            using (var cli = new Main())
+            using (var srv = StartTests.NewMain())
+            using (var cli = StartTests.NewMain())
             {
                 var h = srv.Handle;
                 srv.textBoxPortNo.Text = serverPort.ToString();
@@ -251,7 +251,7 @@ namespace HikariDenwaCTI.Tests.Tray
             var l = new TcpListener(IPAddress.Loopback, 0);
             l.Start();
             Set("listen_port", ((IPEndPoint)l.LocalEndpoint).Port.ToString());
-            using (var cli = new Main())
+            using (var cli = StartTests.NewMain())
             using (var f = new WCF_Connect { Owner = cli })
             {
                 cli.fps = new PopSocket();
@@ -290,7 +290,7 @@ namespace HikariDenwaCTI.Tests.Tray
             { File.WriteAllText(Docs + "/picture/" + x.Item1, x.Item2); File.SetLastWriteTime(Docs + "/picture/" + x.Item1, t); }
 
             var sc = SmartConnect(srv);
-            using (var cli = new Main())
+            using (var cli = StartTests.NewMain())
             using (var f = new WCF_Connect { Owner = cli })
             {
                 try

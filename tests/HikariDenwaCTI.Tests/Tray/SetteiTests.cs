@@ -106,7 +106,7 @@ namespace HikariDenwaCTI.Tests.Tray
         [Fact]
         public void Opens_from_tray_menu_filled_switches_pages_shows_live_status_and_cancel_changes_nothing()
         {
-            using (var main = new Main())
+            using (var main = StartTests.NewMain())
             {
                 string mac = null, page = null, online = null, count = null, kadou = null;
                 When<Settei>(f =>
@@ -139,7 +139,7 @@ namespace HikariDenwaCTI.Tests.Tray
         {
             var l = new TcpListener(IPAddress.Loopback, 0); l.Start();
             string port = ((IPEndPoint)l.LocalEndpoint).Port.ToString(); l.Stop();
-            using (var main = new Main())
+            using (var main = StartTests.NewMain())
             {
                 string refused = null;
                 When<Settei>(f =>
@@ -172,7 +172,7 @@ namespace HikariDenwaCTI.Tests.Tray
         [Fact]
         public void Ok_refuses_on_first_failed_check_and_shows_its_page_without_saving()
         {
-            using (var main = new Main())
+            using (var main = StartTests.NewMain())
                 Settei(main, f =>
                 {
                     Ctl<ListBox>(f, "lst_selector").SelectedItem = "メンテナンス";
@@ -200,7 +200,7 @@ namespace HikariDenwaCTI.Tests.Tray
         [Fact]
         public void Choices_enable_their_controls_and_popup_colours_wav_and_positions_are_saved()
         {
-            using (var main = new Main())
+            using (var main = StartTests.NewMain())
                 Settei(main, f =>
                 {
                     Ctl<ListBox>(f, "lst_selector").SelectedItem = "メールアカウント設定";
@@ -238,7 +238,7 @@ namespace HikariDenwaCTI.Tests.Tray
         [Fact]
         public void Status_and_line_masters_add_change_delete_and_refuse_bad_input()
         {
-            using (var main = new Main())
+            using (var main = StartTests.NewMain())
                 Settei(main, f =>
                 {
                     var grid = Ctl<DataGridView>(f, "dgv_ichiran");
@@ -294,7 +294,7 @@ namespace HikariDenwaCTI.Tests.Tray
                 Ctl<TextBox>(m, "Txt_Kenmei").Text = "トースト {{会社名}}";
                 Click(m, "Btn_Input_Click");
             });
-            using (var main = new Main())
+            using (var main = StartTests.NewMain())
                 Settei(main, f => { Click(f, "btn_customize_Click"); Click(f, "btn_toast_customize_Click"); });
             Assert.Equal("着信 {{電話番号}}|1", string.Join("|", Sql("SELECT Kenmei, Send_Mode FROM M_SOUSHIN_BUNSHO WHERE BUNSHO_ID = '01'").Rows[0].ItemArray));
             Assert.Equal("トースト {{会社名}}|15", string.Join("|", Sql("SELECT Kenmei, byou FROM M_SOUSHIN_BUNSHO_TOAST WHERE BUNSHO_ID = '01'").Rows[0].ItemArray));
@@ -315,7 +315,7 @@ namespace HikariDenwaCTI.Tests.Tray
                     File.WriteAllText(p, "#!/bin/sh\necho " + Path.GetFileName(p) + " > " + mark + "\n");
                     System.Diagnostics.Process.Start("chmod", "+x \"" + p + "\"").WaitForExit();
                 }
-                using (var main = new Main())
+                using (var main = StartTests.NewMain())
                     Settei(main, f =>
                     {
                         Click(f, "btn_pjsua_log_Click");
@@ -335,7 +335,7 @@ namespace HikariDenwaCTI.Tests.Tray
             Exec("INSERT INTO taiou_rireki (id, taiou_bi, kenmei) VALUES (7, '2020/01/02 10:00:00', '外線着信有り（携帯電話）')");
             Exec("INSERT INTO taiou_rireki (id, taiou_bi, kenmei) VALUES (7, '2020/01/03 10:00:00', '打合せ')");
             Exec("INSERT INTO tyakushin_rireki (taiou_bi, tel_no, id) VALUES ('2020/01/02 10:00:00', '0900000000', 7)");
-            using (var main = new Main())
+            using (var main = StartTests.NewMain())
                 Settei(main, f =>
                 {
                     var bw = Ctl<System.ComponentModel.BackgroundWorker>(f, "backgroundWorker1");

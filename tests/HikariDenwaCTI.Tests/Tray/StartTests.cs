@@ -111,8 +111,17 @@ namespace HikariDenwaCTI.Tests.Tray
             t.Start();
         }
 
+        // Main を作る。Mono の NotifyIcon(IContainer) はコンテナに入らないので、Main を破棄してもトレイアイコンとそのバルーンが残り、
+        // テストドメインの終了時 (X への接続を閉じた後) のファイナライズで落ちる。Windows と同じく Main と一緒に破棄する
+        internal static Main NewMain()
+        {
+            var m = new Main();
+            m.Disposed += (s, e) => Field<NotifyIcon>(m, "notifyIcon1").Dispose();
+            return m;
+        }
+
         // Program と同じく Main を表示する (Main_Load が動く)
-        static Main Start() { var m = new Main(); m.Show(); return m; }
+        static Main Start() { var m = NewMain(); m.Show(); return m; }
 
         string PjsuaLog() { var f = new DirectoryInfo(app + "Logs").GetFiles("Pjsua_*.log").OrderBy(x => x.Name).LastOrDefault(); return f == null ? "" : Read(f.FullName); }
         static string Read(string path) { using (var r = new StreamReader(new FileStream(path, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))) return r.ReadToEnd(); }
@@ -194,7 +203,7 @@ namespace HikariDenwaCTI.Tests.Tray
             Exec("ALTER TABLE tyakushin_rireki DROP COLUMN id");
             Exec("UPDATE M_DB_VER SET VERSION = '3.0' WHERE ID = '01'");
             int notices = 0;
-            using (var m = new Main())
+            using (var m = NewMain())
             {
                 When<Main_Upgrade_DB_UpdateForm>(f => { notices++; f.Close(); });
                 Assert.True((bool)Call(m, "db_upgrade"));
@@ -280,7 +289,7 @@ namespace HikariDenwaCTI.Tests.Tray
         {
             int sip = FreePort();
             Set("cmb_dijest_ninsyou", "行わない", "sip_svr_addr", "127.0.0.1", "inner_number", "201", "port", sip.ToString());
-            using (var m = new Main())
+            using (var m = NewMain())
             {
                 Assert.True((bool)Call(m, "open_child_process"));
                 Assert.True(Pump(() => PjsuaLog().Contains("started on 0.0.0.0:" + sip)));
@@ -330,7 +339,7 @@ namespace HikariDenwaCTI.Tests.Tray
             }) { IsBackground = true }.Start();
             Set("Mail", "tray@example.jp", "AccountKbn", "1", "RecvSvr_Addr", "127.0.0.1", "RecvSvr_Port", ((IPEndPoint)server.LocalEndpoint).Port.ToString(),
                 "RecvSvr_SSL", "", "AccountNM", "tray", "MPasswd", "pw", "Recv_Poring", "0", "Recv_Poring_Flag", "ON");
-            using (var m = new Main())
+            using (var m = NewMain())
             {
                 IntPtr h = m.Handle;
                 Call(m, "Timer_mail_Elapsed", null, null);
@@ -352,7 +361,7 @@ namespace HikariDenwaCTI.Tests.Tray
             {
                 sc.StandardOutput.ReadLine();   // 開始しました
                 // Main のタイマーと同じく UI スレッドの外で呼ぶ (Mono の WCF は WinForms の SynchronizationContext 上で止まることがある)
-                using (var m = new Main()) Assert.True(Task.Run(() => (bool)Call(m, "wcf_set_env")).Result);
+                using (var m = NewMain()) Assert.True(Task.Run(() => (bool)Call(m, "wcf_set_env")).Result);
                 var item = Task.Run(() =>
                 {
                     var ch = ChannelFactory<Hikari_Denwa_CTI.FileManagerServiceReference.IFileManagerServiceLibraryChannel>.CreateChannel(
@@ -371,7 +380,7 @@ namespace HikariDenwaCTI.Tests.Tray
         [Fact]
         public void Tray_menu_toggles_topmost_in_settings_and_db_and_shows_version()
         {
-            using (var m = new Main())
+            using (var m = NewMain())
             {
                 Click(m, "最前面に表示ToolStripMenuItem_Click");
                 Assert.Equal("ON", S["top_most"]);
@@ -389,7 +398,7 @@ namespace HikariDenwaCTI.Tests.Tray
         [Fact]
         public void Suspend_stops_timers_and_relay_and_resume_restarts_them()
         {
-            using (var m = new Main())
+            using (var m = NewMain())
             {
                 IntPtr h = m.Handle;
                 var tm = new System.Timers.Timer(1000);
@@ -410,7 +419,7 @@ namespace HikariDenwaCTI.Tests.Tray
         [Fact]
         public void Pjsip_status_strings_set_line_on_or_off_with_their_messages()
         {
-            using (var m = new Main())
+            using (var m = NewMain())
             {
                 Action<string> send = text =>
                 {
