@@ -1,6 +1,7 @@
 using System;
 using System.Windows;
 using System.Collections.Generic;
+using System.Linq;
 using System.ComponentModel;
 using System.Drawing;
 using System.Runtime.InteropServices;
@@ -115,9 +116,10 @@ namespace Hikari_Denwa_CTI
                         }
                     }
                     // A non-zero result tells the sender the WM_COPYDATA message was handled.
+                    // base.WndProc would set it back to 0, so it is not called for this message.
                     m.Result = (IntPtr)1;
+                    return;
                 }
-                // base.WndProc still runs for every message, including WM_COPYDATA.
                 base.WndProc(ref m);
             }
             catch (Exception ex)
@@ -567,7 +569,7 @@ namespace Hikari_Denwa_CTI
 
                 logger.Debug("自動アップグレード処理　スタート");
                 AutoUpdaterDotNET.AutoUpdater.Start(
-                    "http://cti-vendor.example/update_sw/Hikari_Denwa_CTI/autoupdate.xml" + cr);
+                    "https://cti-vendor.example/update_sw/Hikari_Denwa_CTI/autoupdate.xml" + cr);
                 logger.Debug("自動アップグレード処理　エンド");
 
             }
@@ -950,8 +952,8 @@ namespace Hikari_Denwa_CTI
                                 "@" + Properties.Settings.Default.sip_svr_addr +
                                 " --registrar=sip:" + Properties.Settings.Default.sip_svr_addr +
                                 " --realm=*" +
-                                " --username=" + Properties.Settings.Default.user_id +
-                                " --password=" + Properties.Settings.Default.passwd +
+                                " --username=\"" + Properties.Settings.Default.user_id + "\"" +
+                                " --password=\"" + Properties.Settings.Default.passwd + "\"" +
                                 " --local-port=" + Properties.Settings.Default.port +
                                 " --log-file=\"" + sa_app_data + "\"" +
                                 " --log-level=6 --app-log-level=0 --no-tones";
@@ -1703,6 +1705,16 @@ namespace Hikari_Denwa_CTI
                                     MessageBoxButtons.OK, MessageBoxIcon.Information);
                                 this.Close();
                                 System.Windows.Forms.Application.Restart();
+                            }
+                            //失敗した場合は、停止したスレッドタイマー・CTIサーバー・子プロセスを再開する
+                            else
+                            {
+                                thread_mail_abort = false;
+                                thread_wcf_abort = false;
+                                timer_mail.Start();
+                                timer_wcf.Start();
+                                butStart_Click(sender, e);
+                                open_child_process();
                             }
                         }
                     }
@@ -2597,9 +2609,12 @@ namespace Hikari_Denwa_CTI
             }
 
             ClientHandler sock = null;
-            for (int i = 0; i < listBoxClient.SelectedItems.Count; i++)
+            // deleteClient rebuilds the list box and clears its selection, so the selection is
+            // taken before sending.
+            object[] selected = listBoxClient.SelectedItems.Cast<object>().ToArray();
+            for (int i = 0; i < selected.Length; i++)
             {
-                int no = int.Parse(listBoxClient.SelectedItems[i].ToString());
+                int no = int.Parse(selected[i].ToString());
                 sock = lstClientHandler.Find(delegate (ClientHandler clitem)
                 {
                     return (int)clitem.ClientHandle == no;
@@ -3076,14 +3091,14 @@ namespace Hikari_Denwa_CTI
                                     string sx_maddr = "";
                                     if (message.From.Count > 0)
                                     {
-                                        // Only the first From and To address is recorded. The cast
-                                        // assumes a mailbox address, not a group.
-                                        sx_maddr = ((MimeKit.MailboxAddress)message.From[0]).Address;
+                                        // Only the first From and To mailbox is recorded. A group
+                                        // address gives its first member, or "" when it has none.
+                                        sx_maddr = message.From.Mailboxes.Select(x => x.Address).FirstOrDefault() ?? "";
                                     }
                                     string rx_maddr = "";
                                     if (message.To.Count > 0)
                                     {
-                                        rx_maddr = ((MimeKit.MailboxAddress)message.To[0]).Address;
+                                        rx_maddr = message.To.Mailboxes.Select(x => x.Address).FirstOrDefault() ?? "";
                                     }
 
                                     //メール受信履歴の更新を行う
@@ -3101,10 +3116,12 @@ namespace Hikari_Denwa_CTI
                                     else if (retd == 1)
                                     {
                                         // The Message-ID becomes the file name. It is taken from
-                                        // the message itself and could hold path characters, so
-                                        // the path is checked before writing.
+                                        // the message itself, so a missing one or one that holds
+                                        // characters a file name cannot have is not saved, and the
+                                        // path is checked before writing.
                                         string eml_path = dir + message.MessageId + ".eml";
-                                        if (IsInsideFolder(dir, eml_path))
+                                        if (!string.IsNullOrEmpty(message.MessageId) && message.MessageId.IndexOfAny(Path.GetInvalidFileNameChars()) < 0 &&
+                                            IsInsideFolder(dir, eml_path))
                                         {
                                             // Written only when the history row was inserted or
                                             // updated, so files exist only for mail tied to a
@@ -3334,12 +3351,12 @@ namespace Hikari_Denwa_CTI
                 string sx_maddr = "";
                 if (message.From.Count > 0)
                 {
-                    sx_maddr = ((MimeKit.MailboxAddress)message.From[0]).Address;
+                    sx_maddr = message.From.Mailboxes.Select(x => x.Address).FirstOrDefault() ?? "";
                 }
                 string rx_maddr = "";
                 if (message.To.Count > 0)
                 {
-                    rx_maddr = ((MimeKit.MailboxAddress)message.To[0]).Address;
+                    rx_maddr = message.To.Mailboxes.Select(x => x.Address).FirstOrDefault() ?? "";
                 }
 
                 //メール受信履歴の更新を行う
@@ -3836,6 +3853,7 @@ namespace Hikari_Denwa_CTI
         private bool wcf_set_env()
         {
             bool ret_b = false;
+            FileManagerServiceReference.IFileManagerServiceLibraryChannel proxy = null;
             try
             {
                 //サーバー機能状態確認
@@ -3849,7 +3867,7 @@ namespace Hikari_Denwa_CTI
                 binding.SendTimeout = TimeSpan.Parse("00:10:00");
                 binding.TransferMode = TransferMode.Streamed;
                 //チャネルファクトリ生成
-                FileManagerServiceReference.IFileManagerServiceLibraryChannel proxy = ChannelFactory<FileManagerServiceReference.IFileManagerServiceLibraryChannel>.CreateChannel(binding, address);
+                proxy = ChannelFactory<FileManagerServiceReference.IFileManagerServiceLibraryChannel>.CreateChannel(binding, address);
 
                 FileManagerServiceReference.ItemInfo item = new FileManagerServiceReference.ItemInfo();
                 item.UserName = Environment.UserName;
@@ -3863,6 +3881,7 @@ namespace Hikari_Denwa_CTI
             }
             catch
             {
+                if (proxy != null) proxy.Abort();
             }
             return ret_b;
         }
@@ -3909,6 +3928,21 @@ namespace Hikari_Denwa_CTI
                             cmd.ExecuteNonQuery();
 
                             cmd.CommandText = "ALTER TABLE setting ADD RecvPoringFlag nvarchar (1) NULL ;";
+                            cmd.ExecuteNonQuery();
+                        }
+                        // mail_rireki is created only for 1.6.0, before the later steps that
+                        // update it and add columns to it.
+                        if (ver == "1.6.0")
+                        {
+                            cmd.CommandText = "CREATE TABLE mail_rireki(" +
+                                                " id           nvarchar    (10)    NOT NULL," +
+                                                " mail_bi      nvarchar    (100)   NOT NULL," +
+                                                " kbn          nvarchar    (1)," +
+                                                " kenmei       nvarchar    (100)," +
+                                                " uid          nvarchar    (100)," +
+                                                " SX_MailAddr  nvarchar    (60)," +
+                                                " RX_MailAddr  nvarchar    (60)," +
+                                                " CONSTRAINT pk_mail_rireki PRIMARY KEY(id,mail_bi) );";
                             cmd.ExecuteNonQuery();
                         }
                         // Steps are grouped by the version that added them. A version added later
@@ -4137,23 +4171,6 @@ namespace Hikari_Denwa_CTI
                             cmd.ExecuteNonQuery();
 
                         }
-
-                        // mail_rireki is created only for 1.6.0. The earlier mail_box step adds a
-                        // column to it in the same transaction, and for 1.6.0 that step runs
-                        // before this CREATE.
-                        if (ver == "1.6.0")
-                        {
-                            cmd.CommandText = "CREATE TABLE mail_rireki(" +
-                                                " id           nvarchar    (10)    NOT NULL," +
-                                                " mail_bi      nvarchar    (100)   NOT NULL," +
-                                                " kbn          nvarchar    (1)," +
-                                                " kenmei       nvarchar    (100)," +
-                                                " uid          nvarchar    (100)," +
-                                                " SX_MailAddr  nvarchar    (60)," +
-                                                " RX_MailAddr  nvarchar    (60)," +
-                                                " CONSTRAINT pk_mail_rireki PRIMARY KEY(id,mail_bi) );";
-                            cmd.ExecuteNonQuery();
-                        }
                         if ((ver == "1.6.0") || (ver == "1.7.0") || (ver == "1.8.0") || (ver == "2.1.0") || (ver == "2.2.0") || (ver == "2.2.1"))
                         {
                             cmd.CommandText = "CREATE TABLE M_SOUSHIN_BUNSHO( " +
@@ -4271,11 +4288,11 @@ namespace Hikari_Denwa_CTI
                     }
                     catch (Exception ex)
                     {
-                        // A failed migration is rolled back and shown, but the method still
-                        // returns true. Only a failure to read the version row gives false.
+                        // A failed migration is rolled back and shown, and the method returns false.
                         tr.Rollback();
                         Logs_MessageBox.Show(ex.Message, "エラー", System.Windows.Forms.MessageBoxButtons.OK,
                                                 System.Windows.Forms.MessageBoxIcon.Error);
+                        return false;
                     }
                 }
                 status = true;

@@ -270,6 +270,7 @@ namespace Hikari_Denwa_CTI
                                 }
                                 // サポートサービス停止してから
                                 Process Support_Service_OFF = Process.Start(suPath, "SmartConnectService OFF");
+                                Support_Service_OFF.WaitForExit();
 
                                 //アンインストール
                                 Process p = Process.Start("msiexec", "/qb /x " + sms_guid);

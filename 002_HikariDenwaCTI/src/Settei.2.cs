@@ -562,15 +562,15 @@ namespace Hikari_Denwa_CTI
                         }
                         else
                         {
-                            // Even after this failure the code below still sets DialogResult to OK
-                            // and closes the form.
+                            // The dialog stays open, so the failed save is not taken as OK.
                             Logs_MessageBox.Show("設定の登録に失敗しました。", "エラー", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                            Cursor.Current = Cursors.Default;
+                            return;
                         }
 
                         Cursor.Current = Cursors.Default;
 
-                        // The dialog closes with OK whenever the save path ran, whether the DB
-                        // write succeeded or failed.
+                        // The dialog closes with OK only when the DB write succeeded.
                         this.DialogResult = DialogResult.OK;
                         this.Close();
                     }

@@ -48,7 +48,7 @@ namespace Hikari_Denwa_CTI
                 Logs_MessageBox.Show("ダイジェスト認証が未選択です。", "入力エラー", MessageBoxButtons.OK, MessageBoxIcon.Warning);
                 this.select_gamen("接続設定");
                 this.lst_selector.SelectedItem = "接続設定";
-                this.txt_user_id.Focus();
+                this.cmb_dijest_ninsyou.Focus();
                 return false;
             }
             // User ID and password are required only when the combo text is exactly "行う"; any

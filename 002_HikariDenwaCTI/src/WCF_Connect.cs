@@ -8,6 +8,7 @@ using System.IO;
 using System.Data.SqlServerCe;
 using System.Collections;
 using Newtonsoft.Json;
+using System.Text.RegularExpressions;
 using Hikari_Denwa_CTI_Popup;
 
 namespace Hikari_Denwa_CTI
@@ -118,7 +119,8 @@ namespace Hikari_Denwa_CTI
         /// <param name="fileName">出力するファイル名</param>
         public static void DownloadFileTo(Stream stm, string fileName)
         {
-            //出力用のファイルを開く
+            //出力用のファイルを開く（フォルダが無ければ作る）
+            Directory.CreateDirectory(Path.GetDirectoryName(fileName));
             using (FileStream fs = new FileStream(
                 fileName, FileMode.Create, FileAccess.Write))
             {
@@ -1757,7 +1759,9 @@ byou
 
 
                         //クライアントの現在ファイルを調べて、DBに無いものはローカルから削除する
-                        System.Data.DataTable current_dt = get_File_Ichiran(str_User_Document + @"\Hikari Denwa CTI", "[CHK_CTI_FOLDER_ALL]");
+                        // サーバーの一覧と同じく、DBバージョンが3.0未満のサーバーからはメールフォルダを除く
+                        System.Data.DataTable current_dt = get_File_Ichiran(str_User_Document + @"\Hikari Denwa CTI",
+                            ((Properties.Settings.Default.svr_copy_sc_port == "55315") || (dbver >= 3)) ? "[CHK_CTI_FOLDER_ALL]" : "[CHK_CTI_FOLDER]");
 
 
                         this.Invoke((Action)(() =>
@@ -1881,7 +1885,8 @@ byou
                                 }
 
                                 //存在するかを確認する
-                                DataRow[] f = svr_dt.Select( @"path like '%" + str_path_chk.Replace("'", "''") + @"%'");
+                                // サーバーのパスの末尾と比べる（ワイルドカード・角かっこは [] で囲んで文字として扱う）
+                                DataRow[] f = svr_dt.Select( @"path like '%" + Regex.Replace(str_path_chk.Replace("'", "''"), @"[\[\]\*%]", "[$0]") + @"'");
 
                                 if (f.Length == 0)
                                 {
@@ -1922,30 +1927,33 @@ byou
                 }
 
 
+                // 取り込みに失敗したテーブルがあれば、設定は読み込まずに失敗とする
+                bool copy_ok = true;
+
                 //db_backup.sdfからデータをコピー  //kokyaku m_kokyaku
-                CopyData_kokyaku_from_BackupDB_to_CurrentDB(db_backup_file);
+                copy_ok &= CopyData_kokyaku_from_BackupDB_to_CurrentDB(db_backup_file);
 
                 //db_backup.sdfからデータをコピー  //taiou_rireki 対応履歴情報
-                CopyData_taiou_rireki_from_BackupDB_to_CurrentDB(db_backup_file);
+                copy_ok &= CopyData_taiou_rireki_from_BackupDB_to_CurrentDB(db_backup_file);
 
                 //db_backup.sdfからデータをコピー  //m_status 対応履歴状態
-                CopyData_status_from_BackupDB_to_CurrentDB(db_backup_file);
+                copy_ok &= CopyData_status_from_BackupDB_to_CurrentDB(db_backup_file);
 
                 //db_backup.sdfからデータをコピー  //tyakushin_rireki  着信履歴情報
-                CopyData_tyakushinRireki_from_BackupDB_to_CurrentDB(db_backup_file);
+                copy_ok &= CopyData_tyakushinRireki_from_BackupDB_to_CurrentDB(db_backup_file);
 
                 //db_backup.sdfからデータをコピー  //mail_rireki メールトレイ　送受信履歴情報
-                CopyData_mailRireki_from_BackupDB_to_CurrentDB(db_backup_file);
+                copy_ok &= CopyData_mailRireki_from_BackupDB_to_CurrentDB(db_backup_file);
 
                 ///--設定系
                 //db_backup.sdfからデータをコピー  //setting
-                CopyData_setting_from_BackupDB_to_CurrentDB(db_backup_file);
+                copy_ok &= CopyData_setting_from_BackupDB_to_CurrentDB(db_backup_file);
 
                 //db_backup.sdfからデータをコピー  //M_SOUSHIN_BUNSHO  メール　送信文章テンプレート
-                CopyData_setting_message_from_BackupDB_to_CurrentDB(db_backup_file);
+                copy_ok &= CopyData_setting_message_from_BackupDB_to_CurrentDB(db_backup_file);
 
                 //db_backup.sdfからデータをコピー  //m_gaisen
-                CopyData_gaisen_from_BackupDB_to_CurrentDB(db_backup_file);
+                copy_ok &= CopyData_gaisen_from_BackupDB_to_CurrentDB(db_backup_file);
 
 
                 // The toast template table is imported only from the FAX service or from port
@@ -1953,11 +1961,11 @@ byou
                 if ((Properties.Settings.Default.svr_copy_sc_port == "55315") || ((Properties.Settings.Default.svr_copy_sc_port == "54215") && (dbver >= 3)))
                 {
                     //db_backup.sdfからデータをコピー  //M_SOUSHIN_BUNSHO_TOAST  Toast 通知　送信文章テンプレート
-                    CopyData_setting_message_toast_from_BackupDB_to_CurrentDB(db_backup_file);
+                    copy_ok &= CopyData_setting_message_toast_from_BackupDB_to_CurrentDB(db_backup_file);
                 }
 
                 // 設定ファイルに読み込み（一部）
-                if (!read_setting_from_DB())
+                if (!copy_ok || !read_setting_from_DB())
                 {
                     Logs_MessageBox.Show("CTIサーバーからのデータコピー処理に失敗しました。", "エラー", MessageBoxButtons.OK, MessageBoxIcon.Warning);
                     // カーソルを待機からもとに戻す

@@ -202,7 +202,7 @@ namespace Hikari_Denwa_CTI
             {
 
                 //'件名
-                if (string.IsNullOrEmpty(Txt_Kenmei.Text))
+                if (string.IsNullOrWhiteSpace(Txt_Kenmei.Text))
                 {
                     Logs_MessageBox.Show("件名が未入力です。", "入力エラー", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Exclamation);
                     Txt_Kenmei.Focus();

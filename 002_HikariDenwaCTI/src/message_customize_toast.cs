@@ -243,7 +243,7 @@ namespace Hikari_Denwa_CTI
                 }
 
                 //必須項目が空でないかチェック
-                if (string.IsNullOrEmpty(Txt_Kenmei.Text))
+                if (string.IsNullOrWhiteSpace(Txt_Kenmei.Text))
                 {
                     Logs_MessageBox.Show("タイトル名が未入力です。", "入力エラー", MessageBoxButtons.OK, MessageBoxIcon.Warning);
                     Txt_Kenmei.Focus();

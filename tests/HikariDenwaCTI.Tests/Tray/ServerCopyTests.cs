@@ -226,7 +226,15 @@ namespace HikariDenwaCTI.Tests.Tray
                 Call(f, "btn_ok_Click", null, EventArgs.Empty);
             });
             using (var m = Tray())
+            {
+                m.textBoxPortNo.Text = (string)S["listen_port"];
                 Call(m, "toolStripMenuItem9_Click", null, EventArgs.Empty);
+                // 止めたメール受信・WCF のタイマーと CTIサーバー中継は動き出す
+                Assert.True(Field<System.Timers.Timer>(m, "timer_mail").Enabled && Field<System.Timers.Timer>(m, "timer_wcf").Enabled);
+                Assert.False(Field<bool>(m, "thread_mail_abort") || Field<bool>(m, "thread_wcf_abort") || m.butStart.Enabled);
+                Assert.True(StartTests.Pump(() => { try { new TcpClient("127.0.0.1", int.Parse((string)S["listen_port"])).Close(); return true; } catch { return false; } }));
+                m.StopSock();
+            }
 
             Assert.Equal(new[] { "CTIサーバーのIPアドレスを入力してください。", "指定したCTIサーバーの全てのデータをローカルへコピーします。\r\nよろしいですか？",
                                  "CTIサーバーへ接続できなかったため、サーバー間データコピー処理は失敗しました。" }, msgs);
@@ -277,6 +285,7 @@ namespace HikariDenwaCTI.Tests.Tray
         }
 
         // ---- ファイル一覧の比較: 新しいファイルと変わったファイルは取得、同じものはそのまま、サーバーに無いものは削除 ----
+        // (DBバージョン 3.0 未満のサーバー: 一覧にメールフォルダが無いので、ローカルのメールも消さない)
         [Fact]
         public void File_list_comparison_fetches_new_and_changed_keeps_same_and_removes_missing()
         {
@@ -284,9 +293,15 @@ namespace HikariDenwaCTI.Tests.Tray
             Directory.CreateDirectory(sd);
             Directory.CreateDirectory(Docs + "/picture");
             var t = new DateTime(2024, 1, 2, 3, 4, 5);
-            foreach (var x in new[] { Tuple.Create("new.jpg", "サーバー新規"), Tuple.Create("changed.jpg", "サーバー版"), Tuple.Create("same.jpg", "SRV1") })
+            Directory.CreateDirectory(sd + "sub");
+            Directory.CreateDirectory(srv + "/Hikari Denwa CTI/db_backup");
+            File.Copy(Bin + "hd_cti.sdf", srv + "/Hikari Denwa CTI/db_backup/hd_cti.sdf");   // 取り込むサーバーの DB
+            Directory.CreateDirectory(Docs + "/mail/INBOX");
+            foreach (var x in new[] { Tuple.Create("new.jpg", "サーバー新規"), Tuple.Create("changed.jpg", "サーバー版"), Tuple.Create("same.jpg", "SRV1"),
+                                      Tuple.Create("same[1].jpg", "SRV2"), Tuple.Create("gone.jpg.bak", "控え"), Tuple.Create("sub/new2.jpg", "サブフォルダ") })
             { File.WriteAllText(sd + x.Item1, x.Item2); File.SetLastWriteTime(sd + x.Item1, t); }
-            foreach (var x in new[] { Tuple.Create("changed.jpg", "ローカルの古い版"), Tuple.Create("same.jpg", "LOC1"), Tuple.Create("gone.jpg", "古い") })
+            foreach (var x in new[] { Tuple.Create("changed.jpg", "ローカルの古い版"), Tuple.Create("same.jpg", "LOC1"), Tuple.Create("same[1].jpg", "LOC2"),
+                                      Tuple.Create("gone.jpg", "古い"), Tuple.Create("../mail/INBOX/m1.eml", "メール") })
             { File.WriteAllText(Docs + "/picture/" + x.Item1, x.Item2); File.SetLastWriteTime(Docs + "/picture/" + x.Item1, t); }
 
             var sc = SmartConnect(srv);
@@ -296,7 +311,7 @@ namespace HikariDenwaCTI.Tests.Tray
                 try
                 {
                     var h = f.Handle;
-                    var list = WCF_Connect.get_File_Ichiran(srv + "/Hikari Denwa CTI", "[CHK_CTI_FOLDER_ALL]");
+                    var list = WCF_Connect.get_File_Ichiran(srv + "/Hikari Denwa CTI", "[CHK_CTI_FOLDER]");
                     cli.fps = new PopSocket { receive_jsondata = JsonConvert.SerializeObject(list.DataSet) };
                     // 一覧を受け取ったときと同じくバックグラウンドで動かし、終わるまでメッセージを回す
                     var bw = Field<System.ComponentModel.BackgroundWorker>(f, "backgroundWorker1");
@@ -307,8 +322,9 @@ namespace HikariDenwaCTI.Tests.Tray
 
                 Assert.Equal("", string.Join("\n", msgs));
                 Assert.True(f.endStatus);
-                Assert.Equal(new[] { "changed.jpg", "new.jpg", "same.jpg" }, Directory.GetFiles(Docs + "/picture").Select(Path.GetFileName).OrderBy(x => x));
-                Assert.Equal(new[] { "サーバー新規", "サーバー版", "LOC1" }, new[] { "new.jpg", "changed.jpg", "same.jpg" }.Select(x => File.ReadAllText(Docs + "/picture/" + x)));
+                Assert.Equal(new[] { "changed.jpg", "gone.jpg.bak", "new.jpg", "same.jpg", "same[1].jpg" }, Directory.GetFiles(Docs + "/picture").Select(Path.GetFileName).OrderBy(x => x, StringComparer.Ordinal));
+                Assert.Equal(new[] { "サーバー新規", "サーバー版", "LOC1", "LOC2", "サブフォルダ", "メール" },
+                             new[] { "new.jpg", "changed.jpg", "same.jpg", "same[1].jpg", "sub/new2.jpg", "../mail/INBOX/m1.eml" }.Select(x => File.ReadAllText(Docs + "/picture/" + x)));
                 Assert.Equal(t, File.GetLastWriteTime(Docs + "/picture/new.jpg"));
             }
         }

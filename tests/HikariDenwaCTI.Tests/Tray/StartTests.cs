@@ -83,7 +83,7 @@ namespace HikariDenwaCTI.Tests.Tray
         static int FreePort() { var l = new TcpListener(IPAddress.Loopback, 0); l.Start(); int p = ((IPEndPoint)l.LocalEndpoint).Port; l.Stop(); return p; }
 
         // 条件が満たされるまでメッセージを回す (Main のスレッドで動く処理を待つ)
-        static bool Pump(Func<bool> cond, int ms = 10000)
+        internal static bool Pump(Func<bool> cond, int ms = 10000)
         {
             for (var sw = Stopwatch.StartNew(); sw.ElapsedMilliseconds < ms; Thread.Sleep(20)) { Application.DoEvents(); if (cond()) return true; }
             return false;
@@ -164,7 +164,7 @@ namespace HikariDenwaCTI.Tests.Tray
         public void Load_counts_trial_down_writes_address_and_port_starts_relay_and_sip_child_and_quit_stops_them()
         {
             int sip = FreePort();
-            Set("cmb_dijest_ninsyou", "行う", "sip_svr_addr", "127.0.0.1", "user_id", "u1", "passwd", "pw", "inner_number", "201", "port", sip.ToString());
+            Set("cmb_dijest_ninsyou", "行う", "sip_svr_addr", "127.0.0.1", "user_id", "u1", "passwd", "p w", "inner_number", "201", "port", sip.ToString());
             Main m = Start();
             Assert.Contains("（残り4回　起動できます。）", msgs.Single());   // 更新確認 (サーバーに届かない) は何も言わない
             Assert.Equal("4", S["NK"]);
@@ -172,7 +172,7 @@ namespace HikariDenwaCTI.Tests.Tray
             Assert.Equal(new object[] { Dns.GetHostName(), S["ip_addr"], S["listen_port"] }, r.ItemArray);
             Assert.False(m.butStart.Enabled);
             Assert.True(Pump(() => PjsuaLog().Contains("started on 0.0.0.0:" + sip)));
-            Assert.Contains("--id=sip:201@127.0.0.1 --registrar=sip:127.0.0.1 --realm=* --username=u1 --local-port=" + sip, PjsuaLog());
+            Assert.Contains("--id=sip:201@127.0.0.1 --registrar=sip:127.0.0.1 --realm=* --username=u1 --local-port=" + sip, PjsuaLog());   // 空白を含むパスワードも 1 つの引数
             Process p = Field<Process>(m, "p");
 
             Click(m, "終了ToolStripMenuItem_Click");
@@ -212,6 +212,24 @@ namespace HikariDenwaCTI.Tests.Tray
                 Assert.True((bool)Call(m, "db_upgrade"));   // 3.4 は何もしない
             }
             Assert.Equal(1, notices);
+        }
+
+        [Fact]
+        public void Db_upgrade_from_1_6_0_creates_mail_rireki_before_the_steps_that_change_it()
+        {
+            // 1.6.0 の DB: アップグレードが変える表と列だけ (空のファイルは空の DB)
+            File.WriteAllBytes(db, new byte[0]);
+            Exec("CREATE TABLE M_DB_VER (ID nvarchar(2), VERSION nvarchar(10)); INSERT INTO M_DB_VER VALUES ('01', '1.6.0'); " +
+                 "CREATE TABLE setting (id nvarchar(2)); INSERT INTO setting VALUES ('01'); CREATE TABLE m_kokyaku (id numeric(10,0)); " +
+                 "CREATE TABLE taiou_rireki (id numeric(10,0), taiou_bi nvarchar(100), kenmei nvarchar(100)); CREATE TABLE tyakushin_rireki (taiou_bi nvarchar(100))");
+            using (var m = NewMain())
+            {
+                When<Main_Upgrade_DB_UpdateForm>(f => f.Close());
+                Assert.True((bool)Call(m, "db_upgrade"));
+            }
+            Assert.Empty(msgs);
+            Assert.Equal("3.4", Sql("SELECT VERSION FROM M_DB_VER").Rows[0][0]);
+            Assert.True(Sql("SELECT * FROM mail_rireki").Columns.Contains("mail_box"));
         }
 
         [Fact]
@@ -278,6 +296,18 @@ namespace HikariDenwaCTI.Tests.Tray
                 Assert.True(Pump(() => list.Items.Count == 1));
                 Assert.Equal("1", S["client_count"]);
                 Assert.Equal("{\"データ\":[{\"VERSION\":\"3.4\"}]}\r\n", ask(a, "[SQL_QUERY]SELECT VERSION FROM M_DB_VER WHERE ID = '01'"));   // 1 台だけでも返信する
+
+                // 選んだクライアントへの送信: 最初の 1 台に送れなくても残りには送る
+                TcpClient c = null, d = null;
+                Assert.True(Pump(() => { try { c = c ?? new TcpClient("127.0.0.1", port); d = d ?? new TcpClient("127.0.0.1", port); } catch { } return list.Items.Count == 3; }));
+                for (int i = 0; i < 3; i++) list.SetSelected(i, true);
+                Field<Socket>(Field<List<ClientHandler>>(m, "lstClientHandler")[0], "sock").Close();
+                m.textBoxWrite.Text = "お知らせ";
+                Call(m, "onclick_soushin");
+                Assert.Equal("お知らせ", rest(c));
+                Assert.Equal("お知らせ", rest(d));
+                c.Close();
+                d.Close();
                 a.Close();
                 m.Close();
             }
@@ -312,7 +342,11 @@ namespace HikariDenwaCTI.Tests.Tray
         public void Mail_poller_saves_mail_from_customer_address_to_history_and_eml_and_skips_others()
         {
             Exec("INSERT INTO m_kokyaku (id, corp_name, email) VALUES (7, 'メール商事', 'kokyaku@example.jp')");
-            string[] mails = { "kokyaku@example.jp", "other@example.jp" };
+            foreach (string f in Directory.GetFiles(Docs + "mail/INBOX")) File.Delete(f);
+            // 3: 宛先がグループ (BCC のメール)、4: Message-ID にスラッシュ、5: Message-ID が無い
+            string[] mails = { "kokyaku@example.jp", "other@example.jp", "kokyaku@example.jp", "kokyaku@example.jp", "kokyaku@example.jp" };
+            string[] to = { "<tray@example.jp>", "<tray@example.jp>", "undisclosed-recipients:;", "<tray@example.jp>", "<tray@example.jp>" };
+            string[] ids = { "Message-ID: <m1@example.jp>\r\n", "Message-ID: <m2@example.jp>\r\n", "Message-ID: <m3@example.jp>\r\n", "Message-ID: <m4/x@example.jp>\r\n", "" };
             var server = new TcpListener(IPAddress.Loopback, 0);
             server.Start();
             new Thread(() =>   // 小さな POP3 サーバー
@@ -326,10 +360,11 @@ namespace HikariDenwaCTI.Tests.Tray
                         string[] cmd = line.Split(' ');
                         switch (cmd[0].ToUpper())
                         {
-                            case "STAT": w.WriteLine("+OK 2 400"); break;
+                            case "STAT": w.WriteLine("+OK 5 1000"); break;
                             case "RETR":
-                                w.WriteLine("+OK"); w.WriteLine("From: <" + mails[int.Parse(cmd[1]) - 1] + ">\r\nTo: <tray@example.jp>\r\nSubject: mitsumori\r\n" +
-                                    "Message-ID: <m" + cmd[1] + "@example.jp>\r\nDate: Mon, 05 Jan 2026 10:0" + cmd[1] + ":00 +0900\r\n\r\nbody\r\n."); break;
+                                int n = int.Parse(cmd[1]) - 1;
+                                w.WriteLine("+OK"); w.WriteLine("From: <" + mails[n] + ">\r\nTo: " + to[n] + "\r\nSubject: mitsumori\r\n" +
+                                    ids[n] + "Date: Mon, 05 Jan 2026 10:0" + cmd[1] + ":00 +0900\r\n\r\nbody\r\n."); break;
                             case "QUIT": w.WriteLine("+OK"); return;
                             case "CAPA": w.WriteLine("+OK\r\nUSER\r\n."); break;
                             default: w.WriteLine(cmd[0] == "USER" || cmd[0] == "PASS" ? "+OK" : "-ERR"); break;
@@ -346,10 +381,12 @@ namespace HikariDenwaCTI.Tests.Tray
             }
             server.Stop();
             Assert.Empty(msgs);
-            DataRow r0 = Sql("SELECT id, uid, mail_box, SX_MailAddr, kenmei FROM mail_rireki").Rows.Cast<DataRow>().Single();
-            Assert.Equal(new object[] { "7", "m1@example.jp", "INBOX", "kokyaku@example.jp", "mitsumori" }, r0.ItemArray.Select(x => x.ToString()).ToArray());
+            var rows = Sql("SELECT id, uid, mail_box, SX_MailAddr, kenmei FROM mail_rireki ORDER BY mail_bi").Rows.Cast<DataRow>().ToArray();
+            Assert.Equal(new object[] { "7", "m1@example.jp", "INBOX", "kokyaku@example.jp", "mitsumori" }, rows[0].ItemArray.Select(x => x.ToString()).ToArray());
+            Assert.Equal(new[] { "m1@example.jp", "m3@example.jp", "m4/x@example.jp", "" }, rows.Select(x => x["uid"].ToString()));
             Assert.Contains("body", File.ReadAllText(Docs + "mail/INBOX/m1@example.jp.eml"));
-            Assert.False(File.Exists(Docs + "mail/INBOX/m2@example.jp.eml"));
+            // 顧客以外のメールと、ファイル名にできない・無い Message-ID のメールはファイルにしない
+            Assert.Equal(new[] { "m1@example.jp.eml", "m3@example.jp.eml" }, Directory.GetFiles(Docs + "mail/INBOX").Select(Path.GetFileName).OrderBy(x => x));
         }
 
         // ---- 8. WCF: 5 秒ごとに SetItem、スマートコネクトの GetItem が返す ----
