@@ -26,9 +26,10 @@ namespace Hikari_Denwa_CTI_ServiceUpdate
                         // サービス起動中でインストールオフの場合サービス停止
                         if (service_controller.Status == System.ServiceProcess.ServiceControllerStatus.Running && args[1].ToUpper() == "OFF")
                         {
-                            // Stop and Start only send the request and do not wait for the new
-                            // state.
+                            // Stop waits until the service has stopped, so that the caller can
+                            // uninstall it next. Start only sends the request.
                             service_controller.Stop();
+                            service_controller.WaitForStatus(System.ServiceProcess.ServiceControllerStatus.Stopped);
                         }
                         // サービス停止中でインストールオンの場合サービス起動
                         else if (service_controller.Status == System.ServiceProcess.ServiceControllerStatus.Stopped && args[1].ToUpper() == "ON")
