@@ -81,7 +81,9 @@ namespace Hikari_Denwa_CTI_Popup
 
                     // Only the "<tel:NUMBER;phone-context..." form yields a receiver number. For
                     // example, "<tel:0312345678;phone-context=x>" gives "0312345678". IndexOf must
-                    // be above 0, so the marker cannot open the string.
+                    // be above 0, so the marker cannot open the string. Any other form leaves it
+                    // empty, as with one or two arguments.
+                    Properties.Settings.Default.Receiver_ID = "";
                     if (args[2].StartsWith("<tel:") && args[2].IndexOf(";phone-context") > 0)
                     {
                         Properties.Settings.Default.Receiver_ID = args[2].Remove(args[2].IndexOf(";phone-context")).Replace("<tel:", "");

@@ -498,8 +498,8 @@ namespace HikariDenwaCTI.Tests
             Assert.Equal("|<sip:anonymous@ntt.example>||", args());
             Main(TEL, "<sip:0312345678@ntt.example>", "0501234567", "<sip:0501234567@ntt.example>");
             Assert.Equal("0312345678|<sip:0312345678@ntt.example>|0501234567|<sip:0501234567@ntt.example>", args());
-            Main("0399999999", "<sip:0399999999@ntt.example>", "<sip:0509999999@ntt.example>");   // tel: 形式でなければ自局番号は前のまま
-            Assert.Equal("0399999999|<sip:0399999999@ntt.example>|0501234567|<sip:0509999999@ntt.example>", args());
+            Main("0399999999", "<sip:0399999999@ntt.example>", "<sip:0509999999@ntt.example>");   // tel: 形式でなければ自局番号は空 (前の着信のものを残さない)
+            Assert.Equal("0399999999|<sip:0399999999@ntt.example>||<sip:0509999999@ntt.example>", args());
         }
 
         [Fact]
