@@ -291,8 +291,9 @@ namespace Hikari_Denwa_CTI_Popup {
 				}
 				Dlg.Dispose();
 				string ext = Path.GetExtension( Dlg.FileName );
-				// The extension is compared in upper case, so ".png" and ".PNG" both match. Only
-				// the five extensions offered by the filter have a case.
+				// The extension is compared in upper case, so ".png" and ".PNG" both match. The
+				// five extensions offered by the filter have a case, with ".jpg" and ".tif" as
+				// their short forms.
 				switch ( ext.ToUpper() ) {
 					case ".BMP":
 						this.pic_temp_1.Image.Save( Dlg.FileName, ImageFormat.Bmp );
@@ -300,12 +301,14 @@ namespace Hikari_Denwa_CTI_Popup {
 					case ".GIF":
 						this.pic_temp_1.Image.Save( Dlg.FileName, ImageFormat.Gif );
 						break;
+					case ".JPG":
 					case ".JPEG":
 						this.pic_temp_1.Image.Save( Dlg.FileName, ImageFormat.Jpeg );
 						break;
 					case ".PNG":
 						this.pic_temp_1.Image.Save( Dlg.FileName, ImageFormat.Png );
 						break;
+					case ".TIF":
 					case ".TIFF":
 						this.pic_temp_1.Image.Save( Dlg.FileName, ImageFormat.Tiff );
 						break;
@@ -400,12 +403,14 @@ namespace Hikari_Denwa_CTI_Popup {
 					case ".GIF":
 						this.pic_temp_2.Image.Save( Dlg.FileName, ImageFormat.Gif );
 						break;
+					case ".JPG":
 					case ".JPEG":
 						this.pic_temp_2.Image.Save( Dlg.FileName, ImageFormat.Jpeg );
 						break;
 					case ".PNG":
 						this.pic_temp_2.Image.Save( Dlg.FileName, ImageFormat.Png );
 						break;
+					case ".TIF":
 					case ".TIFF":
 						this.pic_temp_2.Image.Save( Dlg.FileName, ImageFormat.Tiff );
 						break;
@@ -500,12 +505,14 @@ namespace Hikari_Denwa_CTI_Popup {
 					case ".GIF":
 						this.pic_temp_3.Image.Save( Dlg.FileName, ImageFormat.Gif );
 						break;
+					case ".JPG":
 					case ".JPEG":
 						this.pic_temp_3.Image.Save( Dlg.FileName, ImageFormat.Jpeg );
 						break;
 					case ".PNG":
 						this.pic_temp_3.Image.Save( Dlg.FileName, ImageFormat.Png );
 						break;
+					case ".TIF":
 					case ".TIFF":
 						this.pic_temp_3.Image.Save( Dlg.FileName, ImageFormat.Tiff );
 						break;

@@ -40,7 +40,7 @@ namespace HikariDenwaCTI.Tests
         string db;
         readonly List<string> msgs = new List<string>();
         readonly Timer timer = new Timer { Interval = 50 };
-        Action<Form> onForm = f => f.Close();   // PopMini / BlackForm / pict_form / temp_form が開いたとき
+        Action<Form> onForm = f => f.Close();   // PopMini / BlackForm / pict_form / temp_form / ファイル選択画面が開いたとき
 
         public PopupTests()
         {
@@ -76,7 +76,7 @@ namespace HikariDenwaCTI.Tests
                         msgs.Add((string)f.GetType().GetField("msgbox_text", NP).GetValue(f));
                         f.DialogResult = DialogResult.OK;
                     }
-                    else if (f is PopMini || f is BlackForm || f is pict_form || f is temp_form)
+                    else if (f is PopMini || f is BlackForm || f is pict_form || f is temp_form || f.GetType().Name == "DialogForm")
                     {
                         f.Tag = "";
                         f.BeginInvoke((Action)(() => onForm(f)));
@@ -144,6 +144,19 @@ namespace HikariDenwaCTI.Tests
             f.Show();
             Until(() => false, 300);
             return f;
+        }
+
+        // Mono のファイル選択画面 (CommonDialog.DialogForm): 利用者と同じくファイル名を書いて「開く」「保存」を押す
+        static void Choose(Form d, string path)
+        {
+            object dlg = d.GetType().GetField("owner", NP).GetValue(d);
+            // 一覧の画像の縮小版は別スレッドが画面のスレッドへ Invoke して作る。閉じるときの停止と行き違うと Mono が固まるので、先に止めて待つ
+            object view = typeof(FileDialog).GetField("mwfFileView", NP).GetValue(dlg);
+            object thumbs = view.GetType().GetField("thumbCreator", NP).GetValue(view);
+            if (thumbs != null) thumbs.GetType().GetField("stopped", NP).SetValue(thumbs, true);
+            Until(() => false, 200);
+            ((ComboBox)typeof(FileDialog).GetField("fileNameComboBox", NP).GetValue(dlg)).Text = path;
+            ((Button)typeof(FileDialog).GetField("openSaveButton", NP).GetValue(dlg)).PerformClick();
         }
 
         static void Main(params string[] args)
@@ -451,6 +464,23 @@ namespace HikariDenwaCTI.Tests
             Click(f, "btn_input_Click");
             Assert.False(File.Exists(Docs + "picture/9001.png"));
             Assert.DoesNotContain(msgs, s => !s.EndsWith("？") && !s.EndsWith("しました。"));
+        }
+
+        [Fact]
+        public void Job13_ImageDownloadedUnderJpgAndTifNames()
+        {
+            string png = xdg + "/face.png";
+            new Bitmap(4, 4).Save(png, ImageFormat.Png);
+            PopMain f = Open();
+            onForm = d => Choose(d, png);
+            Click(f, "btn_temp_insert_1_Click");
+            foreach (string name in new[] { "/a.jpg", "/a.tif", "/a.png" })
+            {
+                onForm = d => Choose(d, xdg + name);
+                Click(f, "btn_temp_download_1_Click");
+                Assert.True(File.Exists(xdg + name), name);
+            }
+            Assert.Equal(3, msgs.Count(s => s == "画像をダウンロードしました。"));
         }
 
         [Fact]
