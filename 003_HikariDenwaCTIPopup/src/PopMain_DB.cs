@@ -57,11 +57,11 @@ namespace Hikari_Denwa_CTI_Popup
                 for (int i = 0; i < VoiceInfo.Count; i++)
                 {
                     // The match is on the exact Name attribute of the Japanese Haruka voice. The
-                    // token found is kept only in a local variable and is not assigned to Tts
-                    // here.
+                    // token found becomes the voice of Tts.
                     if (VoiceInfo.Item(i).GetAttribute("Name") == "Microsoft Server Speech Text to Speech Voice (ja-JP, Haruka)")
                     {
                         SpeechLib.ISpeechObjectToken NewVoice = VoiceInfo.Item(i);
+                        Tts.Voice = NewVoice;
                         break;
                     }
                 }

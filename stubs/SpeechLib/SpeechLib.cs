@@ -1,5 +1,5 @@
 // SAPI (Microsoft Speech API) の音声合成 COM の相互運用アセンブリ Interop.SpeechLib の代わり。
-// ポップアップが呼ぶメンバー (SpVoice.GetVoices / Speak / Pause、ISpeechObjectTokens、ISpeechObjectToken、
+// ポップアップが呼ぶメンバー (SpVoice.GetVoices / Voice / Speak / Pause、ISpeechObjectTokens、ISpeechObjectToken、
 // SpeechVoiceSpeakFlags) だけを持ち、読み上げは Debian の espeak-ng に渡す。
 using System;
 using System.Collections.Generic;
@@ -63,6 +63,9 @@ namespace SpeechLib
 
         Process speaking;
 
+        /// <summary>読み上げる声 (GetVoices の一つ。null なら既定の声)</summary>
+        public ISpeechObjectToken Voice { get; set; }
+
         /// <summary>espeak-ng の声の一覧 (属性 Name, Language)</summary>
         public ISpeechObjectTokens GetVoices(string RequiredAttributes = "", string OptionalAttributes = "")
         {
@@ -101,7 +104,7 @@ namespace SpeechLib
             }
             if (string.IsNullOrEmpty(Text)) return 0;
 
-            ProcessStartInfo si = new ProcessStartInfo("espeak-ng", "-v " + VOICE);
+            ProcessStartInfo si = new ProcessStartInfo("espeak-ng", "-v " + (Voice != null ? Voice.GetAttribute("Language") : VOICE));
             si.UseShellExecute = false;
             si.RedirectStandardInput = true;
             speaking = Process.Start(si);
