@@ -382,20 +382,22 @@ namespace Hikari_Denwa_CTI_Popup {
 				if (!string.IsNullOrEmpty(this.txt_pdf_file_name_1.Text)) {
 					if (File.Exists(path + Path.GetFileName(this.txt_pdf_file_name_1.Text))) {
 						// GeneratePageThumb is given bare file names, so the current directory is
-						// switched to tempdir first and put back after. If the copy or the
-						// thumbnail throws, the restore below is skipped and the process keeps
-						// tempdir as its current directory. SetCurrentDirectory also throws when
-						// tempdir does not exist, which ends in the catch and returns false.
+						// switched to tempdir first and put back after, also when the copy or the
+						// thumbnail throws. SetCurrentDirectory also throws when tempdir does not
+						// exist, which ends in the catch and returns false.
 						curdir = Directory.GetCurrentDirectory();
 						tempdir = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData) + "\\EVNENIA.JP\\ひかり電話ＣＴＩ\\";
 						Directory.SetCurrentDirectory(tempdir);
-						// Each slot copies its PDF to a fixed name that is overwritten every time,
-						// so the three previews never share a file. Only page 1 of the copy is
-						// rendered to the matching jpg.
-						File.Copy(path + Path.GetFileName(this.txt_pdf_file_name_1.Text), tempdir + "pdf_master_1.pdf", true);
-						GhostscriptSharp.GhostscriptWrapper.GeneratePageThumb("pdf_master_1.pdf", "pdf_master_1.jpg", 1, 100, 100, 0, 0);
-						this.pic_pdf_1.ImageLocation = tempdir + "pdf_master_1.jpg";
-						Directory.SetCurrentDirectory(curdir);
+						try {
+							// Each slot copies its PDF to a fixed name that is overwritten every time,
+							// so the three previews never share a file. Only page 1 of the copy is
+							// rendered to the matching jpg.
+							File.Copy(path + Path.GetFileName(this.txt_pdf_file_name_1.Text), tempdir + "pdf_master_1.pdf", true);
+							GhostscriptSharp.GhostscriptWrapper.GeneratePageThumb("pdf_master_1.pdf", "pdf_master_1.jpg", 1, 100, 100, 0, 0);
+							this.pic_pdf_1.ImageLocation = tempdir + "pdf_master_1.jpg";
+						} finally {
+							Directory.SetCurrentDirectory(curdir);
+						}
 						// This stored-folder path is what save_picture compares with the
 						// "<id>_1.pdf" name. When the two match, no copy is made.
 						this.pdf_path_1 = path + Path.GetFileName(this.txt_pdf_file_name_1.Text);
@@ -412,10 +414,13 @@ namespace Hikari_Denwa_CTI_Popup {
 						curdir = Directory.GetCurrentDirectory();
 						tempdir = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData) + "\\EVNENIA.JP\\ひかり電話ＣＴＩ\\";
 						Directory.SetCurrentDirectory(tempdir);
-						File.Copy(path + Path.GetFileName(this.txt_pdf_file_name_2.Text), tempdir + "pdf_master_2.pdf", true);
-						GhostscriptSharp.GhostscriptWrapper.GeneratePageThumb("pdf_master_2.pdf", "pdf_master_2.jpg", 1, 100, 100, 0, 0);
-						this.pic_pdf_2.ImageLocation = tempdir + "pdf_master_2.jpg";
-						Directory.SetCurrentDirectory(curdir);
+						try {
+							File.Copy(path + Path.GetFileName(this.txt_pdf_file_name_2.Text), tempdir + "pdf_master_2.pdf", true);
+							GhostscriptSharp.GhostscriptWrapper.GeneratePageThumb("pdf_master_2.pdf", "pdf_master_2.jpg", 1, 100, 100, 0, 0);
+							this.pic_pdf_2.ImageLocation = tempdir + "pdf_master_2.jpg";
+						} finally {
+							Directory.SetCurrentDirectory(curdir);
+						}
 						this.pdf_path_2 = path + Path.GetFileName(this.txt_pdf_file_name_2.Text);
 					}
 				} else {
@@ -430,10 +435,13 @@ namespace Hikari_Denwa_CTI_Popup {
 						curdir = Directory.GetCurrentDirectory();
 						tempdir = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData) + "\\EVNENIA.JP\\ひかり電話ＣＴＩ\\";
 						Directory.SetCurrentDirectory(tempdir);
-						File.Copy(path + Path.GetFileName(this.txt_pdf_file_name_3.Text), tempdir + "pdf_master_3.pdf", true);
-						GhostscriptSharp.GhostscriptWrapper.GeneratePageThumb("pdf_master_3.pdf", "pdf_master_3.jpg", 1, 100, 100, 0, 0);
-						this.pic_pdf_3.ImageLocation = tempdir + "pdf_master_3.jpg";
-						Directory.SetCurrentDirectory(curdir);
+						try {
+							File.Copy(path + Path.GetFileName(this.txt_pdf_file_name_3.Text), tempdir + "pdf_master_3.pdf", true);
+							GhostscriptSharp.GhostscriptWrapper.GeneratePageThumb("pdf_master_3.pdf", "pdf_master_3.jpg", 1, 100, 100, 0, 0);
+							this.pic_pdf_3.ImageLocation = tempdir + "pdf_master_3.jpg";
+						} finally {
+							Directory.SetCurrentDirectory(curdir);
+						}
 						this.pdf_path_3 = path + Path.GetFileName(this.txt_pdf_file_name_3.Text);
 					}
 				} else {

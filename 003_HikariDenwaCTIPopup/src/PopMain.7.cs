@@ -152,21 +152,24 @@ namespace Hikari_Denwa_CTI_Popup
                 string temp_path = Environment.CurrentDirectory;
                 // GeneratePageThumb is given relative file names, so the working directory is
                 // switched to the application-data folder for the thumbnail step. It is set back
-                // afterwards.
+                // afterwards, also when the copy or the thumbnail step throws.
                 Environment.CurrentDirectory = a;
+                try
+                {
+                    // サムネイル作成
+                    System.IO.File.Copy(dig.FileName, "pdf_master_1.pdf", true);
+                    // Renders page 1 at 100 by 100 resolution into a JPEG next to the stored PDF. Its
+                    // name must match the path built in the next line.
+                    GhostscriptWrapper.GeneratePageThumb("pdf_master_1.pdf", "pdf_master_1.jpg", 1, 100, 100, 0, 0);
 
-                // サムネイル作成
-                System.IO.File.Copy(dig.FileName, "pdf_master_1.pdf", true);
-                // Renders page 1 at 100 by 100 resolution into a JPEG next to the stored PDF. Its
-                // name must match the path built in the next line.
-                GhostscriptWrapper.GeneratePageThumb("pdf_master_1.pdf", "pdf_master_1.jpg", 1, 100, 100, 0, 0);
-
-                // Derived from the stored path. For example, ...\pdf_master_1.pdf gives
-                // ...\pdf_master_1.jpg. When the extension is not ".pdf", the text is left
-                // unchanged.
-                pic_pdf_1.ImageLocation = c.Replace(".pdf", ".jpg");
-
-                Environment.CurrentDirectory = temp_path;
+                    // The JPEG written above, whatever the case or kind of the chosen file's
+                    // extension.
+                    pic_pdf_1.ImageLocation = a + "pdf_master_1.jpg";
+                }
+                finally
+                {
+                    Environment.CurrentDirectory = temp_path;
+                }
             }
             catch (Exception ex)
             {
@@ -320,18 +323,22 @@ namespace Hikari_Denwa_CTI_Popup
 
                 string temp_path = Environment.CurrentDirectory;
                 // The working directory is switched because the Ghostscript call below uses
-                // relative names.
+                // relative names. It is set back also when the copy or the thumbnail step throws.
                 Environment.CurrentDirectory = a;
+                try
+                {
+                    // サムネイル作成
+                    System.IO.File.Copy(dig.FileName, "pdf_master_2.pdf", true);
+                    // Page 1 at 100 by 100 resolution. The output name must match the path built in
+                    // the next line.
+                    GhostscriptWrapper.GeneratePageThumb("pdf_master_2.pdf", "pdf_master_2.jpg", 1, 100, 100, 0, 0);
 
-                // サムネイル作成
-                System.IO.File.Copy(dig.FileName, "pdf_master_2.pdf", true);
-                // Page 1 at 100 by 100 resolution. The output name must match the path built in
-                // the next line.
-                GhostscriptWrapper.GeneratePageThumb("pdf_master_2.pdf", "pdf_master_2.jpg", 1, 100, 100, 0, 0);
-
-                pic_pdf_2.ImageLocation = c.Replace(".pdf", ".jpg");
-
-                Environment.CurrentDirectory = temp_path;
+                    pic_pdf_2.ImageLocation = a + "pdf_master_2.jpg";
+                }
+                finally
+                {
+                    Environment.CurrentDirectory = temp_path;
+                }
             }
             catch (Exception ex)
             {
@@ -472,17 +479,22 @@ namespace Hikari_Denwa_CTI_Popup
                 pdf_path_3 = c;
 
                 string temp_path = Environment.CurrentDirectory;
-                // The working directory is switched for the relative names passed to Ghostscript.
+                // The working directory is switched for the relative names passed to Ghostscript,
+                // and set back also when the copy or the thumbnail step throws.
                 Environment.CurrentDirectory = a;
+                try
+                {
+                    // サムネイル作成
+                    System.IO.File.Copy(dig.FileName, "pdf_master_3.pdf", true);
+                    // Page 1 at 100 by 100 resolution, with a JPEG named to match the next line.
+                    GhostscriptWrapper.GeneratePageThumb("pdf_master_3.pdf", "pdf_master_3.jpg", 1, 100, 100, 0, 0);
 
-                // サムネイル作成
-                System.IO.File.Copy(dig.FileName, "pdf_master_3.pdf", true);
-                // Page 1 at 100 by 100 resolution, with a JPEG named to match the next line.
-                GhostscriptWrapper.GeneratePageThumb("pdf_master_3.pdf", "pdf_master_3.jpg", 1, 100, 100, 0, 0);
-
-                pic_pdf_3.ImageLocation = c.Replace(".pdf", ".jpg");
-
-                Environment.CurrentDirectory = temp_path;
+                    pic_pdf_3.ImageLocation = a + "pdf_master_3.jpg";
+                }
+                finally
+                {
+                    Environment.CurrentDirectory = temp_path;
+                }
             }
             catch (Exception ex)
             {
