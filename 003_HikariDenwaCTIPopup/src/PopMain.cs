@@ -216,9 +216,10 @@ namespace Hikari_Denwa_CTI_Popup
                             Tts.Pause();
                         }
                     }
-                    // A result of 1 is returned to the sender of WM_COPYDATA. base.WndProc still
-                    // runs for every message, including this one.
+                    // A result of 1 is returned to the sender of WM_COPYDATA. base.WndProc runs
+                    // for every other message; for this one its default result 0 would replace it.
                     m.Result = (IntPtr)1;
+                    return;
                 }
 
                 base.WndProc(ref m);
