@@ -188,6 +188,7 @@ namespace Hikari_Denwa_CTI_Popup
                 p.StartInfo.WindowStyle = ProcessWindowStyle.Maximized;
                 p.Start();
                 p.WaitForExit();
+                p.Dispose();
                 // Only the file name is kept in the text box, for example "tegaki_master_2.bmp".
                 // The display handler rebuilds the full path from it by checking the Documents
                 // folder first and then AppData.
@@ -307,6 +308,7 @@ namespace Hikari_Denwa_CTI_Popup
                 p.StartInfo.WindowStyle = ProcessWindowStyle.Maximized;
                 p.Start();
                 p.WaitForExit();
+                p.Dispose();
                 txt_tegaki_file_name_3.Text = System.IO.Path.GetFileName(tegakisyori_gazou_path);
                 tegaki_gazou_path_3 = tegakisyori_gazou_path;
                 //手書きメモ表示

@@ -548,6 +548,7 @@ namespace Hikari_Denwa_CTI_Popup {
 				// Blocks the UI thread until Paint exits, so this form does not respond or repaint
 				// in the meantime.
 				ps.WaitForExit();
+				ps.Dispose();
 				this.txt_tegaki_file_name_1.Text = Path.GetFileName( temp_path );
 				this.tegaki_gazou_path_1 = temp_path;
 				this.pic_tegaki_1.ImageLocation = temp_path;
