@@ -18,21 +18,21 @@ namespace Hikari_Denwa_CTI_ServiceUpdate
                 // Only these two service names are acted on; any other name does nothing.
                 if (args[0] == "SmartConnectService_FAX" || args[0] == "SmartConnectService")
                 {
-                    using (System.ServiceProcess.ServiceController service_controller = new System.ServiceProcess.ServiceController(args[0]))
+                    using (ServiceController service_controller = new ServiceController(args[0]))
                     {
                         // 現在の状態更新
                         service_controller.Refresh();
 
                         // サービス起動中でインストールオフの場合サービス停止
-                        if (service_controller.Status == System.ServiceProcess.ServiceControllerStatus.Running && args[1].ToUpper() == "OFF")
+                        if (service_controller.Status == ServiceControllerStatus.Running && args[1].ToUpper() == "OFF")
                         {
                             // Stop waits until the service has stopped, so that the caller can
                             // uninstall it next. Start only sends the request.
                             service_controller.Stop();
-                            service_controller.WaitForStatus(System.ServiceProcess.ServiceControllerStatus.Stopped);
+                            service_controller.WaitForStatus(ServiceControllerStatus.Stopped);
                         }
                         // サービス停止中でインストールオンの場合サービス起動
-                        else if (service_controller.Status == System.ServiceProcess.ServiceControllerStatus.Stopped && args[1].ToUpper() == "ON")
+                        else if (service_controller.Status == ServiceControllerStatus.Stopped && args[1].ToUpper() == "ON")
                         {
                             service_controller.Start();
                         }
