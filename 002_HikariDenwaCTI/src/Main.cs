@@ -136,7 +136,7 @@ namespace Hikari_Denwa_CTI
         TcpListener Listener = null;
         Thread threadServer = null;
         List<ClientHandler> lstClientHandler = new List<ClientHandler>();
-        Process p;
+        Process child_process;
         private System.ComponentModel.IContainer components = null;
 
         //スレッドタイマー関連
@@ -946,9 +946,9 @@ namespace Hikari_Denwa_CTI
                             (!string.IsNullOrEmpty(Properties.Settings.Default.passwd)) &&
                             (!string.IsNullOrEmpty(Properties.Settings.Default.port)))
                     {
-                        p = new Process();
-                        p.StartInfo.FileName = "pjsua-i386-Win32.exe";
-                        p.StartInfo.Arguments = "--id=sip:" + Properties.Settings.Default.inner_number +
+                        child_process = new Process();
+                        child_process.StartInfo.FileName = "pjsua-i386-Win32.exe";
+                        child_process.StartInfo.Arguments = "--id=sip:" + Properties.Settings.Default.inner_number +
                                 "@" + Properties.Settings.Default.sip_svr_addr +
                                 " --registrar=sip:" + Properties.Settings.Default.sip_svr_addr +
                                 " --realm=*" +
@@ -957,12 +957,12 @@ namespace Hikari_Denwa_CTI
                                 " --local-port=" + Properties.Settings.Default.port +
                                 " --log-file=\"" + sa_app_data + "\"" +
                                 " --log-level=6 --app-log-level=0 --no-tones";
-                        p.StartInfo.CreateNoWindow = true;
-                        p.StartInfo.UseShellExecute = false;
+                        child_process.StartInfo.CreateNoWindow = true;
+                        child_process.StartInfo.UseShellExecute = false;
                         // Standard input is redirected so close_child_process can send the quit
                         // command.
-                        p.StartInfo.RedirectStandardInput = true;
-                        p.Start();
+                        child_process.StartInfo.RedirectStandardInput = true;
+                        child_process.Start();
                     }
                     else
                     {
@@ -976,19 +976,19 @@ namespace Hikari_Denwa_CTI
                             (!string.IsNullOrEmpty(Properties.Settings.Default.inner_number)) &&
                             (!string.IsNullOrEmpty(Properties.Settings.Default.port)))
                     {
-                        p = new Process();
-                        p.StartInfo.FileName = "pjsua-i386-Win32.exe";
-                        p.StartInfo.Arguments = "--id=sip:" + Properties.Settings.Default.inner_number +
+                        child_process = new Process();
+                        child_process.StartInfo.FileName = "pjsua-i386-Win32.exe";
+                        child_process.StartInfo.Arguments = "--id=sip:" + Properties.Settings.Default.inner_number +
                                 "@" + Properties.Settings.Default.sip_svr_addr +
                                 " --registrar=sip:" + Properties.Settings.Default.sip_svr_addr +
                                 " --realm=* " +
                                 " --local-port=" + Properties.Settings.Default.port +
                                 " --log-file=\"" + sa_app_data + "\"" +
                                 " --log-level=6 --app-log-level=0 --no-tones";
-                        p.StartInfo.CreateNoWindow = true;
-                        p.StartInfo.UseShellExecute = false;
-                        p.StartInfo.RedirectStandardInput = true;
-                        p.Start();
+                        child_process.StartInfo.CreateNoWindow = true;
+                        child_process.StartInfo.UseShellExecute = false;
+                        child_process.StartInfo.RedirectStandardInput = true;
+                        child_process.Start();
                     }
                     else
                     {
@@ -1032,11 +1032,11 @@ namespace Hikari_Denwa_CTI
             //子プロセスの存在チェック
             try
             {
-                if (p == null)
+                if (child_process == null)
                 {
                     return true;
                 }
-                if (p.HasExited)
+                if (child_process.HasExited)
                 {
                     return true;
                 }
@@ -1051,9 +1051,9 @@ namespace Hikari_Denwa_CTI
                 }
 
                 // 窓の無い子プロセス（Mono では Responding が常に false）にも q を送る
-                if (p.Responding || p.MainWindowHandle == IntPtr.Zero)
+                if (child_process.Responding || child_process.MainWindowHandle == IntPtr.Zero)
                 {
-                    StreamWriter sout = p.StandardInput;
+                    StreamWriter sout = child_process.StandardInput;
                     // "q" followed by a newline is the quit command read from pjsua's console
                     // input.
                     sout.Write("q");
@@ -1061,12 +1061,12 @@ namespace Hikari_Denwa_CTI
                 }
                 else
                 {
-                    p.CloseMainWindow();
+                    child_process.CloseMainWindow();
                 }
-                p.WaitForExit(10000);
-                if (!p.HasExited)
+                child_process.WaitForExit(10000);
+                if (!child_process.HasExited)
                 {
-                    p.Kill();
+                    child_process.Kill();
                     Logs_MessageBox.Show("子プロセスが応答しなかったため、強制終了しました。", "エラー", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 }
                 return true;
@@ -1410,7 +1410,7 @@ namespace Hikari_Denwa_CTI
         }
 
 
-        private void toolStripMenuItem5_Click(object sender, EventArgs e)
+        private void ライセンス購入toolStripMenuItem5_Click(object sender, EventArgs e)
         {
             System.Diagnostics.Process.Start("http://www.vector.co.jp/soft/winnt/business/se504728.html");
         }
@@ -1596,7 +1596,7 @@ namespace Hikari_Denwa_CTI
         /// are stopped first so nothing writes to the database during the copy. After success the
         /// app restarts to load the data.
         /// </summary>
-        private void toolStripMenuItem9_Click(object sender, EventArgs e)
+        private void toolStripMenuItem5_Click(object sender, EventArgs e)
         {
             try
             {
@@ -1947,7 +1947,7 @@ namespace Hikari_Denwa_CTI
             this.toolStripMenuItem5.Name = "toolStripMenuItem5";
             this.toolStripMenuItem5.Size = new System.Drawing.Size(252, 22);
             this.toolStripMenuItem5.Text = "サーバー間データコピー";
-            this.toolStripMenuItem5.Click += new System.EventHandler(this.toolStripMenuItem9_Click);
+            this.toolStripMenuItem5.Click += new System.EventHandler(this.toolStripMenuItem5_Click);
             // 
             // toolStripSeparator2
             // 
@@ -1968,7 +1968,7 @@ namespace Hikari_Denwa_CTI
             this.ライセンス購入toolStripMenuItem5.Name = "ライセンス購入toolStripMenuItem5";
             this.ライセンス購入toolStripMenuItem5.Size = new System.Drawing.Size(252, 22);
             this.ライセンス購入toolStripMenuItem5.Text = "ライセンス購入";
-            this.ライセンス購入toolStripMenuItem5.Click += new System.EventHandler(this.toolStripMenuItem5_Click);
+            this.ライセンス購入toolStripMenuItem5.Click += new System.EventHandler(this.ライセンス購入toolStripMenuItem5_Click);
             // 
             // toolStripMenuItem1
             // 

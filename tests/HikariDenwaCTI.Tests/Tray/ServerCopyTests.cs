@@ -228,7 +228,7 @@ namespace HikariDenwaCTI.Tests.Tray
             using (var m = Tray())
             {
                 m.textBoxPortNo.Text = (string)S["listen_port"];
-                Call(m, "toolStripMenuItem9_Click", null, EventArgs.Empty);
+                Call(m, "toolStripMenuItem5_Click", null, EventArgs.Empty);
                 // 止めたメール受信・WCF のタイマーと CTIサーバー中継は動き出す
                 Assert.True(Field<System.Timers.Timer>(m, "timer_mail").Enabled && Field<System.Timers.Timer>(m, "timer_wcf").Enabled);
                 Assert.False(Field<bool>(m, "thread_mail_abort") || Field<bool>(m, "thread_wcf_abort") || m.butStart.Enabled);
@@ -248,7 +248,7 @@ namespace HikariDenwaCTI.Tests.Tray
         {
             Set("TM", "ON", "NK", "-1");
             using (var m = Tray())
-                Call(m, "toolStripMenuItem9_Click", null, EventArgs.Empty);
+                Call(m, "toolStripMenuItem5_Click", null, EventArgs.Empty);
             Assert.Equal(new[] { "体験版モードでの起動制限回数に達しましたので、\r\nこの機能はご利用頂けません。" }, msgs);
         }
 

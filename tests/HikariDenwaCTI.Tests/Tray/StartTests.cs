@@ -173,7 +173,7 @@ namespace HikariDenwaCTI.Tests.Tray
             Assert.False(m.butStart.Enabled);
             Assert.True(Pump(() => PjsuaLog().Contains("started on 0.0.0.0:" + sip)));
             Assert.Contains("--id=sip:201@127.0.0.1 --registrar=sip:127.0.0.1 --realm=* --username=u1 --local-port=" + sip, PjsuaLog());   // 空白を含むパスワードも 1 つの引数
-            Process p = Field<Process>(m, "p");
+            Process p = Field<Process>(m, "child_process");
 
             Click(m, "終了ToolStripMenuItem_Click");
             Assert.Contains("ひかり電話ＣＴＩを終了してもよろしいですか？", msgs);
@@ -190,7 +190,7 @@ namespace HikariDenwaCTI.Tests.Tray
             {
                 Assert.StartsWith("体験版モードでの起動制限回数に達しました。", msgs[0]);
                 Assert.Equal("-1", S["NK"]);
-                Assert.Null(Field<Process>(m, "p"));
+                Assert.Null(Field<Process>(m, "child_process"));
                 Assert.Contains("体験版モード終了", Field<NotifyIcon>(m, "notifyIcon1").BalloonTipText);
                 m.Close();
             }
