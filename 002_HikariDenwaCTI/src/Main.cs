@@ -52,12 +52,10 @@ namespace Hikari_Denwa_CTI
                 // WM_COPYDATA メッセージの場合
                 if (m.Msg == WM_COPYDATA)
                 {
-                    COPYDATASTRUCT cds = new COPYDATASTRUCT();
-
                     // lParam points to a COPYDATASTRUCT supplied by the sender. Its payload is
                     // copied out before the handler returns, because the pointer is only valid
                     // during the message.
-                    cds = (COPYDATASTRUCT)Marshal.PtrToStructure(m.LParam, typeof(COPYDATASTRUCT));
+                    COPYDATASTRUCT cds = (COPYDATASTRUCT)Marshal.PtrToStructure(m.LParam, typeof(COPYDATASTRUCT));
 
                     if (cds.cbData > 0)
                     {
@@ -358,27 +356,27 @@ namespace Hikari_Denwa_CTI
                             , MessageBoxButtons.OK, MessageBoxIcon.Information);
 
                         //①の処理と合わせて、ユーザーデータ格納フォルダも再作成
-                        string er_appdata = Environment.GetFolderPath(Environment.SpecialFolder.Personal);
+                        string user_document = Environment.GetFolderPath(Environment.SpecialFolder.Personal);
                         try
                         {
                             // Deleting the whole user folder removes pictures, mail and backups.
                             // The subfolders are recreated because mail saving and other code
                             // write into them without creating them.
-                            System.IO.Directory.Delete(er_appdata + "\\Hikari Denwa CTI", true);
-                            System.IO.Directory.CreateDirectory(er_appdata + "\\Hikari Denwa CTI");
-                            System.IO.Directory.CreateDirectory(er_appdata + "\\Hikari Denwa CTI\\picture");
-                            System.IO.Directory.CreateDirectory(er_appdata + "\\Hikari Denwa CTI\\tegaki");
-                            System.IO.Directory.CreateDirectory(er_appdata + "\\Hikari Denwa CTI\\gazoutemp");
-                            System.IO.Directory.CreateDirectory(er_appdata + "\\Hikari Denwa CTI\\mail");
-                            System.IO.Directory.CreateDirectory(er_appdata + "\\Hikari Denwa CTI\\mail\\INBOX");
-                            System.IO.Directory.CreateDirectory(er_appdata + "\\Hikari Denwa CTI\\mail\\INBOX.Sent");
-                            System.IO.Directory.CreateDirectory(er_appdata + "\\Hikari Denwa CTI\\mail\\INBOX.Sent Items");
-                            System.IO.Directory.CreateDirectory(er_appdata + "\\Hikari Denwa CTI\\mail\\INBOX_Sent");
-                            System.IO.Directory.CreateDirectory(er_appdata + "\\Hikari Denwa CTI\\mail\\INBOX_Sent Items");
-                            System.IO.Directory.CreateDirectory(er_appdata + "\\Hikari Denwa CTI\\mail\\Sent");
-                            System.IO.Directory.CreateDirectory(er_appdata + "\\Hikari Denwa CTI\\mail\\Sent Items");
-                            System.IO.Directory.CreateDirectory(er_appdata + "\\Hikari Denwa CTI\\db_backup");
-                            System.IO.Directory.CreateDirectory(er_appdata + "\\Hikari Denwa CTI\\pdf");
+                            System.IO.Directory.Delete(user_document + "\\Hikari Denwa CTI", true);
+                            System.IO.Directory.CreateDirectory(user_document + "\\Hikari Denwa CTI");
+                            System.IO.Directory.CreateDirectory(user_document + "\\Hikari Denwa CTI\\picture");
+                            System.IO.Directory.CreateDirectory(user_document + "\\Hikari Denwa CTI\\tegaki");
+                            System.IO.Directory.CreateDirectory(user_document + "\\Hikari Denwa CTI\\gazoutemp");
+                            System.IO.Directory.CreateDirectory(user_document + "\\Hikari Denwa CTI\\mail");
+                            System.IO.Directory.CreateDirectory(user_document + "\\Hikari Denwa CTI\\mail\\INBOX");
+                            System.IO.Directory.CreateDirectory(user_document + "\\Hikari Denwa CTI\\mail\\INBOX.Sent");
+                            System.IO.Directory.CreateDirectory(user_document + "\\Hikari Denwa CTI\\mail\\INBOX.Sent Items");
+                            System.IO.Directory.CreateDirectory(user_document + "\\Hikari Denwa CTI\\mail\\INBOX_Sent");
+                            System.IO.Directory.CreateDirectory(user_document + "\\Hikari Denwa CTI\\mail\\INBOX_Sent Items");
+                            System.IO.Directory.CreateDirectory(user_document + "\\Hikari Denwa CTI\\mail\\Sent");
+                            System.IO.Directory.CreateDirectory(user_document + "\\Hikari Denwa CTI\\mail\\Sent Items");
+                            System.IO.Directory.CreateDirectory(user_document + "\\Hikari Denwa CTI\\db_backup");
+                            System.IO.Directory.CreateDirectory(user_document + "\\Hikari Denwa CTI\\pdf");
                         }
                         catch
                         {
@@ -544,13 +542,13 @@ namespace Hikari_Denwa_CTI
                     {
                         sa_OS_bit    = "64";
                     }
-                    string sa_app_version = System.Windows.Forms.Application.ProductVersion.ToString();
+                    string sa_app_version = System.Windows.Forms.Application.ProductVersion;
                     string sa_license = Properties.Settings.Default.TM;
                     string sa_chk_flg = "";
                     // The update check sends MAC, OS version, bitness, app version and licence
                     // state as an encrypted query string. On any failure the query is left empty
                     // and the update check still runs.
-                    string hashed_str = Encrypt(
+                    string encrypted_str = Encrypt(
                         sa_mac_addr + "," + 
                         sa_OS_version + "," +
                         sa_OS_bit + "," +
@@ -560,7 +558,7 @@ namespace Hikari_Denwa_CTI
                         );
 
                     // The leading "?" starts the query string on the update URL.
-                    cr = "?" + hashed_str;
+                    cr = "?" + encrypted_str;
                 }
                 catch
                 {
@@ -753,7 +751,7 @@ namespace Hikari_Denwa_CTI
             //一応初期化
             bool find_lan = false;
             string host_name = "";
-            string lan_name = "";
+            string lan_addr = "";
             string gw_inf = "";
             string mac_addr = "";
 
@@ -774,9 +772,9 @@ namespace Hikari_Denwa_CTI
                         UnicastIPAddressInformationCollection uni_collection = adapterProperties.UnicastAddresses;
                         foreach (UnicastIPAddressInformation uni in uni_collection)
                         {
-                            lan_name = uni.Address.ToString();
+                            lan_addr = uni.Address.ToString();
                             //パケロスによる通信不良対策で169.254.*.*をIPv4から除外
-                            if (uni.Address.AddressFamily == AddressFamily.InterNetwork && !lan_name.StartsWith("169.254."))
+                            if (uni.Address.AddressFamily == AddressFamily.InterNetwork && !lan_addr.StartsWith("169.254."))
                             {
                                 find_lan = true;
                                 break;
@@ -802,7 +800,7 @@ namespace Hikari_Denwa_CTI
                 }
 
                 Properties.Settings.Default.pc_name = host_name;
-                Properties.Settings.Default.ip_addr = lan_name;
+                Properties.Settings.Default.ip_addr = lan_addr;
                 Properties.Settings.Default.gw_addr = gw_inf;
                 Properties.Settings.Default.mac_addr = mac_addr;
                 Properties.Settings.Default.Save();
@@ -828,11 +826,11 @@ namespace Hikari_Denwa_CTI
 
             try
             {
-                string sa_app_data = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData) +
+                string db_file = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData) +
                                 "\\EVNENIA.JP\\ひかり電話ＣＴＩ\\hd_cti.sdf";
-                if (File.Exists(sa_app_data))
+                if (File.Exists(db_file))
                 {
-                    File.Copy(".\\hd_cti.sdf", sa_app_data, true);
+                    File.Copy(".\\hd_cti.sdf", db_file, true);
                     status = true;
                 }
             }
@@ -849,19 +847,19 @@ namespace Hikari_Denwa_CTI
         /// Copies the backup over the live database. Both files must exist, and an empty path does
         /// nothing and returns false.
         /// </summary>
-        private bool InnerDB_Restore(string restore_pash)
+        private bool InnerDB_Restore(string restore_path)
         {
             bool status = false;
 
             try
             {
-                if (restore_pash != "")
+                if (restore_path != "")
                 {
-                    string sa_app_data = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData) +
+                    string db_file = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData) +
                                     "\\EVNENIA.JP\\ひかり電話ＣＴＩ\\hd_cti.sdf";
-                    if ((File.Exists(restore_pash)) && (File.Exists(sa_app_data)))
+                    if ((File.Exists(restore_path)) && (File.Exists(db_file)))
                     {
-                        File.Copy(restore_pash, sa_app_data, true);
+                        File.Copy(restore_path, db_file, true);
                         status = true;
                     }
                 }
@@ -934,7 +932,7 @@ namespace Hikari_Denwa_CTI
                 }
 
                 //LOG出力先設定
-                string sa_app_data = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData) +
+                string log_file = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData) +
                                         "\\EVNENIA.JP\\ひかり電話ＣＴＩ\\Logs\\Pjsua_" + DateTime.Now.ToString("yyyyMMddHHmmss") + ".log";
 
                 //入力必須チェック
@@ -955,7 +953,7 @@ namespace Hikari_Denwa_CTI
                                 " --username=\"" + Properties.Settings.Default.user_id + "\"" +
                                 " --password=\"" + Properties.Settings.Default.passwd + "\"" +
                                 " --local-port=" + Properties.Settings.Default.port +
-                                " --log-file=\"" + sa_app_data + "\"" +
+                                " --log-file=\"" + log_file + "\"" +
                                 " --log-level=6 --app-log-level=0 --no-tones";
                         child_process.StartInfo.CreateNoWindow = true;
                         child_process.StartInfo.UseShellExecute = false;
@@ -983,7 +981,7 @@ namespace Hikari_Denwa_CTI
                                 " --registrar=sip:" + Properties.Settings.Default.sip_svr_addr +
                                 " --realm=* " +
                                 " --local-port=" + Properties.Settings.Default.port +
-                                " --log-file=\"" + sa_app_data + "\"" +
+                                " --log-file=\"" + log_file + "\"" +
                                 " --log-level=6 --app-log-level=0 --no-tones";
                         child_process.StartInfo.CreateNoWindow = true;
                         child_process.StartInfo.UseShellExecute = false;
@@ -1017,7 +1015,7 @@ namespace Hikari_Denwa_CTI
         }
 
         //エラー出力用
-        private static void ErroeHandler(object o, DataReceivedEventArgs args)
+        private static void ErrorHandler(object o, DataReceivedEventArgs args)
         {
             //　標準エラ-出力に書き込まれた時
             Console.WriteLine("ERR>{0}", args.Data);
@@ -1554,7 +1552,7 @@ namespace Hikari_Denwa_CTI
                     // Mode 4 formats the date with the current culture's short date pattern. Parse
                     // throws on text that is not a date.
                     DateTime dt = DateTime.Parse(atai.ToString());
-                    return_value = "'" + dt.ToShortDateString().ToString() + "'";
+                    return_value = "'" + dt.ToShortDateString() + "'";
                     break;
                 default:
                     return_value = "'" + atai.ToString().Replace("'", "''") + "'";
@@ -1571,8 +1569,7 @@ namespace Hikari_Denwa_CTI
                 if (fdb == null)
                 {
                     fdb = new Wizrad_DB();
-                    DialogResult ret = DialogResult.Cancel;
-                    ret = fdb.ShowDialog(this);
+                    DialogResult ret = fdb.ShowDialog(this);
                     fdb.Close();
                     fdb.Dispose();
                     fdb = null;
@@ -2383,7 +2380,7 @@ namespace Hikari_Denwa_CTI
             }
             catch (Exception ex)
             {
-                WriteLog("接続エラー:" + ex.Message.ToString());
+                WriteLog("接続エラー:" + ex.Message);
                 Listener.Stop();
                 picIndicator.BackColor = Color.Navy;
 
@@ -2849,7 +2846,7 @@ namespace Hikari_Denwa_CTI
                     "disp_poji_mini = " + sql_atai(Properties.Settings.Default.disp_poji_mini, 1) + ",\r\n" +
                     "popupMini_box_argb = " + sql_atai(Properties.Settings.Default.popupMini_box_argb, 1) + ",\r\n" +
                     "popupMini_back_argb = " + sql_atai(Properties.Settings.Default.popupMini_back_argb, 1) + ",\r\n" +
-                    "trb_toumeido = " + sql_atai((object)Properties.Settings.Default.trb_toumeido, 2) + ",\r\n" +
+                    "trb_toumeido = " + sql_atai(Properties.Settings.Default.trb_toumeido, 2) + ",\r\n" +
                     "chk_no_disp_on_fax = " + sql_atai(Properties.Settings.Default.chk_no_disp_on_fax, 1) + ",\r\n" +
                     "Toast_Title = " + sql_atai(Properties.Settings.Default.Toast_Title, 1) + ",\r\n" +
                     "Toast_tuuchi = " + sql_atai(Properties.Settings.Default.Toast_tuuchi, 1) + "\r\n" +
@@ -2999,47 +2996,47 @@ namespace Hikari_Denwa_CTI
                         }
 
                         //保存済みのメールファイルを削除する
-                        string er_appdata = Environment.GetFolderPath(Environment.SpecialFolder.Personal);
+                        string user_document = Environment.GetFolderPath(Environment.SpecialFolder.Personal);
                         // The saved .eml files are cleared folder by folder to match the emptied
                         // history. GetFiles throws if a folder is missing. These are the folders
                         // Main_Load recreates on initialisation.
-                        string dir = er_appdata + "\\Hikari Denwa CTI\\mail\\INBOX\\";
+                        string dir = user_document + "\\Hikari Denwa CTI\\mail\\INBOX\\";
                         foreach (string getFile in System.IO.Directory.GetFiles(dir))
                         {
                             System.IO.File.Delete(getFile);
                         }
 
-                        string dir2 = er_appdata + "\\Hikari Denwa CTI\\mail\\INBOX.Sent\\";
+                        string dir2 = user_document + "\\Hikari Denwa CTI\\mail\\INBOX.Sent\\";
                         foreach (string getFile2 in System.IO.Directory.GetFiles(dir2))
                         {
                             System.IO.File.Delete(getFile2);
                         }
 
-                        string dir3 = er_appdata + "\\Hikari Denwa CTI\\mail\\INBOX.Sent Items\\";
+                        string dir3 = user_document + "\\Hikari Denwa CTI\\mail\\INBOX.Sent Items\\";
                         foreach (string getFile3 in System.IO.Directory.GetFiles(dir3))
                         {
                             System.IO.File.Delete(getFile3);
                         }
 
-                        string dir4 = er_appdata + "\\Hikari Denwa CTI\\mail\\INBOX_Sent\\";
+                        string dir4 = user_document + "\\Hikari Denwa CTI\\mail\\INBOX_Sent\\";
                         foreach (string getFile4 in System.IO.Directory.GetFiles(dir4))
                         {
                             System.IO.File.Delete(getFile4);
                         }
 
-                        string dir5 = er_appdata + "\\Hikari Denwa CTI\\mail\\INBOX_Sent Items\\";
+                        string dir5 = user_document + "\\Hikari Denwa CTI\\mail\\INBOX_Sent Items\\";
                         foreach (string getFile5 in System.IO.Directory.GetFiles(dir5))
                         {
                             System.IO.File.Delete(getFile5);
                         }
 
-                        string dir6 = er_appdata + "\\Hikari Denwa CTI\\mail\\Sent\\";
+                        string dir6 = user_document + "\\Hikari Denwa CTI\\mail\\Sent\\";
                         foreach (string getFile6 in System.IO.Directory.GetFiles(dir6))
                         {
                             System.IO.File.Delete(getFile6);
                         }
 
-                        string dir7 = er_appdata + "\\Hikari Denwa CTI\\mail\\Sent Items\\";
+                        string dir7 = user_document + "\\Hikari Denwa CTI\\mail\\Sent Items\\";
                         foreach (string getFile7 in System.IO.Directory.GetFiles(dir7))
                         {
                             System.IO.File.Delete(getFile7);
@@ -3078,8 +3075,8 @@ namespace Hikari_Denwa_CTI
                                     Properties.Settings.Default.MPasswd);
 
                                 //受信メールの保存先
-                                string er_appdata = Environment.GetFolderPath(Environment.SpecialFolder.Personal);
-                                string dir = er_appdata + "\\Hikari Denwa CTI\\mail\\INBOX\\";
+                                string user_document = Environment.GetFolderPath(Environment.SpecialFolder.Personal);
+                                string dir = user_document + "\\Hikari Denwa CTI\\mail\\INBOX\\";
 
                                 // Index-based POP3 read of every message on the server each run.
                                 // Re-reading is absorbed by the exist check in
@@ -3332,13 +3329,13 @@ namespace Hikari_Denwa_CTI
         //Imap4用受信・保存
         private void save_mail_imap(MailKit.IMailFolder folder,string mtype)
         {
-            string er_appdata = Environment.GetFolderPath(Environment.SpecialFolder.Personal);
-            string dir = er_appdata + "\\Hikari Denwa CTI\\mail\\";
+            string user_document = Environment.GetFolderPath(Environment.SpecialFolder.Personal);
+            string dir = user_document + "\\Hikari Denwa CTI\\mail\\";
 
             // Read-only access leaves the server's seen/unseen flags unchanged.
             folder.Open(MailKit.FolderAccess.ReadOnly);
-            var movemail = folder.Search(MailKit.Search.SearchQuery.All);
-            foreach (var uid in movemail)
+            var uids = folder.Search(MailKit.Search.SearchQuery.All);
+            foreach (var uid in uids)
             {
                 var message = folder.GetMessage(uid);
 
@@ -3863,7 +3860,7 @@ namespace Hikari_Denwa_CTI
                 BasicHttpBinding binding = new BasicHttpBinding();
                 // The largest allowed message size and streamed transfer, with a 10-minute send
                 // timeout.
-                binding.MaxReceivedMessageSize = 2147483647;
+                binding.MaxReceivedMessageSize = int.MaxValue;
                 binding.SendTimeout = TimeSpan.Parse("00:10:00");
                 binding.TransferMode = TransferMode.Streamed;
                 //チャネルファクトリ生成

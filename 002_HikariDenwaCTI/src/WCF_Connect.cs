@@ -1721,7 +1721,7 @@ byou
                 var myBinding = new BasicHttpBinding();
 
                 //最大メッセージ受信サイズを最大にする
-                myBinding.MaxReceivedMessageSize = 2147483647;
+                myBinding.MaxReceivedMessageSize = int.MaxValue;
                 //サーバーとの通信のタイムアウト
                 myBinding.SendTimeout = TimeSpan.Parse("0:10:00");
                 myBinding.TransferMode = TransferMode.Streamed;

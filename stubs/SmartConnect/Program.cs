@@ -63,7 +63,7 @@ namespace nsFileManagerServiceLibrary
             string host = args.Length > 1 ? args[1] : "localhost";
 
             BasicHttpBinding binding = new BasicHttpBinding();
-            binding.MaxReceivedMessageSize = 2147483647;
+            binding.MaxReceivedMessageSize = int.MaxValue;
             binding.TransferMode = TransferMode.Streamed;
 
             ServiceHost sh = new ServiceHost(typeof(FileManagerServiceLibrary));
