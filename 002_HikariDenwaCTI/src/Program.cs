@@ -520,8 +520,8 @@ namespace Hikari_Denwa_CTI
         /// </summary>
         static string get_msi_version(string msi_fpath)
         {
-            Type WindowsInstaller = Type.GetTypeFromProgID("WindowsInstaller.Installer");
-            WindowsInstaller.Installer msiInstaller = (WindowsInstaller.Installer)Activator.CreateInstance(WindowsInstaller);
+            Type msiInstallerType = Type.GetTypeFromProgID("WindowsInstaller.Installer");
+            WindowsInstaller.Installer msiInstaller = (WindowsInstaller.Installer)Activator.CreateInstance(msiInstallerType);
 
             WindowsInstaller.Database msiDatabase = msiInstaller.OpenDatabase(msi_fpath, 0);
             WindowsInstaller.View msiDBView = msiDatabase.OpenView("SELECT `Value` FROM `Property` WHERE `Property`='ProductVersion'");

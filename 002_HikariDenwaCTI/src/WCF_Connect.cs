@@ -172,20 +172,20 @@ namespace Hikari_Denwa_CTI
                 DirectoryInfo di = new DirectoryInfo(path);
                 IEnumerable<FileInfo> files = di.EnumerateFiles("*", SearchOption.AllDirectories);
 
-                System.Data.DataTable customersTable = new System.Data.DataTable("データ");
-                System.Data.DataSet ds3 = new System.Data.DataSet();
-                ds3.Tables.Add(customersTable);
+                System.Data.DataTable file_table = new System.Data.DataTable("データ");
+                System.Data.DataSet ds = new System.Data.DataSet();
+                ds.Tables.Add(file_table);
 
-                customersTable.Columns.Add("id", System.Type.GetType("System.Int32"));
-                customersTable.Columns.Add("path", System.Type.GetType("System.String"));
-                customersTable.Columns.Add("cre_date", System.Type.GetType("System.DateTime"));
-                customersTable.Columns.Add("upd_date", System.Type.GetType("System.DateTime"));
-                customersTable.Columns.Add("acc_date", System.Type.GetType("System.DateTime"));
-                customersTable.Columns.Add("length", System.Type.GetType("System.Int64"));
+                file_table.Columns.Add("id", System.Type.GetType("System.Int32"));
+                file_table.Columns.Add("path", System.Type.GetType("System.String"));
+                file_table.Columns.Add("cre_date", System.Type.GetType("System.DateTime"));
+                file_table.Columns.Add("upd_date", System.Type.GetType("System.DateTime"));
+                file_table.Columns.Add("acc_date", System.Type.GetType("System.DateTime"));
+                file_table.Columns.Add("length", System.Type.GetType("System.Int64"));
 
                 // id is the primary key, so ids must stay unique. The counter only advances for
                 // rows actually added.
-                customersTable.PrimaryKey = new System.Data.DataColumn[] { customersTable.Columns["id"] };
+                file_table.PrimaryKey = new System.Data.DataColumn[] { file_table.Columns["id"] };
 
                 int count = 0;
 
@@ -202,19 +202,19 @@ namespace Hikari_Denwa_CTI
                         }
                     }
 
-                    System.Data.DataRow custRow = customersTable.NewRow();
-                    custRow["id"] = count;
-                    custRow["path"] = fpath;
-                    custRow["cre_date"] = f.CreationTime;
-                    custRow["upd_date"] = f.LastWriteTime;
-                    custRow["acc_date"] = f.LastAccessTime;
-                    custRow["length"] = f.Length;
+                    System.Data.DataRow file_row = file_table.NewRow();
+                    file_row["id"] = count;
+                    file_row["path"] = fpath;
+                    file_row["cre_date"] = f.CreationTime;
+                    file_row["upd_date"] = f.LastWriteTime;
+                    file_row["acc_date"] = f.LastAccessTime;
+                    file_row["length"] = f.Length;
 
-                    customersTable.Rows.Add(custRow);
+                    file_table.Rows.Add(file_row);
                     count++;
                 }
 
-                dt = ds3.Tables[0];
+                dt = ds.Tables[0];
             }
             catch (Exception ex)
             {
@@ -303,10 +303,9 @@ namespace Hikari_Denwa_CTI
                 {
 
                     //ROWVERSION型の追加[20171226]
-                    System.Data.SqlServerCe.SqlCeParameter param = null;
                     // The single @rownum parameter is added once and reused for every row. Only
                     // its value changes on each insert.
-                    param = new System.Data.SqlServerCe.SqlCeParameter("@rownum", SqlDbType.VarBinary, 8);
+                    System.Data.SqlServerCe.SqlCeParameter param = new System.Data.SqlServerCe.SqlCeParameter("@rownum", SqlDbType.VarBinary, 8);
                     cmd.Parameters.Add(param);
 
 
@@ -623,8 +622,7 @@ rownum
                 {
 
                     //ROWVERSION型の追加[20171226]
-                    System.Data.SqlServerCe.SqlCeParameter param = null;
-                    param = new System.Data.SqlServerCe.SqlCeParameter("@rownum", SqlDbType.VarBinary, 8);
+                    System.Data.SqlServerCe.SqlCeParameter param = new System.Data.SqlServerCe.SqlCeParameter("@rownum", SqlDbType.VarBinary, 8);
                     cmd.Parameters.Add(param);
 
                     for (int i = 0; i < ds.Tables[0].Rows.Count; i++)
@@ -1663,7 +1661,7 @@ byou
                     // DateTime.Parse and ToShortDateString use the current culture, so the written
                     // form follows the machine's settings.
                     DateTime chg_date = DateTime.Parse(atai.ToString());
-                    tmp_sr = "'" + chg_date.ToShortDateString().ToString() + "'";
+                    tmp_sr = "'" + chg_date.ToShortDateString() + "'";
                     break;
                 default:
                     tmp_sr = "'" + atai.ToString().Replace("'", "''") + "'";
@@ -1728,23 +1726,21 @@ byou
 
                 // Both channels are built on the same binding and address. Only the one matching
                 // the port setting is called, but both are closed after the file phase.
-                SmartConnectServiceReference.ISmartConnectService_FAXLibraryChannel client1 = ChannelFactory<SmartConnectServiceReference.ISmartConnectService_FAXLibraryChannel>.CreateChannel(myBinding, serverAddress);
+                SmartConnectServiceReference.ISmartConnectService_FAXLibraryChannel fax_client = ChannelFactory<SmartConnectServiceReference.ISmartConnectService_FAXLibraryChannel>.CreateChannel(myBinding, serverAddress);
 
-                FileManagerServiceReference.IFileManagerServiceLibraryChannel client2 = ChannelFactory<FileManagerServiceReference.IFileManagerServiceLibraryChannel>.CreateChannel(myBinding, serverAddress);
+                FileManagerServiceReference.IFileManagerServiceLibraryChannel file_manager_client = ChannelFactory<FileManagerServiceReference.IFileManagerServiceLibraryChannel>.CreateChannel(myBinding, serverAddress);
 
-                string CtiFolder = "";
+                string svr_my_document = "";
 
                 // MyDocument is the server-side documents folder that is used to rebuild the
                 // server paths.
                 if (Properties.Settings.Default.svr_copy_sc_port == "55315")
                 {
-                    SmartConnectServiceReference.ItemInfo items = client1.GetItem();
-                    CtiFolder = items.MyDocument;
+                    svr_my_document = fax_client.GetItem().MyDocument;
                 }
                 else
                 {
-                    FileManagerServiceReference.ItemInfo items = client2.GetItem();
-                    CtiFolder = items.MyDocument;
+                    svr_my_document = file_manager_client.GetItem().MyDocument;
                 }
 
                 //サーバー(既存DB or 払出用DB)上のファイル情報を取得
@@ -1776,7 +1772,7 @@ byou
                         {
                             string copy_path = svr_dt.Rows[i]["path"].ToString();
                             //サーバー上のUserドキュメントフォルダのパスをファイル情報から削除する
-                            copy_path = CtiFolder + copy_path.Substring(copy_path.IndexOf(@"\Hikari"));
+                            copy_path = svr_my_document + copy_path.Substring(copy_path.IndexOf(@"\Hikari"));
 
                             // Thumbs.db is skipped both here and in the deletion loop, so it is
                             // never copied or removed.
@@ -1828,7 +1824,7 @@ byou
                                         //ローカルにコピーする
                                         if (Properties.Settings.Default.svr_copy_sc_port == "55315")
                                         {
-                                            using (System.IO.Stream fileStream = client1.GetStream(copy_path))
+                                            using (System.IO.Stream fileStream = fax_client.GetStream(copy_path))
                                             {
                                                 DownloadFileTo(fileStream, str_path);
                                                 fileStream.Close();
@@ -1837,7 +1833,7 @@ byou
                                         }
                                         else
                                         {
-                                            using (System.IO.Stream fileStream = client2.GetStream(copy_path))
+                                            using (System.IO.Stream fileStream = file_manager_client.GetStream(copy_path))
                                             {
                                                 DownloadFileTo(fileStream, str_path);
                                                 fileStream.Close();
@@ -1886,9 +1882,9 @@ byou
 
                                 //存在するかを確認する
                                 // サーバーのパスの末尾と比べる（ワイルドカード・角かっこは [] で囲んで文字として扱う）
-                                DataRow[] f = svr_dt.Select( @"path like '%" + Regex.Replace(str_path_chk.Replace("'", "''"), @"[\[\]\*%]", "[$0]") + @"'");
+                                DataRow[] svr_rows = svr_dt.Select( @"path like '%" + Regex.Replace(str_path_chk.Replace("'", "''"), @"[\[\]\*%]", "[$0]") + @"'");
 
-                                if (f.Length == 0)
+                                if (svr_rows.Length == 0)
                                 {
                                     if (File.Exists(str_path))
                                     {
@@ -1903,8 +1899,8 @@ byou
                 }
 
 
-                ((ICommunicationObject)client1).Close();
-                ((ICommunicationObject)client2).Close();
+                fax_client.Close();
+                file_manager_client.Close();
 
 
                 this.Invoke((Action)(() =>

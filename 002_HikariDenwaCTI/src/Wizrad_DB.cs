@@ -59,7 +59,7 @@ namespace Hikari_Denwa_CTI
         /// Next is disabled until an operation is chosen. Each radio button's CheckedChanged
         /// handler enables it.
         /// </summary>
-        private void Wizrad_Load(object sender, EventArgs e)
+        private void Wizrad_DB_Load(object sender, EventArgs e)
         {
             pan_1.Visible = true;
             pan_2.Visible = false;
@@ -151,7 +151,7 @@ namespace Hikari_Denwa_CTI
                     const string msg = "内部データベースをバックアップしますか？";
                     if (Logs_MessageBox.Show(msg, "確認", MessageBoxButtons.OKCancel, MessageBoxIcon.Question) == DialogResult.OK)
                     {
-                        btn_backup_Click();
+                        exec_backup();
                         btn_close.Text = "完了";
                         btn_prev.Enabled = false;
                     }
@@ -161,7 +161,7 @@ namespace Hikari_Denwa_CTI
                     const string msg = "内部データベースをリストアしますか？";
                     if (Logs_MessageBox.Show(msg, "確認", MessageBoxButtons.OKCancel, MessageBoxIcon.Question) == DialogResult.OK)
                     {
-                        btn_restore_Click();
+                        exec_restore();
                         // The "再起動" text is one of the conditions Wizrad_DB_FormClosing checks
                         // before it reports that a restart is needed.
                         btn_close.Text = "再起動";
@@ -173,7 +173,7 @@ namespace Hikari_Denwa_CTI
                     const string msg = "内部データベースを初期化しますか？";
                     if (Logs_MessageBox.Show(msg, "確認", MessageBoxButtons.OKCancel, MessageBoxIcon.Question) == DialogResult.OK)
                     {
-                        btn_syokika_Click();
+                        exec_syokika();
                         btn_close.Text = "再起動";
                         btn_prev.Enabled = false;
                     }
@@ -301,8 +301,7 @@ namespace Hikari_Denwa_CTI
                         f.Dispose();
                         return;
                     }
-                    string FullPathName = f.FileName;
-                    txt_file_path.Text = FullPathName;
+                    txt_file_path.Text = f.FileName;
                     f.Dispose();
 
                 }
@@ -320,9 +319,7 @@ namespace Hikari_Denwa_CTI
                         Cursor.Current = Cursors.Default;
                         return;
                     }
-                    string FullPathName;
-                    FullPathName = o.FileName;
-                    txt_file_path.Text = FullPathName;
+                    txt_file_path.Text = o.FileName;
                     o.Dispose();
                 }
             }
@@ -358,14 +355,13 @@ namespace Hikari_Denwa_CTI
         /// Copies the live database file over the chosen target, overwriting it if it exists. Any
         /// exception is shown on the result page instead of being thrown.
         /// </summary>
-        private void btn_backup_Click()
+        private void exec_backup()
         {
             Cursor.Current = Cursors.WaitCursor;
             try
             {
                 string save_path = txt_file_path.Text;
-                string fName;
-                fName = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData) + @"\EVNENIA.JP\ひかり電話ＣＴＩ" + @"\hd_cti.sdf";
+                string fName = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData) + @"\EVNENIA.JP\ひかり電話ＣＴＩ" + @"\hd_cti.sdf";
                 // If the database is missing from the per-user application data folder, the copy
                 // falls back to hd_cti.sdf at the root of the current drive.
                 if (File.Exists(fName))
@@ -378,9 +374,9 @@ namespace Hikari_Denwa_CTI
                 }
                 txt_syorijyokyou.Text = "内部データベースのバックアップが作成されました。" + "\r\n" + "\r\n" + "内部データベース以外（顔写真・手書きメモ・画像・メール）は、" + "\r\n" + "ドキュメントフォルダの「Hikari Denwa CTI」フォルダ内にあります。" + "\r\n" + "必要に応じて、手動でバックアップして下さい。";
             }
-            catch (Exception process)
+            catch (Exception ex)
             {
-                txt_syorijyokyou.Text = process.Message + "\r\n" + "内部データベースのバックアップの作成に失敗しました。";
+                txt_syorijyokyou.Text = ex.Message + "\r\n" + "内部データベースのバックアップの作成に失敗しました。";
             }
             Cursor.Current = Cursors.Default;
         }
@@ -389,7 +385,7 @@ namespace Hikari_Denwa_CTI
         /// Nothing is restored here. The flag, the file path and the connection settings are only
         /// persisted so the restore runs at the next start.
         /// </summary>
-        private void btn_restore_Click()
+        private void exec_restore()
         {
             Cursor.Current = Cursors.WaitCursor;
             try
@@ -421,9 +417,9 @@ namespace Hikari_Denwa_CTI
 
 
             }
-            catch (Exception process)
+            catch (Exception ex)
             {
-                txt_syorijyokyou.Text = process.Message;
+                txt_syorijyokyou.Text = ex.Message;
             }
             Cursor.Current = Cursors.Default;
         }
@@ -431,7 +427,7 @@ namespace Hikari_Denwa_CTI
         /// <summary>
         /// Only sets the reset flag. The reset itself runs at the next start.
         /// </summary>
-        private void btn_syokika_Click()
+        private void exec_syokika()
         {
             Cursor.Current = Cursors.WaitCursor;
             try
@@ -452,9 +448,9 @@ namespace Hikari_Denwa_CTI
 
 
             }
-            catch (Exception process)
+            catch (Exception ex)
             {
-                txt_syorijyokyou.Text = process.Message;
+                txt_syorijyokyou.Text = ex.Message;
             }
             Cursor.Current = Cursors.Default;
         }
@@ -483,25 +479,25 @@ namespace Hikari_Denwa_CTI
             bool retBoolean = false;
 
             string pathStr = "Data Source=" + txt_file_path.Text;
-            var tr = new SqlCeConnection(pathStr);
+            var cn = new SqlCeConnection(pathStr);
             try
             {
-                tr.Open();
+                cn.Open();
 
                 string sql = "SELECT * FROM setting WHERE id = '01'";
-                DataSet SettingDs = new DataSet();
-                using (var wcSetting = new SqlCeDataAdapter(sql, tr))
+                DataSet ds = new DataSet();
+                using (var da = new SqlCeDataAdapter(sql, cn))
                 {
-                    wcSetting.Fill(SettingDs);
-                    wcSetting.Dispose();
+                    da.Fill(ds);
+                    da.Dispose();
                 }
 
-                txt_sip_svr_addr.Text = SettingDs.Tables[0].Rows[0]["sip_svr_addr"].ToString();
-                cmb_dijest_ninsyou.Text = SettingDs.Tables[0].Rows[0]["cmb_dijest_ninsyou"].ToString();
-                txt_user_id.Text = SettingDs.Tables[0].Rows[0]["user_id"].ToString();
-                txt_passwd.Text = SettingDs.Tables[0].Rows[0]["passwd"].ToString();
-                txt_inner_number.Text = SettingDs.Tables[0].Rows[0]["inner_number"].ToString();
-                txt_port.Text = SettingDs.Tables[0].Rows[0]["port"].ToString();
+                txt_sip_svr_addr.Text = ds.Tables[0].Rows[0]["sip_svr_addr"].ToString();
+                cmb_dijest_ninsyou.Text = ds.Tables[0].Rows[0]["cmb_dijest_ninsyou"].ToString();
+                txt_user_id.Text = ds.Tables[0].Rows[0]["user_id"].ToString();
+                txt_passwd.Text = ds.Tables[0].Rows[0]["passwd"].ToString();
+                txt_inner_number.Text = ds.Tables[0].Rows[0]["inner_number"].ToString();
+                txt_port.Text = ds.Tables[0].Rows[0]["port"].ToString();
 
                 retBoolean = true;
             }
@@ -512,7 +508,7 @@ namespace Hikari_Denwa_CTI
             }
             finally
             {
-                tr.Close();
+                cn.Close();
             }
 
             return retBoolean;
@@ -526,21 +522,20 @@ namespace Hikari_Denwa_CTI
         private bool read_version_from_DB()
         {
             bool retBoolean = false;
-            string pathStr;
-            pathStr = "Data Source=" + txt_file_path.Text;
-            var tr = new SqlCeConnection(pathStr);
+            string pathStr = "Data Source=" + txt_file_path.Text;
+            var cn = new SqlCeConnection(pathStr);
             try
             {
-                tr.Open();
+                cn.Open();
 
                 string sql =  "SELECT * FROM M_DB_VER WHERE id = '01'";
-                DataSet VersionDs = new DataSet();
-                using (var wcVersion = new SqlCeDataAdapter(sql, tr))
+                DataSet ds = new DataSet();
+                using (var da = new SqlCeDataAdapter(sql, cn))
                 {
-                    wcVersion.Fill(VersionDs);
-                    wcVersion.Dispose();
+                    da.Fill(ds);
+                    da.Dispose();
                 }
-                string dbVersion = VersionDs.Tables[0].Rows[0]["VERSION"].ToString();
+                string dbVersion = ds.Tables[0].Rows[0]["VERSION"].ToString();
                 // A version beginning with "FAX" or ending with "-CL" marks a database that is not
                 // this program's backup.
                 if (dbVersion.StartsWith("FAX") || dbVersion.EndsWith("-CL"))
@@ -559,7 +554,7 @@ namespace Hikari_Denwa_CTI
             }
             finally
             {
-                tr.Close();
+                cn.Close();
             }
 
             return retBoolean;
@@ -912,9 +907,9 @@ namespace Hikari_Denwa_CTI
             MinimizeBox = false;
             Name = "Wizrad_DB";
             StartPosition = FormStartPosition.CenterScreen;
-            Text = "ひかり電話ＣＴＩ\u3000内部データベースメンテナンス\u3000ウイザード";
+            Text = "ひかり電話ＣＴＩ　内部データベースメンテナンス　ウイザード";
             FormClosing += new FormClosingEventHandler(Wizrad_DB_FormClosing);
-            Load += new EventHandler(Wizrad_Load);
+            Load += new EventHandler(Wizrad_DB_Load);
             pan_1.ResumeLayout(false);
             pan_1.PerformLayout();
             pan_2.ResumeLayout(false);
