@@ -797,7 +797,7 @@ namespace Hikari_Denwa_CTI
         /// </summary>
         private void backgroundWorker1_DoWork(object sender, DoWorkEventArgs e)
         {
-            const string T = "外線着信有り";
+            const string gaisen_kenmei = "外線着信有り";
             int touroku = 0;
             int skip = 0;
 
@@ -815,7 +815,7 @@ namespace Hikari_Denwa_CTI
                 DataSet ds = new DataSet();
                 using (SqlCeDataAdapter da = new SqlCeDataAdapter(sql, cn))
                 {
-                    da.SelectCommand.Parameters.AddWithValue("@kenmei", T + "%");
+                    da.SelectCommand.Parameters.AddWithValue("@kenmei", gaisen_kenmei + "%");
                     da.Fill(ds);
                     da.Dispose();
                 }
@@ -825,7 +825,7 @@ namespace Hikari_Denwa_CTI
                 {
                     //件名の（）内の項目の電話番号
                     string col = "";
-                    switch (row["kenmei"].ToString().Substring(T.Length).Trim())
+                    switch (row["kenmei"].ToString().Substring(gaisen_kenmei.Length).Trim())
                     {
                         case "（電話1）": col = "tel1"; break;
                         case "（電話2）": col = "tel2"; break;

@@ -573,7 +573,7 @@ namespace Hikari_Denwa_CTI
         /// <returns></returns>
         public bool CheckIPAddress(String ip)
         {
-            int count = ip.Length - ip.Replace(".".ToString(), "").Length;
+            int count = ip.Length - ip.Replace(".", "").Length;
             //「.」で区切られた文字数
             if (count != 3)
             {
@@ -584,8 +584,8 @@ namespace Hikari_Denwa_CTI
 
             // Empty parts are kept by Split, so "1..2.3" yields an empty string that fails the
             // parse below.
-            String[] ip2 = ip.Split('.');
-            foreach (string s in ip2)
+            String[] ip_parts = ip.Split('.');
+            foreach (string s in ip_parts)
             {
                 //数値以外のものがないか
                 try
@@ -593,7 +593,7 @@ namespace Hikari_Denwa_CTI
                     // int.Parse with default styles accepts surrounding whitespace and a leading
                     // sign, so " 1" and "-0" parse. Any part it cannot parse, including one too
                     // large for int, makes the whole address invalid.
-                    int tst = int.Parse(s);
+                    int.Parse(s);
                 }
                 catch
                 {

@@ -606,12 +606,12 @@ namespace Hikari_Denwa_CTI
             try
             {
                 //受信メールのＳＳＬ設定
-                MailKit.Security.SecureSocketOptions optionsp = MailKit.Security.SecureSocketOptions.None;
+                MailKit.Security.SecureSocketOptions socketOptionRx = MailKit.Security.SecureSocketOptions.None;
                 if (Chk_RecvMail_SSL.Checked == true)
                 {
                     // With the SSL box checked, Auto lets MailKit pick SSL or STARTTLS based on
                     // the port; unchecked, None forces a plain connection.
-                    optionsp = MailKit.Security.SecureSocketOptions.Auto;
+                    socketOptionRx = MailKit.Security.SecureSocketOptions.Auto;
                 }
 
                 //ＰＯＰ３の場合
@@ -626,7 +626,7 @@ namespace Hikari_Denwa_CTI
                         lock (client.SyncRoot)
                         {
                             //受信メールサーバーに接続
-                            client.Connect(Txt_RecvMail_SvrAddr.Text, int.Parse(Txt_RecvMail_SvrPort.Text), optionsp);
+                            client.Connect(Txt_RecvMail_SvrAddr.Text, int.Parse(Txt_RecvMail_SvrPort.Text), socketOptionRx);
 
                             // OAuth認証の場合にサポートされていないので削除
                             client.AuthenticationMechanisms.Remove("XOAUTH2");
@@ -639,7 +639,7 @@ namespace Hikari_Denwa_CTI
                             if (client.Count > 0)
                             {
                                 //受信ボックスのメールを取得している
-                                MimeMessage msg = client.GetMessage(0);
+                                client.GetMessage(0);
                             }
 
                             //切断
@@ -663,7 +663,7 @@ namespace Hikari_Denwa_CTI
                         {
 
                             //受信メールサーバーに接続
-                            imap.Connect(Txt_RecvMail_SvrAddr.Text, int.Parse(Txt_RecvMail_SvrPort.Text), optionsp);
+                            imap.Connect(Txt_RecvMail_SvrAddr.Text, int.Parse(Txt_RecvMail_SvrPort.Text), socketOptionRx);
 
                             // OAuth認証の場合にサポートされていないので削除
                             imap.AuthenticationMechanisms.Remove("XOAUTH2");
@@ -685,7 +685,7 @@ namespace Hikari_Denwa_CTI
                             // login can read the mailbox. A server reporting no personal namespace
                             // makes the [0] index throw, which the general catch handles.
                             data_folder = imap.GetFolder(imap.PersonalNamespaces[0]);
-                            var folders = data_folder.GetSubfolders(false);
+                            data_folder.GetSubfolders(false);
 
                             //切断
                             imap.Disconnect(true);

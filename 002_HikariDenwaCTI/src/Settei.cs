@@ -539,19 +539,19 @@ namespace Hikari_Denwa_CTI
                         break;
                 }
 
-                int iMitou_argb;
-                int iTou_argb;
+                int iBack_argb;
+                int iBox_argb;
 
                 // Colors are stored as the signed 32-bit ARGB integer text. A value that does not
                 // parse leaves the designer's color in place instead of failing.
-                if (int.TryParse(Properties.Settings.Default.popupMini_back_argb, out iMitou_argb))
+                if (int.TryParse(Properties.Settings.Default.popupMini_back_argb, out iBack_argb))
                 {
-                    this.txt_backColor.BackColor = Color.FromArgb(iMitou_argb);
+                    this.txt_backColor.BackColor = Color.FromArgb(iBack_argb);
                 }
 
-                if (int.TryParse(Properties.Settings.Default.popupMini_box_argb, out iTou_argb))
+                if (int.TryParse(Properties.Settings.Default.popupMini_box_argb, out iBox_argb))
                 {
-                    this.txt_foreColor.BackColor = Color.FromArgb(iTou_argb);
+                    this.txt_foreColor.BackColor = Color.FromArgb(iBox_argb);
                 }
                 #endregion
 
@@ -596,23 +596,23 @@ namespace Hikari_Denwa_CTI
             try
             {
                 //SQL句
-                string strsql1;
+                string strSQL;
 
-                strsql1 = "SELECT" + "\r\n";
-                strsql1 += "id as ID," + "\r\n";
-                strsql1 += "status as ステータス" + "\r\n";
-                strsql1 += "FROM m_status" + "\r\n";
+                strSQL = "SELECT" + "\r\n";
+                strSQL += "id as ID," + "\r\n";
+                strSQL += "status as ステータス" + "\r\n";
+                strSQL += "FROM m_status" + "\r\n";
                 // Rows are ordered by id so that the first row selected below is the lowest ID.
-                strsql1 += "ORDER BY id ASC" + "\r\n";
+                strSQL += "ORDER BY id ASC" + "\r\n";
 
                 DataSet ds = new DataSet();
 
                 // The using block already disposes the adapter; the explicit Dispose inside it
                 // runs first and does no harm.
-                using (SqlCeDataAdapter adapter1 = new SqlCeDataAdapter(strsql1, cn))
+                using (SqlCeDataAdapter da = new SqlCeDataAdapter(strSQL, cn))
                 {
-                    adapter1.Fill(ds);
-                    adapter1.Dispose();
+                    da.Fill(ds);
+                    da.Dispose();
                 }
 
                 // The column names come from the aliases in the query; renaming an alias breaks

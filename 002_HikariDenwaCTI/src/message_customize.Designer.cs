@@ -244,7 +244,7 @@ namespace Hikari_Denwa_CTI
             this.btn_yakusyoku.TabIndex = 19;
             this.btn_yakusyoku.Text = "役職";
             this.btn_yakusyoku.UseVisualStyleBackColor = true;
-            this.btn_yakusyoku.Click += new System.EventHandler(this.btn_kensaku_4_Click);
+            this.btn_yakusyoku.Click += new System.EventHandler(this.btn_yakusyoku_Click);
             // 
             // btn_busho
             // 
@@ -255,7 +255,7 @@ namespace Hikari_Denwa_CTI
             this.btn_busho.TabIndex = 18;
             this.btn_busho.Text = "部署";
             this.btn_busho.UseVisualStyleBackColor = true;
-            this.btn_busho.Click += new System.EventHandler(this.btn_kensaku_3_Click);
+            this.btn_busho.Click += new System.EventHandler(this.btn_busho_Click);
             // 
             // btn_url
             // 
@@ -266,7 +266,7 @@ namespace Hikari_Denwa_CTI
             this.btn_url.TabIndex = 17;
             this.btn_url.Text = "ＵＲＬ";
             this.btn_url.UseVisualStyleBackColor = true;
-            this.btn_url.Click += new System.EventHandler(this.btn_kensaku_2_Click);
+            this.btn_url.Click += new System.EventHandler(this.btn_url_Click);
             // 
             // btn_kensaku
             // 
@@ -277,7 +277,7 @@ namespace Hikari_Denwa_CTI
             this.btn_kensaku.TabIndex = 20;
             this.btn_kensaku.Text = "電話番号検索サイトのリンク";
             this.btn_kensaku.UseVisualStyleBackColor = true;
-            this.btn_kensaku.Click += new System.EventHandler(this.btn_kensaku_1_Click);
+            this.btn_kensaku.Click += new System.EventHandler(this.btn_kensaku_Click);
             // 
             // btn_keitai_tel
             // 
@@ -499,8 +499,8 @@ namespace Hikari_Denwa_CTI
             this.Name = "message_customize";
             this.StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;
             this.Text = "メッセージの定義をカスタマイズ";
-            this.Load += new System.EventHandler(this.Log_Sysytem_Load);
-            this.Shown += new System.EventHandler(this.Log_Sysytem_Shown);
+            this.Load += new System.EventHandler(this.message_customize_Load);
+            this.Shown += new System.EventHandler(this.message_customize_Shown);
             this.ResumeLayout(false);
             this.PerformLayout();
 

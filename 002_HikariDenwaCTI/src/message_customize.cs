@@ -22,7 +22,7 @@ namespace Hikari_Denwa_CTI
         }
 
         #region  画面Load
-        private void Log_Sysytem_Load(System.Object sender, System.EventArgs e)
+        private void message_customize_Load(System.Object sender, System.EventArgs e)
         {
             System.Windows.Forms.Cursor.Current = System.Windows.Forms.Cursors.WaitCursor;
             try
@@ -65,8 +65,7 @@ namespace Hikari_Denwa_CTI
                     cnn.Open();
                     //'データを取得する
                     DataSet ds = new DataSet();
-                    string SQL = null;
-                    SQL = "SELECT\r\n";
+                    string SQL = "SELECT\r\n";
                     SQL += "Kenmei,\r\n";
                     SQL += "Honbun,\r\n";
                     SQL += "Send_Mode\r\n";
@@ -235,8 +234,7 @@ namespace Hikari_Denwa_CTI
             try
             {
                 //'SQL文
-                string SQL = null;
-                SQL = "INSERT INTO M_SOUSHIN_BUNSHO (\r\n";
+                string SQL = "INSERT INTO M_SOUSHIN_BUNSHO (\r\n";
                 SQL += "BUNSHO_ID,\r\n";
                 SQL += "Kenmei,\r\n";
                 SQL += "Honbun,\r\n";
@@ -312,8 +310,7 @@ namespace Hikari_Denwa_CTI
             try
             {
                 //'SQL文
-                string SQL = null;
-                SQL = "UPDATE M_SOUSHIN_BUNSHO SET\r\n";
+                string SQL = "UPDATE M_SOUSHIN_BUNSHO SET\r\n";
                 //'件名
                 SQL += "Kenmei = @Kenmei,\r\n";
                 cmd.Parameters.AddWithValue("@Kenmei", sql_param(Txt_Kenmei.Text));
@@ -374,8 +371,7 @@ namespace Hikari_Denwa_CTI
                 cnn.Open();
 
                 //'SQL作成
-                string SQL = null;
-                SQL = "SELECT COUNT(*) FROM M_SOUSHIN_BUNSHO\r\n";
+                string SQL = "SELECT COUNT(*) FROM M_SOUSHIN_BUNSHO\r\n";
                 SQL += "WHERE BUNSHO_ID = '01'\r\n";
 
                 //'SELECT
@@ -447,7 +443,7 @@ namespace Hikari_Denwa_CTI
         #endregion
 
         #region フォームロード完了
-        private void Log_Sysytem_Shown(System.Object sender, System.EventArgs e)
+        private void message_customize_Shown(System.Object sender, System.EventArgs e)
         {
             // This runs after Load has made the subject the active control, so the window opens
             // with the update button focused. No text box is the insert target until the user
@@ -680,11 +676,7 @@ namespace Hikari_Denwa_CTI
             }
         }
 
-        /// <summary>
-        /// The handler names do not match the buttons. The designer wires btn_kensaku here, btn_url
-        /// to _2, btn_busho to _3 and btn_yakusyoku to _4.
-        /// </summary>
-        private void btn_kensaku_1_Click(object sender, EventArgs e)
+        private void btn_kensaku_Click(object sender, EventArgs e)
         {
             if (active_text == 1)
             {
@@ -698,7 +690,7 @@ namespace Hikari_Denwa_CTI
             }
         }
 
-        private void btn_kensaku_2_Click(object sender, EventArgs e)
+        private void btn_url_Click(object sender, EventArgs e)
         {
             if (active_text == 1)
             {
@@ -712,7 +704,7 @@ namespace Hikari_Denwa_CTI
             }
         }
 
-        private void btn_kensaku_3_Click(object sender, EventArgs e)
+        private void btn_busho_Click(object sender, EventArgs e)
         {
             if (active_text == 1)
             {
@@ -726,7 +718,7 @@ namespace Hikari_Denwa_CTI
             }
         }
 
-        private void btn_kensaku_4_Click(object sender, EventArgs e)
+        private void btn_yakusyoku_Click(object sender, EventArgs e)
         {
             if (active_text == 1)
             {

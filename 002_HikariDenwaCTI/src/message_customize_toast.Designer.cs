@@ -197,7 +197,7 @@ namespace Hikari_Denwa_CTI
             this.btn_yakusyoku.TabIndex = 20;
             this.btn_yakusyoku.Text = "役職";
             this.btn_yakusyoku.UseVisualStyleBackColor = true;
-            this.btn_yakusyoku.Click += new System.EventHandler(this.btn_kensaku_4_Click);
+            this.btn_yakusyoku.Click += new System.EventHandler(this.btn_yakusyoku_Click);
             // 
             // btn_busho
             // 
@@ -208,7 +208,7 @@ namespace Hikari_Denwa_CTI
             this.btn_busho.TabIndex = 19;
             this.btn_busho.Text = "部署";
             this.btn_busho.UseVisualStyleBackColor = true;
-            this.btn_busho.Click += new System.EventHandler(this.btn_kensaku_3_Click);
+            this.btn_busho.Click += new System.EventHandler(this.btn_busho_Click);
             // 
             // btn_url
             // 
@@ -219,7 +219,7 @@ namespace Hikari_Denwa_CTI
             this.btn_url.TabIndex = 18;
             this.btn_url.Text = "ＵＲＬ";
             this.btn_url.UseVisualStyleBackColor = true;
-            this.btn_url.Click += new System.EventHandler(this.btn_kensaku_2_Click);
+            this.btn_url.Click += new System.EventHandler(this.btn_url_Click);
             // 
             // btn_kensaku
             // 
@@ -494,8 +494,8 @@ namespace Hikari_Denwa_CTI
             this.Name = "message_customize_toast";
             this.StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;
             this.Text = "通知の定義をカスタマイズ";
-            this.Load += new System.EventHandler(this.Log_Sysytem_Load);
-            this.Shown += new System.EventHandler(this.Log_Sysytem_Shown);
+            this.Load += new System.EventHandler(this.message_customize_toast_Load);
+            this.Shown += new System.EventHandler(this.message_customize_toast_Shown);
             this.ResumeLayout(false);
             this.PerformLayout();
 

@@ -22,7 +22,7 @@ namespace Hikari_Denwa_CTI
             InitializeComponent();
         }
 
-        private void Log_Sysytem_Load(object sender, EventArgs e)
+        private void message_customize_toast_Load(object sender, EventArgs e)
         {
             Cursor.Current = Cursors.WaitCursor;
 
@@ -74,8 +74,7 @@ namespace Hikari_Denwa_CTI
 
                     System.Data.DataSet ds = new System.Data.DataSet();
 
-                    string sql = null;
-                    sql = "SELECT\r\n";
+                    string sql = "SELECT\r\n";
                     sql = sql + "Kenmei,\r\n";
                     sql = sql + "Honbun,\r\n";
                     sql = sql + "byou\r\n";
@@ -284,9 +283,7 @@ namespace Hikari_Denwa_CTI
             try
             {
                
-                string sql = null;
-
-                sql = "INSERT INTO M_SOUSHIN_BUNSHO_TOAST (\r\n";
+                string sql = "INSERT INTO M_SOUSHIN_BUNSHO_TOAST (\r\n";
                 sql = sql + "BUNSHO_ID,\r\n";
                 sql = sql + "Kenmei,\r\n";
                 sql = sql + "Honbun,\r\n";
@@ -357,9 +354,7 @@ namespace Hikari_Denwa_CTI
             try
             {
 
-                string sql = null;
-
-                sql = "UPDATE M_SOUSHIN_BUNSHO_TOAST SET\r\n";
+                string sql = "UPDATE M_SOUSHIN_BUNSHO_TOAST SET\r\n";
                 sql = sql + "Kenmei = " + sql_atai(Txt_Kenmei.Text, 1) + ",\r\n";
                 sql = sql + "Honbun = " + sql_atai(Txt_Honbun.Text, 1) + ",\r\n";
                 sql = sql + "byou = " + sql_atai(txt_byou.Text, 2) + ",\r\n";
@@ -407,9 +402,7 @@ namespace Hikari_Denwa_CTI
             {
                 cn.Open();
 
-                string sql = null;
-
-                sql = "SELECT COUNT(*) FROM M_SOUSHIN_BUNSHO_TOAST\r\n";
+                string sql = "SELECT COUNT(*) FROM M_SOUSHIN_BUNSHO_TOAST\r\n";
                 sql = sql + "WHERE BUNSHO_ID = '01'\r\n";
 
                 SqlCeCommand cmd = new SqlCeCommand(sql, cn);
@@ -482,7 +475,7 @@ namespace Hikari_Denwa_CTI
                     // Only the date part is written: ToShortDateString drops the time, so a save
                     // at any time of day stores the same value for that day, in the current
                     // culture's short date format.
-                    ret = "'" + d_time.ToShortDateString().ToString() + "'"; 
+                    ret = "'" + d_time.ToShortDateString() + "'"; 
 
                     break;
 
@@ -500,9 +493,9 @@ namespace Hikari_Denwa_CTI
         /// </summary>
         /// <param name="sender"></param>
         /// <param name="e"></param>
-        private void Log_Sysytem_Shown(object sender, EventArgs e)
+        private void message_customize_toast_Shown(object sender, EventArgs e)
         {
-            // Shown runs after Load, so this overrides the ActiveControl set in Log_Sysytem_Load
+            // Shown runs after Load, so this overrides the ActiveControl set in message_customize_toast_Load
             // and the update button ends up with focus.
             btn_touroku.Focus();
         }
@@ -826,10 +819,8 @@ namespace Hikari_Denwa_CTI
         /// </summary>
         /// <param name="sender"></param>
         /// <param name="e"></param>
-        private void btn_kensaku_2_Click(object sender, EventArgs e)
+        private void btn_url_Click(object sender, EventArgs e)
         {
-            // Wired to btn_url in the designer, so this inserts {{ＵＲＬ}} despite the kensaku name.
-            // The Leave lists match on btn_url, the control name, not on this handler name.
             if (active_text == 1)
             {
                 Txt_Kenmei.SelectedText = "{{ＵＲＬ}}";
@@ -847,9 +838,8 @@ namespace Hikari_Denwa_CTI
         /// </summary>
         /// <param name="sender"></param>
         /// <param name="e"></param>
-        private void btn_kensaku_3_Click(object sender, EventArgs e)
+        private void btn_busho_Click(object sender, EventArgs e)
         {
-            // Wired to btn_busho in the designer.
             if (active_text == 1)
             {
                 Txt_Kenmei.SelectedText = "{{部署}}";
@@ -867,9 +857,8 @@ namespace Hikari_Denwa_CTI
         /// </summary>
         /// <param name="sender"></param>
         /// <param name="e"></param>
-        private void btn_kensaku_4_Click(object sender, EventArgs e)
+        private void btn_yakusyoku_Click(object sender, EventArgs e)
         {
-            // Wired to btn_yakusyoku in the designer.
             if (active_text == 1)
             {
                 Txt_Kenmei.SelectedText = "{{役職}}";
