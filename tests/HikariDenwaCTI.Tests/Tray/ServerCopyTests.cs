@@ -1,4 +1,4 @@
-// サーバー間データコピー (issue 6): InputSvrConnect → PopSocket → WCF_Connect。
+// サーバー間データコピー: InputSvrConnect → PopSocket → WCF_Connect。
 // サーバー側はテストが 127.0.0.1 に立てる Main の CTIサーバー中継 (ClientHandler) と SmartConnectService.exe (スタンドイン)。
 // ドキュメントの Hikari Denwa CTI フォルダはテストの間だけ空のものに置き換え、終わったら元に戻す。
 using System;

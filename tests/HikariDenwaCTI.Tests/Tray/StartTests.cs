@@ -1,4 +1,4 @@
-// 002 の起動と常駐の仕事 (issue 3): 起動コマンド、Main_Load、CTIサーバー中継 (ClientHandler)、SIP 子プロセス、
+// 002 の起動と常駐の仕事: 起動コマンド、Main_Load、CTIサーバー中継 (ClientHandler)、SIP 子プロセス、
 // メール受信、WCF、メニュー、サスペンド。Program / Main が組み立てるとおりに動かし、画面・設定・DB・ファイルを確かめる。
 // AppData は XDG_CONFIG_HOME で一時フォルダへ、DB は bin/hd_cti.sdf のコピー、サーバーはテストが 127.0.0.1 に立てる。
 using System;
