@@ -129,7 +129,7 @@ namespace Hikari_Denwa_CTI_Popup
                     }
 
                     string tTitle;
-                    string tHonbun;
+                    string tText;
 
                     // Only the exact value "1" selects the fixed title and fixed body. Any other
                     // value uses the templates.
@@ -138,7 +138,7 @@ namespace Hikari_Denwa_CTI_Popup
                         tTitle = Hikari_Denwa_CTI_Popup.Properties.Settings.Default.Toast_Title;
                         // The date prints zero-padded, with a Japanese unit suffix after each
                         // part, from year through seconds.
-                        tHonbun= dt.ToString("yyyy年MM月dd日 HH時mm分ss秒") + "\r\n 電話番号：" + Hikari_Denwa_CTI_Popup.Properties.Settings.Default.Caller_ID + "\r\n 会社名  ：" + tKokyakuKaisha + "\r\n 担当者名：" + tKokyakuName;
+                        tText= dt.ToString("yyyy年MM月dd日 HH時mm分ss秒") + "\r\n 電話番号：" + Hikari_Denwa_CTI_Popup.Properties.Settings.Default.Caller_ID + "\r\n 会社名  ：" + tKokyakuKaisha + "\r\n 担当者名：" + tKokyakuName;
                     }
                     else
                     {
@@ -180,41 +180,39 @@ namespace Hikari_Denwa_CTI_Popup
                         tTitle = tTitle.Replace("{{連絡方法}}", cmb_renraku_houhou.Text);
                         tTitle = tTitle.Replace("{{メモ}}", txt_biko.Text);
 
-                        // The local tHonbun hides the field, so the body template has to be read
-                        // through this.
-                        tHonbun = this.tHonbun;
-                        tHonbun = tHonbun.Replace("{{着信日時}}", dt.ToString("yyyy年MM月dd日 HH時mm分ss秒"));
-                        tHonbun = tHonbun.Replace("{{電話番号}}", Hikari_Denwa_CTI_Popup.Properties.Settings.Default.Caller_ID);
-                        tHonbun = tHonbun.Replace("{{顧客ID}}", tKokyakuId);
-                        tHonbun = tHonbun.Replace("{{会社名}}", tKokyakuKaisha);
-                        tHonbun = tHonbun.Replace("{{担当者名}}", tKokyakuName);
-                        tHonbun = tHonbun.Replace("{{自局番号}}", tJikyokuBangou);
-                        tHonbun = tHonbun.Replace("{{種別}}", tJikyokuBangouShubetsu);
-                        tHonbun = tHonbun.Replace("{{携帯電話}}", txt_mobile.Text.Replace("-", "").Replace(" ", "").Trim());
-                        tHonbun = tHonbun.Replace("{{電子メール}}", txt_email.Text);
-                        tHonbun = tHonbun.Replace("{{ＵＲＬ}}", txt_url.Text);
-                        tHonbun = tHonbun.Replace("{{部署}}", cmb_busyo.Text);
-                        tHonbun = tHonbun.Replace("{{役職}}", cmb_yakusyoku.Text);
-                        tHonbun = tHonbun.Replace("{{電話番号検索サイトのリンク}}", tDenwaLinkStr);
-                        tHonbun = tHonbun.Replace("{{会社名ふりがな}}", txt_corp_kana.Text);
-                        tHonbun = tHonbun.Replace("{{電話1}}", txt_tel1.Text.Replace("-", "").Replace(" ", "").Trim());
-                        tHonbun = tHonbun.Replace("{{電話2}}", txt_tel2.Text.Replace("-", "").Replace(" ", "").Trim());
-                        tHonbun = tHonbun.Replace("{{電話3}}", txt_tel3.Text.Replace("-", "").Replace(" ", "").Trim());
-                        tHonbun = tHonbun.Replace("{{FAX}}", txt_fax.Text.Replace("-", "").Replace(" ", "").Trim());
-                        tHonbun = tHonbun.Replace("{{IP電話}}", txt_ip_tel.Text.Replace("-", "").Replace(" ", "").Trim());
-                        tHonbun = tHonbun.Replace("{{担当者ふりがな}}", txt_name_kana.Text);
-                        tHonbun = tHonbun.Replace("{{生年月日}}", txt_s_date.Text);
-                        tHonbun = tHonbun.Replace("{{性別}}", cmb_sex.Text);
-                        tHonbun = tHonbun.Replace("{{郵便番号}}", txt_yubin.Text.Replace("_", "").Trim());
-                        tHonbun = tHonbun.Replace("{{住所１}}", txt_jyusho1.Text);
-                        tHonbun = tHonbun.Replace("{{住所２}}", txt_jyusho2.Text);
-                        tHonbun = tHonbun.Replace("{{連絡先}}", cmb_renrakusaki.Text);
-                        tHonbun = tHonbun.Replace("{{連絡方法}}", cmb_renraku_houhou.Text);
-                        tHonbun = tHonbun.Replace("{{メモ}}", txt_biko.Text);
+                        tText = tHonbun;
+                        tText = tText.Replace("{{着信日時}}", dt.ToString("yyyy年MM月dd日 HH時mm分ss秒"));
+                        tText = tText.Replace("{{電話番号}}", Hikari_Denwa_CTI_Popup.Properties.Settings.Default.Caller_ID);
+                        tText = tText.Replace("{{顧客ID}}", tKokyakuId);
+                        tText = tText.Replace("{{会社名}}", tKokyakuKaisha);
+                        tText = tText.Replace("{{担当者名}}", tKokyakuName);
+                        tText = tText.Replace("{{自局番号}}", tJikyokuBangou);
+                        tText = tText.Replace("{{種別}}", tJikyokuBangouShubetsu);
+                        tText = tText.Replace("{{携帯電話}}", txt_mobile.Text.Replace("-", "").Replace(" ", "").Trim());
+                        tText = tText.Replace("{{電子メール}}", txt_email.Text);
+                        tText = tText.Replace("{{ＵＲＬ}}", txt_url.Text);
+                        tText = tText.Replace("{{部署}}", cmb_busyo.Text);
+                        tText = tText.Replace("{{役職}}", cmb_yakusyoku.Text);
+                        tText = tText.Replace("{{電話番号検索サイトのリンク}}", tDenwaLinkStr);
+                        tText = tText.Replace("{{会社名ふりがな}}", txt_corp_kana.Text);
+                        tText = tText.Replace("{{電話1}}", txt_tel1.Text.Replace("-", "").Replace(" ", "").Trim());
+                        tText = tText.Replace("{{電話2}}", txt_tel2.Text.Replace("-", "").Replace(" ", "").Trim());
+                        tText = tText.Replace("{{電話3}}", txt_tel3.Text.Replace("-", "").Replace(" ", "").Trim());
+                        tText = tText.Replace("{{FAX}}", txt_fax.Text.Replace("-", "").Replace(" ", "").Trim());
+                        tText = tText.Replace("{{IP電話}}", txt_ip_tel.Text.Replace("-", "").Replace(" ", "").Trim());
+                        tText = tText.Replace("{{担当者ふりがな}}", txt_name_kana.Text);
+                        tText = tText.Replace("{{生年月日}}", txt_s_date.Text);
+                        tText = tText.Replace("{{性別}}", cmb_sex.Text);
+                        tText = tText.Replace("{{郵便番号}}", txt_yubin.Text.Replace("_", "").Trim());
+                        tText = tText.Replace("{{住所１}}", txt_jyusho1.Text);
+                        tText = tText.Replace("{{住所２}}", txt_jyusho2.Text);
+                        tText = tText.Replace("{{連絡先}}", cmb_renrakusaki.Text);
+                        tText = tText.Replace("{{連絡方法}}", cmb_renraku_houhou.Text);
+                        tText = tText.Replace("{{メモ}}", txt_biko.Text);
                     }
 
                     notifyIcon1.BalloonTipTitle = tTitle;
-                    notifyIcon1.BalloonTipText = tHonbun;
+                    notifyIcon1.BalloonTipText = tText;
                     notifyIcon1.BalloonTipIcon = ToolTipIcon.Info;
                     // The tray icon must be visible, or the balloon does not appear.
                     notifyIcon1.Visible = true;
@@ -303,9 +301,7 @@ namespace Hikari_Denwa_CTI_Popup
                         // this is the most recent entry. An empty grid or a null cell throws here,
                         // and the catch below turns that into a false return.
                         string tTaiouBi = dgv_ichiran.Rows[0].Cells["着信日時"].Value.ToString();
-                        // This local hides the tKenmei field, which holds the balloon title
-                        // template.
-                        string tKenmei = dgv_ichiran.Rows[0].Cells["件名"].Value.ToString();
+                        string tTaiouKenmei = dgv_ichiran.Rows[0].Cells["件名"].Value.ToString();
                         string tNaiyou = dgv_ichiran.Rows[0].Cells["内容"].Value.ToString();
                         string tTaiouSet = dgv_ichiran.Rows[0].Cells["ステータス"].Value.ToString();
 
@@ -330,7 +326,7 @@ namespace Hikari_Denwa_CTI_Popup
                             else if (tKensu == 0)
                             {
                                 //--挿入
-                                if (!insert_taiou_rireki_db(tkokyakuId, tTaiouBi, tKenmei, tNaiyou, tTaiouSet))
+                                if (!insert_taiou_rireki_db(tkokyakuId, tTaiouBi, tTaiouKenmei, tNaiyou, tTaiouSet))
                                 {
                                     Cursor.Current = Cursors.Default;
                                     return false;
@@ -339,7 +335,7 @@ namespace Hikari_Denwa_CTI_Popup
                             else
                             {
                                 //--更新
-                                if (!update_taiou_rireki_db(tkokyakuId, tTaiouBi, tKenmei, tNaiyou, tTaiouSet))
+                                if (!update_taiou_rireki_db(tkokyakuId, tTaiouBi, tTaiouKenmei, tNaiyou, tTaiouSet))
                                 {
                                     Cursor.Current = Cursors.Default;
                                     return false;
@@ -596,7 +592,7 @@ namespace Hikari_Denwa_CTI_Popup
         /// 顧客エリアにＤＧＶ表示
         /// </summary>
         /// <returns></returns>
-        private Boolean select_taiou_rireki_from_DB(String id , Boolean flag = true)
+        private Boolean select_taiou_rireki_from_DB(String id , Boolean with_tyakushin = true)
         {
             Boolean tRet = false;
 
@@ -606,7 +602,7 @@ namespace Hikari_Denwa_CTI_Popup
             {
                 string tDenwaBangou = Hikari_Denwa_CTI_Popup.Properties.Settings.Default.Caller_ID;
 
-                string T = "外線着信有り";
+                string kenmei = "外線着信有り";
 
                 // Caller_ID is compared with each form number after hyphens and spaces are
                 // removed. The checks run in the order tel1, tel2, tel3, FAX, mobile, IP, and the
@@ -614,32 +610,32 @@ namespace Hikari_Denwa_CTI_Popup
                 // "（電話1）".
                 if (tDenwaBangou == txt_tel1.Text.Replace("-", "").Replace(" ", "").Trim())
                 {
-                    T = T + "（電話1）";
+                    kenmei = kenmei + "（電話1）";
                 }else if (tDenwaBangou == txt_tel2.Text.Replace("-", "").Replace(" ", "").Trim()){
-                    T = T + "（電話2）";
+                    kenmei = kenmei + "（電話2）";
                 }
                 else if (tDenwaBangou == txt_tel3.Text.Replace("-", "").Replace(" ", "").Trim())
                 {
-                    T = T + "（電話3）";
+                    kenmei = kenmei + "（電話3）";
                 }
                 else if (tDenwaBangou == txt_fax.Text.Replace("-", "").Replace(" ", "").Trim()){
-                    T = T + "（FAX）";
+                    kenmei = kenmei + "（FAX）";
                 }
                 else if (tDenwaBangou == txt_mobile.Text.Replace("-", "").Replace(" ", "").Trim()){
-                    T = T + "（携帯電話）";
+                    kenmei = kenmei + "（携帯電話）";
                 } else if (tDenwaBangou == txt_ip_tel.Text.Replace("-", "").Replace(" ", "").Trim()){
-                    T = T + "（IP電話）";
+                    kenmei = kenmei + "（IP電話）";
                 }
                 else if (tDenwaBangou.StartsWith("090") || tDenwaBangou.StartsWith("080") || tDenwaBangou.StartsWith("070") || tDenwaBangou.StartsWith("060") || tDenwaBangou.StartsWith("040") || tDenwaBangou.StartsWith("030") || tDenwaBangou.StartsWith("020") || tDenwaBangou.StartsWith("010")){
-                    T = T + "（携帯電話）";
+                    kenmei = kenmei + "（携帯電話）";
                 }
                 else if (tDenwaBangou.StartsWith("050"))
                 {
-                    T = T + "（IP電話）";
+                    kenmei = kenmei + "（IP電話）";
                 }
 
                 string sql = "";
-                if (flag == true)
+                if (with_tyakushin == true)
                 {
                     // This query adds one row for the call being shown, dated tyakushin_nichiji
                     // with empty content and status. UNION drops exact duplicates, so a saved row
@@ -658,7 +654,7 @@ namespace Hikari_Denwa_CTI_Popup
 
                      + "UNION SELECT" + "\r\n"
                      + "" + sql_atai(tyakushin_nichiji, 1) + " as 着信日時," + "\r\n"
-                     + " '" + T + "' as 件名," + "\r\n"
+                     + " '" + kenmei + "' as 件名," + "\r\n"
                      + " '' as 内容," + "\r\n"
                      + " '' as ステータス," + "\r\n"
                      + " '' as 変更フラグ" + "\r\n"

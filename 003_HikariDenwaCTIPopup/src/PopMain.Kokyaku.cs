@@ -129,7 +129,7 @@ namespace Hikari_Denwa_CTI_Popup {
 					}
 
 					//排他制御チェックを行う
-					if (!latest_check_for_koyaku_db(this.txt_id.Text)) {
+					if (!latest_check_for_kokyaku_db(this.txt_id.Text)) {
 						//このデータは、先に更新されているため、処理を抜ける
 						this.lbl_message.Visible = true;
 						// Showing btn_douki and hiding the save button and every attachment add
@@ -232,7 +232,7 @@ namespace Hikari_Denwa_CTI_Popup {
 				}
 
 				//最新のrowverをメンバに保持
-				this.old_rowver = this.get_rowver_for_koyaku_db(this.txt_id.Text);
+				this.old_rowver = this.get_rowver_for_kokyaku_db(this.txt_id.Text);
 
 				//画像を保存する
 				if (!save_picture()) {

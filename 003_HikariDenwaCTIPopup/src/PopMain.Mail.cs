@@ -624,11 +624,11 @@ namespace Hikari_Denwa_CTI_Popup
         {
             try
             {
-                int syasin_width = System.Windows.Forms.Screen.PrimaryScreen.WorkingArea.Width;
-                int syasin_height = System.Windows.Forms.Screen.PrimaryScreen.WorkingArea.Height;
+                int system_width = System.Windows.Forms.Screen.PrimaryScreen.WorkingArea.Width;
+                int system_height = System.Windows.Forms.Screen.PrimaryScreen.WorkingArea.Height;
 
-                int from_width = this.Width;
-                int from_height = this.Height;
+                int form_width = this.Width;
+                int form_height = this.Height;
 
                 int moto_x;
                 int moto_y;
@@ -641,17 +641,17 @@ namespace Hikari_Denwa_CTI_Popup
                         // The position is in working-area coordinates of the primary screen. For a
                         // 1920×1040 area and a 400×300 form, the center is (760, 370) and the
                         // bottom right is (1520, 740).
-                        moto_x = (syasin_width / 2) - (from_width / 2);
-                        moto_y = (syasin_height / 2) - (from_height / 2);
+                        moto_x = (system_width / 2) - (form_width / 2);
+                        moto_y = (system_height / 2) - (form_height / 2);
                         break;
                     //右下
                     case "1":
-                        moto_x = syasin_width - from_width;
-                        moto_y = syasin_height - from_height;
+                        moto_x = system_width - form_width;
+                        moto_y = system_height - form_height;
                         break;
                     //右上
                     case "2":
-                        moto_x = syasin_width - from_width;
+                        moto_x = system_width - form_width;
                         // The top positions use a 7-pixel offset from the top edge instead of 0,
                         // while the bottom positions sit flush with the edge.
                         moto_y = jiyuu;
@@ -664,16 +664,16 @@ namespace Hikari_Denwa_CTI_Popup
                     //左下
                     case "4":
                         moto_x = 0;
-                        moto_y = syasin_height - from_height;
+                        moto_y = system_height - form_height;
                         break;
                     // An unknown position code falls back to the center, the same as "0".
                     default:
-                        moto_x = (syasin_width / 2) - (from_width / 2);
-                        moto_y = (syasin_height / 2) - (from_height / 2);
+                        moto_x = (system_width / 2) - (form_width / 2);
+                        moto_y = (system_height / 2) - (form_height / 2);
                         break;
                 }
 
-                Rectangle rectangle = new Rectangle(moto_x, moto_y, from_width, from_height);
+                Rectangle rectangle = new Rectangle(moto_x, moto_y, form_width, form_height);
                 DesktopBounds = rectangle;
             }
             catch (Exception ex)
@@ -736,7 +736,7 @@ namespace Hikari_Denwa_CTI_Popup
 
                 string id = get_id_from_tel_no(Hikari_Denwa_CTI_Popup.Properties.Settings.Default.Caller_ID);
                 // The row version is read for the same id before the customer data is reloaded.
-                old_rowver = get_rowver_for_koyaku_db(id);
+                old_rowver = get_rowver_for_kokyaku_db(id);
 
                 //顧客情報をＤＢから取得
                 if (!select_kokyaku_from_DB(id))

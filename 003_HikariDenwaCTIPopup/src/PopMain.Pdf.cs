@@ -16,7 +16,7 @@ namespace Hikari_Denwa_CTI_Popup
         /// missing row, an id that is not a number, or any database error all give false, so
         /// callers read false as "changed or unknown".
         /// </summary>
-        private bool latest_check_for_koyaku_db(string id)
+        private bool latest_check_for_kokyaku_db(string id)
         {
             bool result = false;
 
@@ -66,7 +66,7 @@ namespace Hikari_Denwa_CTI_Popup
         /// Returns the current row version of the record, or -1 when there is no matching row, the
         /// id is not numeric, or the read fails.
         /// </summary>
-        private long get_rowver_for_koyaku_db(string id)
+        private long get_rowver_for_kokyaku_db(string id)
         {
             long return_value = -1;
 
@@ -86,7 +86,7 @@ namespace Hikari_Denwa_CTI_Popup
                 }
                 if (table1.Tables[0].Rows.Count > 0)
                 {
-                    // This value is the one later compared by latest_check_for_koyaku_db. Both
+                    // This value is the one later compared by latest_check_for_kokyaku_db. Both
                     // methods must convert rowver the same way or the comparison never matches.
                     return_value = (long)table1.Tables[0].Rows[0]["rver"];
                 }

@@ -187,11 +187,11 @@ namespace Hikari_Denwa_CTI_Popup
                 // 文書テンプレート読込み
                 // 通知メール本文
                 DataSet wSoushin_bunsho_ds = new DataSet();
-                string wHoken_SQL_Query = null;
+                string wSoushin_bunsho_query = null;
                 // Only the first returned row is used. With no ORDER BY, which row comes first is
                 // not fixed when the table holds several.
-                wHoken_SQL_Query = "SELECT * FROM M_SOUSHIN_BUNSHO\r\n";   // 送信文書テンプレート
-                using (SqlCeDataAdapter wda = new SqlCeDataAdapter(wHoken_SQL_Query, jDB_cn))
+                wSoushin_bunsho_query = "SELECT * FROM M_SOUSHIN_BUNSHO\r\n";   // 送信文書テンプレート
+                using (SqlCeDataAdapter wda = new SqlCeDataAdapter(wSoushin_bunsho_query, jDB_cn))
                 {
                     wda.Fill(wSoushin_bunsho_ds);
                     wda.Dispose();
@@ -213,9 +213,9 @@ namespace Hikari_Denwa_CTI_Popup
 
                 // Toast
                 DataSet tSoushin_bunsho_ds = new DataSet();
-                string tHoken_SQL_Query = null;
-                tHoken_SQL_Query = "SELECT * FROM M_SOUSHIN_BUNSHO_TOAST\r\n";   // 送信文書テンプレート
-                using (SqlCeDataAdapter tda = new SqlCeDataAdapter(tHoken_SQL_Query, jDB_cn))
+                string tSoushin_bunsho_query = null;
+                tSoushin_bunsho_query = "SELECT * FROM M_SOUSHIN_BUNSHO_TOAST\r\n";   // 送信文書テンプレート
+                using (SqlCeDataAdapter tda = new SqlCeDataAdapter(tSoushin_bunsho_query, jDB_cn))
                 {
                     tda.Fill(tSoushin_bunsho_ds);
                     tda.Dispose();

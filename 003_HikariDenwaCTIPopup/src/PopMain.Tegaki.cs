@@ -49,8 +49,8 @@ namespace Hikari_Denwa_CTI_Popup
                         }
                         else
                         {
-                            string TEGAKI_PATH = System.Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData) + @"\EVNENIA.JP\ひかり電話ＣＴＩ\";
-                            picture_path = TEGAKI_PATH + System.IO.Path.GetFileName(txt_tegaki_file_name_1.Text);
+                            string app_folder = System.Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData) + @"\EVNENIA.JP\ひかり電話ＣＴＩ\";
+                            picture_path = app_folder + System.IO.Path.GetFileName(txt_tegaki_file_name_1.Text);
                         }
                     }
                 }
@@ -173,8 +173,8 @@ namespace Hikari_Denwa_CTI_Popup
                 }
                 //一時データの保存先、テンプレートファイルのパス
                 //Environment.SpecialFolder.ApplicationDataのパスを取得
-                string TEGAKI_PATH = System.Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData) + @"\EVNENIA.JP\ひかり電話ＣＴＩ\";
-                string tegakisyori_gazou_path = TEGAKI_PATH + "tegaki_master_2.bmp";
+                string app_folder = System.Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData) + @"\EVNENIA.JP\ひかり電話ＣＴＩ\";
+                string tegakisyori_gazou_path = app_folder + "tegaki_master_2.bmp";
                 // Each slot has its own fixed target name (tegaki_master_2.bmp here), so slots
                 // never overwrite each other. A second insert into the same slot replaces the
                 // earlier drawing with the blank template, which is why the confirmation above is
@@ -297,8 +297,8 @@ namespace Hikari_Denwa_CTI_Popup
                 }
                 //一時データの保存先、テンプレートファイルのパス
                 //Environment.SpecialFolder.ApplicationDataのパスを取得
-                string TEGAKI_PATH = System.Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData) + @"\EVNENIA.JP\ひかり電話ＣＴＩ\";
-                string tegakisyori_gazou_path = TEGAKI_PATH + "tegaki_master_3.bmp";
+                string app_folder = System.Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData) + @"\EVNENIA.JP\ひかり電話ＣＴＩ\";
+                string tegakisyori_gazou_path = app_folder + "tegaki_master_3.bmp";
                 // Same as slot 2, with tegaki_master_3.bmp as the per-slot target, so an earlier
                 // slot-3 drawing is replaced by the blank template.
                 System.IO.File.Copy("tegaki_master.bmp", tegakisyori_gazou_path, true);
@@ -426,8 +426,8 @@ namespace Hikari_Denwa_CTI_Popup
                         }
                         else
                         {
-                            string TEGAKI_PATH = System.Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData) + @"\EVNENIA.JP\ひかり電話ＣＴＩ\";
-                            picture_path = TEGAKI_PATH + System.IO.Path.GetFileName(txt_tegaki_file_name_2.Text);
+                            string app_folder = System.Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData) + @"\EVNENIA.JP\ひかり電話ＣＴＩ\";
+                            picture_path = app_folder + System.IO.Path.GetFileName(txt_tegaki_file_name_2.Text);
                         }
                     }
                 }
@@ -475,8 +475,8 @@ namespace Hikari_Denwa_CTI_Popup
                         }
                         else
                         {
-                            string TEGAKI_PATH = System.Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData) + @"\EVNENIA.JP\ひかり電話ＣＴＩ\";
-                            picture_path = TEGAKI_PATH + System.IO.Path.GetFileName(txt_tegaki_file_name_3.Text);
+                            string app_folder = System.Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData) + @"\EVNENIA.JP\ひかり電話ＣＴＩ\";
+                            picture_path = app_folder + System.IO.Path.GetFileName(txt_tegaki_file_name_3.Text);
                         }
                     }
                 }
@@ -521,10 +521,10 @@ namespace Hikari_Denwa_CTI_Popup
             try
             {
                 Cursor.Current = Cursors.WaitCursor;
-                DateTime ff;
+                DateTime dt;
                 // The call timestamp is the record key. If it does not parse as a date, nothing is
                 // written and the method still returns true.
-                if (DateTime.TryParse(tyakushin_nichiji, out ff))
+                if (DateTime.TryParse(tyakushin_nichiji, out dt))
                 {
                     string callerid = Settings.Default.Caller_ID;
                     string id = txt_id.Text;
@@ -607,7 +607,7 @@ namespace Hikari_Denwa_CTI_Popup
         /// </summary>
         private bool insert_tyakushin_rireki_db(string taiou_bi, string callid, string receiveid, string id)
         {
-            bool retu = false;
+            bool ret = false;
 
             string daihyou_tel = "";
             string youto = "";
@@ -625,17 +625,17 @@ namespace Hikari_Denwa_CTI_Popup
                 // The receiving line number is trimmed before the lookup, so stray spaces from the
                 // settings value do not miss the m_gaisen row.
                 Query = Query + "WHERE gaisen_tel = " + sql_atai(receiveid.Trim()) + "\r\n";
-                DataSet da = new DataSet();
-                using (SqlCeDataAdapter ad = new SqlCeDataAdapter(Query, cn))
+                DataSet ds = new DataSet();
+                using (SqlCeDataAdapter da = new SqlCeDataAdapter(Query, cn))
                 {
-                    ad.Fill(da);
-                    ad.Dispose();
+                    da.Fill(ds);
+                    da.Dispose();
                 }
                 // If several m_gaisen rows match, only the first is used.
-                if (da.Tables[0].Rows.Count > 0)
+                if (ds.Tables[0].Rows.Count > 0)
                 {
-                    daihyou_tel = da.Tables[0].Rows[0]["表示電話番号"].ToString();
-                    youto = da.Tables[0].Rows[0]["種別"].ToString();
+                    daihyou_tel = ds.Tables[0].Rows[0]["表示電話番号"].ToString();
+                    youto = ds.Tables[0].Rows[0]["種別"].ToString();
                 }
                 else
                 {
@@ -651,7 +651,7 @@ namespace Hikari_Denwa_CTI_Popup
                 // The connection is closed here because this early return skips the finally of the
                 // second try.
                 cn.Close();
-                return retu;
+                return ret;
             }
             // The transaction is started only after the lookup succeeded, so a lookup failure
             // never leaves a transaction open.
@@ -677,7 +677,7 @@ namespace Hikari_Denwa_CTI_Popup
                 cmd.CommandText = sql;
                 cmd.ExecuteNonQuery();
                 tsn.Commit();
-                retu = true;
+                ret = true;
             }
             catch (Exception ex)
             {
@@ -685,20 +685,20 @@ namespace Hikari_Denwa_CTI_Popup
                 // the connection.
                 tsn.Rollback();
                 Logs_MessageBox.Show(ex.Message, "エラー", MessageBoxButtons.OK, MessageBoxIcon.Error);
-                retu = false;
+                ret = false;
             }
             finally
             {
                 cn.Close();
             }
-            return retu;
+            return ret;
         }
         /// <summary>
         /// 着信履歴情報テーブルUPDATE
         /// </summary>
         private bool update_tyakushin_rireki_db(string taiou_bi, string callid, string receiveid, string id)
         {
-            bool retu = false;
+            bool ret = false;
 
             string daihyou_tel = "";
             string youto = "";
@@ -716,16 +716,16 @@ namespace Hikari_Denwa_CTI_Popup
                 // The same line lookup and fallback as the insert, so an updated row carries the
                 // current display number and type.
                 Query = Query + "WHERE gaisen_tel = " + sql_atai(receiveid.Trim()) + "\r\n";
-                DataSet da = new DataSet();
-                using (SqlCeDataAdapter ad = new SqlCeDataAdapter(Query, cn))
+                DataSet ds = new DataSet();
+                using (SqlCeDataAdapter da = new SqlCeDataAdapter(Query, cn))
                 {
-                    ad.Fill(da);
-                    ad.Dispose();
+                    da.Fill(ds);
+                    da.Dispose();
                 }
-                if (da.Tables[0].Rows.Count > 0)
+                if (ds.Tables[0].Rows.Count > 0)
                 {
-                    daihyou_tel = da.Tables[0].Rows[0]["表示電話番号"].ToString();
-                    youto = da.Tables[0].Rows[0]["種別"].ToString();
+                    daihyou_tel = ds.Tables[0].Rows[0]["表示電話番号"].ToString();
+                    youto = ds.Tables[0].Rows[0]["種別"].ToString();
                 }
                 else
                 {
@@ -738,7 +738,7 @@ namespace Hikari_Denwa_CTI_Popup
                 Logs_MessageBox.Show(ex.Message, "エラー", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 // Closed here because this early return skips the finally of the second try.
                 cn.Close();
-                return retu;
+                return ret;
             }
             SqlCeTransaction tsn = cn.BeginTransaction();
             SqlCeCommand cmd = cn.CreateCommand();
@@ -757,20 +757,20 @@ namespace Hikari_Denwa_CTI_Popup
                 cmd.CommandText = sql;
                 cmd.ExecuteNonQuery();
                 tsn.Commit();
-                retu = true;
+                ret = true;
             }
             catch (Exception ex)
             {
                 // On failure the earlier row values stay as they were.
                 tsn.Rollback();
                 Logs_MessageBox.Show(ex.Message, "エラー", MessageBoxButtons.OK, MessageBoxIcon.Error);
-                retu = false;
+                ret = false;
             }
             finally
             {
                 cn.Close();
             }
-            return retu;
+            return ret;
         }
     }
 }

@@ -328,7 +328,7 @@ namespace Hikari_Denwa_CTI_Popup
 
                 // The row version is read even when id_check is empty. It reflects the caller's
                 // record as it stood when the popup opened.
-                old_rowver = get_rowver_for_koyaku_db(id_check);
+                old_rowver = get_rowver_for_kokyaku_db(id_check);
 
                 // Edit and attachment buttons are toggled only when a customer matched. With no
                 // match, they keep their designer visibility.
@@ -336,7 +336,7 @@ namespace Hikari_Denwa_CTI_Popup
                 {
                     // For a matched record, a failed latest check hides every insert and delete
                     // button and shows the sync button and message instead.
-                    if (latest_check_for_koyaku_db(id_check))
+                    if (latest_check_for_kokyaku_db(id_check))
                     {
                         lbl_message.Visible = false;
                         btn_douki.Visible = false;

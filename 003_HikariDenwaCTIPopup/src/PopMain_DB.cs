@@ -60,8 +60,7 @@ namespace Hikari_Denwa_CTI_Popup
                     // token found becomes the voice of Tts.
                     if (VoiceInfo.Item(i).GetAttribute("Name") == "Microsoft Server Speech Text to Speech Voice (ja-JP, Haruka)")
                     {
-                        SpeechLib.ISpeechObjectToken NewVoice = VoiceInfo.Item(i);
-                        Tts.Voice = NewVoice;
+                        Tts.Voice = VoiceInfo.Item(i);
                         break;
                     }
                 }
@@ -70,9 +69,7 @@ namespace Hikari_Denwa_CTI_Popup
                 // cancels any text still queued, so a new call cuts off the previous one.
                 SpeechLib.SpeechVoiceSpeakFlags SpFlags = SpeechLib.SpeechVoiceSpeakFlags.SVSFlagsAsync | SpeechLib.SpeechVoiceSpeakFlags.SVSFPurgeBeforeSpeak;
 
-                string speakText = speechtext;
-
-                Tts.Speak(speakText, SpFlags);
+                Tts.Speak(speechtext, SpFlags);
 
                 return true;
             }
@@ -207,7 +204,7 @@ namespace Hikari_Denwa_CTI_Popup
                     DateTime sqldt = DateTime.Parse(atai.ToString());
                     // ToShortDateString follows the current culture, so the literal's form depends
                     // on the machine's regional settings.
-                    sqlatai = "'" + sqldt.ToShortDateString().ToString() + "'";
+                    sqlatai = "'" + sqldt.ToShortDateString() + "'";
                     break;
                 // Any mode other than 1 to 4 is treated as a string.
                 default:
@@ -489,7 +486,7 @@ namespace Hikari_Denwa_CTI_Popup
                                         sql_atai(tmp_pdf_file_name_3, 1) + "\r\n" +
                                         ")\r\n";
                 // If a row with this id already exists, the failure is caught below, rolled back
-                // and returned as false. The callers shown do not check for that first.
+                // and returned as false.
                 Command.ExecuteNonQuery();
 
                 //【すべてのDB操作で使用】トランザクションコミット

@@ -121,9 +121,9 @@ namespace Hikari_Denwa_CTI_Popup
                         break;
                 }
 
-                Rectangle razi = new Rectangle(form_X, form_Y, form_width, form_height);
+                Rectangle rectangle = new Rectangle(form_X, form_Y, form_width, form_height);
                 // DesktopBounds sets location and size together, in desktop coordinates.
-                DesktopBounds = razi;
+                DesktopBounds = rectangle;
             }
             catch (Exception ex)
             {
