@@ -90,7 +90,7 @@ namespace Hikari_Denwa_CTI_Popup
 
                     // If either id or company name is empty, all three customer values become
                     // "未登録", even when txt_name has text.
-                    if (string.IsNullOrEmpty(txt_id.Text.ToString()) || string.IsNullOrEmpty(txt_corp_name.Text.ToString()))
+                    if (string.IsNullOrEmpty(txt_id.Text) || string.IsNullOrEmpty(txt_corp_name.Text))
                     {
                         tKokyakuId = "未登録";
                         tKokyakuKaisha = "未登録";
@@ -311,10 +311,7 @@ namespace Hikari_Denwa_CTI_Popup
                         if (DateTime.TryParse(tTaiouBi, out dt))
                         {
                             //--対応日付有無
-                            int tKensu = -1;
-                            {
-                                tKensu = exist_check_taiou_rireki_for_DB(tkokyakuId, tTaiouBi);
-                            }
+                            int tKensu = exist_check_taiou_rireki_for_DB(tkokyakuId, tTaiouBi);
                             // A negative count is treated as failure. Zero means no record yet for
                             // this id and date, so the row is inserted. Any positive count updates
                             // the existing record.

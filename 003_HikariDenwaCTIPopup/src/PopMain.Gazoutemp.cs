@@ -20,16 +20,16 @@ namespace Hikari_Denwa_CTI_Popup {
 		void pic_image_Click( object sender, EventArgs e ) {
 			try {
 				string image_location = this.txt_filename.Text;
-				string temp_path1 = Environment.GetFolderPath( Environment.SpecialFolder.Personal );
-				string temp_path2 = temp_path1 + "\\Hikari Denwa CTI\\picture\\";
+				string doc_folder = Environment.GetFolderPath( Environment.SpecialFolder.Personal );
+				string picture_folder = doc_folder + "\\Hikari Denwa CTI\\picture\\";
 				if ( !String.IsNullOrEmpty( this.txt_filename.Text ) ) {
 					// A bare file name equals its own GetFileName and a full path does not, so
 					// only bare names are looked up in Documents\Hikari Denwa CTI\picture. For
 					// example, "a.jpg" becomes that folder's a.jpg if the file exists, while
 					// "C:\x\a.jpg" is passed on unchanged.
 					if ( Path.GetFileName( this.txt_filename.Text ) == this.txt_filename.Text ) {
-						if ( File.Exists( temp_path2 + Path.GetFileName( this.txt_filename.Text ) ) ) {
-							image_location = temp_path2 + Path.GetFileName( this.txt_filename.Text );
+						if ( File.Exists( picture_folder + Path.GetFileName( this.txt_filename.Text ) ) ) {
+							image_location = picture_folder + Path.GetFileName( this.txt_filename.Text );
 						}
 					}
 				}
@@ -535,23 +535,23 @@ namespace Hikari_Denwa_CTI_Popup {
 					}
 				}
 				string app_folder = Environment.GetFolderPath( Environment.SpecialFolder.ApplicationData ) + "\\EVNENIA.JP\\ひかり電話ＣＴＩ\\";
-				string temp_path = app_folder + "tegaki_master_1.bmp";
+				string tegakisyori_gazou_path = app_folder + "tegaki_master_1.bmp";
 				// "tegaki_master.bmp" is a relative path, so it is resolved against the process's
 				// current directory. Copying over tegaki_master_1.bmp discards any earlier
 				// drawing.
-				File.Copy( "tegaki_master.bmp", temp_path, true );
+				File.Copy( "tegaki_master.bmp", tegakisyori_gazou_path, true );
 				Process ps = new Process();
 				ps.StartInfo.FileName = "MSPAINT.EXE";
-				ps.StartInfo.Arguments = "\"" + temp_path + "\"";
+				ps.StartInfo.Arguments = "\"" + tegakisyori_gazou_path + "\"";
 				ps.StartInfo.WindowStyle = ProcessWindowStyle.Maximized;
 				ps.Start();
 				// Blocks the UI thread until Paint exits, so this form does not respond or repaint
 				// in the meantime.
 				ps.WaitForExit();
 				ps.Dispose();
-				this.txt_tegaki_file_name_1.Text = Path.GetFileName( temp_path );
-				this.tegaki_gazou_path_1 = temp_path;
-				this.pic_tegaki_1.ImageLocation = temp_path;
+				this.txt_tegaki_file_name_1.Text = Path.GetFileName( tegakisyori_gazou_path );
+				this.tegaki_gazou_path_1 = tegakisyori_gazou_path;
+				this.pic_tegaki_1.ImageLocation = tegakisyori_gazou_path;
 			} catch ( Exception ex ) {
 				Logs_MessageBox.Show( ex.Message, "エラー", MessageBoxButtons.OK, MessageBoxIcon.Error );
 			}
@@ -569,12 +569,12 @@ namespace Hikari_Denwa_CTI_Popup {
 					return;
 				}
 				string file_name = this.txt_file_name_1.Text;
-				string temp_path1 = Environment.GetFolderPath( Environment.SpecialFolder.Personal );
-				string temp_path2 = temp_path1 + "\\Hikari Denwa CTI\\gazoutemp\\";
+				string doc_folder = Environment.GetFolderPath( Environment.SpecialFolder.Personal );
+				string gazoutemp_folder = doc_folder + "\\Hikari Denwa CTI\\gazoutemp\\";
 				if ( !String.IsNullOrEmpty( this.txt_file_name_1.Text ) ) {
 					if ( Path.GetFileName( this.txt_file_name_1.Text ) == this.txt_file_name_1.Text ) {
-						if ( File.Exists( temp_path2 + Path.GetFileName( this.txt_file_name_1.Text ) ) ) {
-							file_name = temp_path2 + Path.GetFileName( this.txt_file_name_1.Text );
+						if ( File.Exists( gazoutemp_folder + Path.GetFileName( this.txt_file_name_1.Text ) ) ) {
+							file_name = gazoutemp_folder + Path.GetFileName( this.txt_file_name_1.Text );
 						} else {
 							string app_folder = Environment.GetFolderPath( Environment.SpecialFolder.ApplicationData ) + "\\EVNENIA.JP\\ひかり電話ＣＴＩ\\";
 							file_name = app_folder + Path.GetFileName( this.txt_file_name_1.Text );
@@ -599,12 +599,12 @@ namespace Hikari_Denwa_CTI_Popup {
 					return;
 				}
 				string file_name = this.txt_file_name_2.Text;
-				string temp_path1 = Environment.GetFolderPath( Environment.SpecialFolder.Personal );
-				string temp_path2 = temp_path1 + "\\Hikari Denwa CTI\\gazoutemp\\";
+				string doc_folder = Environment.GetFolderPath( Environment.SpecialFolder.Personal );
+				string gazoutemp_folder = doc_folder + "\\Hikari Denwa CTI\\gazoutemp\\";
 				if ( !String.IsNullOrEmpty( this.txt_file_name_2.Text ) ) {
 					if ( Path.GetFileName( this.txt_file_name_2.Text ) == this.txt_file_name_2.Text ) {
-						if ( File.Exists( temp_path2 + Path.GetFileName( this.txt_file_name_2.Text ) ) ) {
-							file_name = temp_path2 + Path.GetFileName( this.txt_file_name_2.Text );
+						if ( File.Exists( gazoutemp_folder + Path.GetFileName( this.txt_file_name_2.Text ) ) ) {
+							file_name = gazoutemp_folder + Path.GetFileName( this.txt_file_name_2.Text );
 						} else {
 							string app_folder = Environment.GetFolderPath( Environment.SpecialFolder.ApplicationData ) + "\\EVNENIA.JP\\ひかり電話ＣＴＩ\\";
 							file_name = app_folder + Path.GetFileName( this.txt_file_name_2.Text );
@@ -629,12 +629,12 @@ namespace Hikari_Denwa_CTI_Popup {
 					return;
 				}
 				string file_name = this.txt_file_name_3.Text;
-				string temp_path1 = Environment.GetFolderPath( Environment.SpecialFolder.Personal );
-				string temp_path2 = temp_path1 + "\\Hikari Denwa CTI\\gazoutemp\\";
+				string doc_folder = Environment.GetFolderPath( Environment.SpecialFolder.Personal );
+				string gazoutemp_folder = doc_folder + "\\Hikari Denwa CTI\\gazoutemp\\";
 				if ( !String.IsNullOrEmpty( this.txt_file_name_3.Text ) ) {
 					if ( Path.GetFileName( this.txt_file_name_3.Text ) == this.txt_file_name_3.Text ) {
-						if ( File.Exists( temp_path2 + Path.GetFileName( this.txt_file_name_3.Text ) ) ) {
-							file_name = temp_path2 + Path.GetFileName( this.txt_file_name_3.Text );
+						if ( File.Exists( gazoutemp_folder + Path.GetFileName( this.txt_file_name_3.Text ) ) ) {
+							file_name = gazoutemp_folder + Path.GetFileName( this.txt_file_name_3.Text );
 						} else {
 							string app_folder = Environment.GetFolderPath( Environment.SpecialFolder.ApplicationData ) + "\\EVNENIA.JP\\ひかり電話ＣＴＩ\\";
 							file_name = app_folder + Path.GetFileName( this.txt_file_name_3.Text );

@@ -32,10 +32,10 @@ namespace Hikari_Denwa_CTI_Popup
             {
                 Cursor.Current = Cursors.WaitCursor;
 
-                DateTime m_dt;
+                DateTime tyakushin_dt;
                 // If the incoming-call time cannot be parsed, no mail is built or sent, and the
                 // method still returns true.
-                if (DateTime.TryParse(tyakushin_nichiji, out m_dt) == true)
+                if (DateTime.TryParse(tyakushin_nichiji, out tyakushin_dt) == true)
                 {
                     string id = txt_id.Text;
                     string corp_name = txt_corp_name.Text;
@@ -146,7 +146,7 @@ namespace Hikari_Denwa_CTI_Popup
 
                         body = "★ひかり電話ＣＴＩ　着信通知★" + "\r\n";
                         body = body + "\r\n";
-                        body = body + "着信日時：" + m_dt.ToString("yyyy年MM月dd日 HH時mm分ss秒") + "\r\n";
+                        body = body + "着信日時：" + tyakushin_dt.ToString("yyyy年MM月dd日 HH時mm分ss秒") + "\r\n";
                         body = body + "\r\n";
                         body = body + "電話番号：" + Hikari_Denwa_CTI_Popup.Properties.Settings.Default.Caller_ID + "\r\n";
                         body = body + "顧客ID  ：" + id + "\r\n";
@@ -168,7 +168,7 @@ namespace Hikari_Denwa_CTI_Popup
                         // Placeholders not in this list are left in the text as typed. Only the
                         // fields shown here are available to templates.
                         title = pKenmei;
-                        title = title.Replace("{{着信日時}}", m_dt.ToString("yyyy年MM月dd日 HH時mm分ss秒"));
+                        title = title.Replace("{{着信日時}}", tyakushin_dt.ToString("yyyy年MM月dd日 HH時mm分ss秒"));
                         title = title.Replace("{{電話番号}}", Hikari_Denwa_CTI_Popup.Properties.Settings.Default.Caller_ID);
                         title = title.Replace("{{顧客ID}}", id);
                         title = title.Replace("{{会社名}}", corp_name);
@@ -201,7 +201,7 @@ namespace Hikari_Denwa_CTI_Popup
                         title = title.Replace("{{メモ}}", txt_biko.Text);
 
                         body = pHonbun;
-                        body = body.Replace("{{着信日時}}", m_dt.ToString("yyyy年MM月dd日 HH時mm分ss秒"));
+                        body = body.Replace("{{着信日時}}", tyakushin_dt.ToString("yyyy年MM月dd日 HH時mm分ss秒"));
                         body = body.Replace("{{電話番号}}", Hikari_Denwa_CTI_Popup.Properties.Settings.Default.Caller_ID);
                         body = body.Replace("{{顧客ID}}", id);
                         body = body.Replace("{{会社名}}", corp_name);
@@ -293,7 +293,7 @@ namespace Hikari_Denwa_CTI_Popup
                         m1.Priority = System.Net.Mail.MailPriority.Normal;
                         m1.Subject = title;  //件名
 
-                        m1.Body = body.ToString();                             //本文
+                        m1.Body = body;                             //本文
                         m1.From = new System.Net.Mail.MailAddress(Hikari_Denwa_CTI_Popup.Properties.Settings.Default.Mail,          //送信者メールアドレス
                                                                  Hikari_Denwa_CTI_Popup.Properties.Settings.Default.USER_NM);  //送信者名称
                         m1.To.Add(new System.Net.Mail.MailAddress(Hikari_Denwa_CTI_Popup.Properties.Settings.Default.Tsuuchi_Maddr_1)); //メール送信先メールアドレス1
@@ -310,7 +310,7 @@ namespace Hikari_Denwa_CTI_Popup
                         m2.Priority = System.Net.Mail.MailPriority.Normal;
                         m2.Subject = title;  //件名
 
-                        m2.Body = body.ToString();                             //本文
+                        m2.Body = body;                             //本文
                         m2.From = new System.Net.Mail.MailAddress(Hikari_Denwa_CTI_Popup.Properties.Settings.Default.Mail,          //送信者メールアドレス
                                                                  Hikari_Denwa_CTI_Popup.Properties.Settings.Default.USER_NM);  //送信者名称
                         m2.To.Add(new System.Net.Mail.MailAddress(Hikari_Denwa_CTI_Popup.Properties.Settings.Default.Tsuuchi_Maddr_2)); //メール送信先メールアドレス2
@@ -325,7 +325,7 @@ namespace Hikari_Denwa_CTI_Popup
                         m3.Priority = System.Net.Mail.MailPriority.Normal;
                         m3.Subject = title;  //件名
 
-                        m3.Body = body.ToString();                             //本文
+                        m3.Body = body;                             //本文
                         m3.From = new System.Net.Mail.MailAddress(Hikari_Denwa_CTI_Popup.Properties.Settings.Default.Mail,          //送信者メールアドレス
                                                                  Hikari_Denwa_CTI_Popup.Properties.Settings.Default.USER_NM);  //送信者名称
                         m3.To.Add(new System.Net.Mail.MailAddress(Hikari_Denwa_CTI_Popup.Properties.Settings.Default.Tsuuchi_Maddr_3)); //メール送信先メールアドレス3
@@ -458,10 +458,10 @@ namespace Hikari_Denwa_CTI_Popup
                 {
                     // With SSL off, the connection is unencrypted. Auto lets MailKit choose
                     // between implicit TLS and STARTTLS based on the port and the server.
-                    SecureSocketOptions ss = SecureSocketOptions.None;
+                    SecureSocketOptions socketOptionRx = SecureSocketOptions.None;
                     if (Hikari_Denwa_CTI_Popup.Properties.Settings.Default.RecvSvr_SSL == "1")
                     {
-                        ss = SecureSocketOptions.Auto;
+                        socketOptionRx = SecureSocketOptions.Auto;
                     }
 
                     //1:pop3
@@ -480,7 +480,7 @@ namespace Hikari_Denwa_CTI_Popup
                                 // Connect to the server
                                 client.Connect(Hikari_Denwa_CTI_Popup.Properties.Settings.Default.RecvSvr_Addr,
                                                 int.Parse(Hikari_Denwa_CTI_Popup.Properties.Settings.Default.RecvSvr_Port),
-                                                ss);
+                                                socketOptionRx);
 
                                 // In some cases, you may want to disable a particular authentication mechanism, in which case you can do this:
                                 client.AuthenticationMechanisms.Remove("XOAUTH2");
@@ -527,7 +527,7 @@ namespace Hikari_Denwa_CTI_Popup
                             {
                                 client.Connect(Hikari_Denwa_CTI_Popup.Properties.Settings.Default.RecvSvr_Addr,
                                                 int.Parse(Hikari_Denwa_CTI_Popup.Properties.Settings.Default.RecvSvr_Port),
-                                                ss);
+                                                socketOptionRx);
 
                                 // In some cases, you may want to disable a particular authentication mechanism, in which case you can do this:
                                 client.AuthenticationMechanisms.Remove("XOAUTH2");
@@ -567,8 +567,8 @@ namespace Hikari_Denwa_CTI_Popup
                                             //受信メール
                                             case "INBOX":
                                                 client.Inbox.Open(FolderAccess.ReadOnly);
-                                                var um = client.Inbox.GetMessage(UniqueId.Parse(uid.ToString()));
-                                                um.WriteTo(mailfile);
+                                                var inbox_msg = client.Inbox.GetMessage(UniqueId.Parse(uid.ToString()));
+                                                inbox_msg.WriteTo(mailfile);
                                                 break;
 
                                             //送信メール
@@ -583,9 +583,9 @@ namespace Hikari_Denwa_CTI_Popup
                                                 // a path relative to that namespace.
                                                 var personal = client.GetFolder(client.PersonalNamespaces[0]);
 
-                                                var sm = personal.GetSubfolder(dgv.Rows[e.RowIndex].Cells["MAILBOX"].Value.ToString());
-                                                sm.Open(FolderAccess.ReadOnly);
-                                                var msg = sm.GetMessage(UniqueId.Parse(uid.ToString()));
+                                                var sent_folder = personal.GetSubfolder(dgv.Rows[e.RowIndex].Cells["MAILBOX"].Value.ToString());
+                                                sent_folder.Open(FolderAccess.ReadOnly);
+                                                var msg = sent_folder.GetMessage(UniqueId.Parse(uid.ToString()));
                                                 msg.WriteTo(mailfile);
                                                 break;
                                             // For any mailbox name not listed above, nothing is

@@ -28,21 +28,21 @@ namespace Hikari_Denwa_CTI_Popup
             {
                 // The row version is converted to bigint so it reads back as a long and can be
                 // compared directly with old_rowver.
-                string sql1 = "SELECT CONVERT(bigint, rowver) as rver FROM m_kokyaku WHERE id = @id";
-                DataSet table1 = new DataSet();
-                using (SqlCeDataAdapter da1 = new SqlCeDataAdapter(sql1, cn))
+                string sql = "SELECT CONVERT(bigint, rowver) as rver FROM m_kokyaku WHERE id = @id";
+                DataSet ds = new DataSet();
+                using (SqlCeDataAdapter da = new SqlCeDataAdapter(sql, cn))
                 {
                     long id_value;
                     // An id that does not parse as a long is bound as NULL. "id = NULL" matches no
                     // row, so such an id leads to an empty result rather than an exception.
-                    da1.SelectCommand.Parameters.AddWithValue("@id", long.TryParse(id, out id_value) ? (object)id_value : DBNull.Value);
-                    da1.Fill(table1);
-                    da1.Dispose();
+                    da.SelectCommand.Parameters.AddWithValue("@id", long.TryParse(id, out id_value) ? (object)id_value : DBNull.Value);
+                    da.Fill(ds);
+                    da.Dispose();
                 }
-                if (table1.Tables[0].Rows.Count > 0) {
+                if (ds.Tables[0].Rows.Count > 0) {
                     // The unboxing cast needs rver to be a non-null bigint. Any other value throws
                     // and lands in the catch, which returns false.
-                    if ((long)table1.Tables[0].Rows[0]["rver"] == old_rowver) {
+                    if ((long)ds.Tables[0].Rows[0]["rver"] == old_rowver) {
                         result = true;
                     }
                 }
@@ -75,20 +75,20 @@ namespace Hikari_Denwa_CTI_Popup
             cn.Open();
             try
             {
-                string sql1 = "SELECT CONVERT(bigint, rowver) as rver FROM m_kokyaku WHERE id = @id";
-                DataSet table1 = new DataSet();
-                using (SqlCeDataAdapter da1 = new SqlCeDataAdapter(sql1, cn))
+                string sql = "SELECT CONVERT(bigint, rowver) as rver FROM m_kokyaku WHERE id = @id";
+                DataSet ds = new DataSet();
+                using (SqlCeDataAdapter da = new SqlCeDataAdapter(sql, cn))
                 {
                     long id_value;
-                    da1.SelectCommand.Parameters.AddWithValue("@id", long.TryParse(id, out id_value) ? (object)id_value : DBNull.Value);
-                    da1.Fill(table1);
-                    da1.Dispose();
+                    da.SelectCommand.Parameters.AddWithValue("@id", long.TryParse(id, out id_value) ? (object)id_value : DBNull.Value);
+                    da.Fill(ds);
+                    da.Dispose();
                 }
-                if (table1.Tables[0].Rows.Count > 0)
+                if (ds.Tables[0].Rows.Count > 0)
                 {
                     // This value is the one later compared by latest_check_for_kokyaku_db. Both
                     // methods must convert rowver the same way or the comparison never matches.
-                    return_value = (long)table1.Tables[0].Rows[0]["rver"];
+                    return_value = (long)ds.Tables[0].Rows[0]["rver"];
                 }
             }
             catch (Exception ex)
@@ -118,53 +118,53 @@ namespace Hikari_Denwa_CTI_Popup
                         return;
                 }
 
-                OpenFileDialog dig = new OpenFileDialog();
-                dig.FileName = "";
-                dig.Filter = "PDFファイル|*.pdf|すべてのファイル|*.*";
-                dig.Title = "PDFファイルを指定してください。";
-                dig.CheckPathExists = true;
-                dig.RestoreDirectory = true;
-                if (dig.ShowDialog() != DialogResult.OK)
+                OpenFileDialog dlg = new OpenFileDialog();
+                dlg.FileName = "";
+                dlg.Filter = "PDFファイル|*.pdf|すべてのファイル|*.*";
+                dlg.Title = "PDFファイルを指定してください。";
+                dlg.CheckPathExists = true;
+                dlg.RestoreDirectory = true;
+                if (dlg.ShowDialog() != DialogResult.OK)
                 {
-                    dig.Dispose();
+                    dlg.Dispose();
                     // Cancelling restores the normal cursor and leaves the slot as it was.
                     Cursor.Current = Cursors.Default;
                     return;
                 }
 
-                string a = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData) + "\\EVNENIA.JP\\ひかり電話ＣＴＩ\\";
+                string app_folder = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData) + "\\EVNENIA.JP\\ひかり電話ＣＴＩ\\";
                 // The stored name is fixed per slot and keeps the chosen file's extension. For
                 // example, report.pdf becomes pdf_master_1.pdf. A file picked through the "all
                 // files" filter keeps its own extension.
-                string c = a + "pdf_master_1" + System.IO.Path.GetExtension(dig.FileName);
+                string pdf_master_path = app_folder + "pdf_master_1" + System.IO.Path.GetExtension(dlg.FileName);
                 // Overwrite is on, so adding again replaces the earlier attachment for slot 1
                 // rather than failing.
-                System.IO.File.Copy(dig.FileName, c, true);
+                System.IO.File.Copy(dlg.FileName, pdf_master_path, true);
 
-                dig.Dispose();
+                dlg.Dispose();
 
                 // Only the bare file name goes into the text box. The download and view handlers
                 // rely on this, because they resolve bare names against the Documents and
                 // application-data folders.
-                txt_pdf_file_name_1.Text = System.IO.Path.GetFileName(c);
-                pdf_path_1 = c;
+                txt_pdf_file_name_1.Text = System.IO.Path.GetFileName(pdf_master_path);
+                pdf_path_1 = pdf_master_path;
 
                 string temp_path = Environment.CurrentDirectory;
                 // GeneratePageThumb is given relative file names, so the working directory is
                 // switched to the application-data folder for the thumbnail step. It is set back
                 // afterwards, also when the copy or the thumbnail step throws.
-                Environment.CurrentDirectory = a;
+                Environment.CurrentDirectory = app_folder;
                 try
                 {
                     // サムネイル作成
-                    System.IO.File.Copy(dig.FileName, "pdf_master_1.pdf", true);
+                    System.IO.File.Copy(dlg.FileName, "pdf_master_1.pdf", true);
                     // Renders page 1 at 100 by 100 resolution into a JPEG next to the stored PDF. Its
                     // name must match the path built in the next line.
                     GhostscriptWrapper.GeneratePageThumb("pdf_master_1.pdf", "pdf_master_1.jpg", 1, 100, 100, 0, 0);
 
                     // The JPEG written above, whatever the case or kind of the chosen file's
                     // extension.
-                    pic_pdf_1.ImageLocation = a + "pdf_master_1.jpg";
+                    pic_pdf_1.ImageLocation = app_folder + "pdf_master_1.jpg";
                 }
                 finally
                 {
@@ -228,8 +228,8 @@ namespace Hikari_Denwa_CTI_Popup
                 string src_path = txt_pdf_file_name_1.Text;
 
                 // 「ドキュメント」フォルダ
-                string a1 = Environment.GetFolderPath(Environment.SpecialFolder.Personal);
-                string c1 = a1 + "\\Hikari Denwa CTI\\PDF\\";
+                string doc_folder = Environment.GetFolderPath(Environment.SpecialFolder.Personal);
+                string pdf_folder = doc_folder + "\\Hikari Denwa CTI\\PDF\\";
 
                 if (!string.IsNullOrEmpty(txt_pdf_file_name_1.Text))
                 {
@@ -237,41 +237,39 @@ namespace Hikari_Denwa_CTI_Popup
                     // Documents is preferred, and the application-data copy is the fallback.
                     if (System.IO.Path.GetFileName(txt_pdf_file_name_1.Text) == txt_pdf_file_name_1.Text)
                     {
-                        if (System.IO.File.Exists(c1 + System.IO.Path.GetFileName(txt_pdf_file_name_1.Text)))
+                        if (System.IO.File.Exists(pdf_folder + System.IO.Path.GetFileName(txt_pdf_file_name_1.Text)))
                         {
-                            src_path = c1 + System.IO.Path.GetFileName(txt_pdf_file_name_1.Text);
+                            src_path = pdf_folder + System.IO.Path.GetFileName(txt_pdf_file_name_1.Text);
                         }
                         else
                         {
-                            string a = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData) + "\\EVNENIA.JP\\ひかり電話ＣＴＩ\\";
-                            src_path = a + System.IO.Path.GetFileName(txt_pdf_file_name_1.Text);
+                            string app_folder = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData) + "\\EVNENIA.JP\\ひかり電話ＣＴＩ\\";
+                            src_path = app_folder + System.IO.Path.GetFileName(txt_pdf_file_name_1.Text);
                         }
                     }
                 }
 
                 // 保存ダイアログ
-                SaveFileDialog dig = new SaveFileDialog();
-                dig.FileName = "";
-                dig.Filter = "PDF形式|*.pdf";
-                dig.Title = "PDFファイル名と保存先を指定してください。";
-                dig.CheckPathExists = true;
-                dig.RestoreDirectory = true;
-                if (dig.ShowDialog() != DialogResult.OK)
+                SaveFileDialog dlg = new SaveFileDialog();
+                dlg.FileName = "";
+                dlg.Filter = "PDF形式|*.pdf";
+                dlg.Title = "PDFファイル名と保存先を指定してください。";
+                dlg.CheckPathExists = true;
+                dlg.RestoreDirectory = true;
+                if (dlg.ShowDialog() != DialogResult.OK)
                 {
-                    dig.Dispose();
+                    dlg.Dispose();
                     Cursor.Current = Cursors.Default;
                     return;
                 }
 
-                string tgt_path = dig.FileName;
-
                 // ファイル保存
-                dig.Dispose();
+                dlg.Dispose();
 
                 // Overwrite is on. By default SaveFileDialog has already asked the user before an
                 // existing file is replaced. A missing source file throws and is reported by the
                 // catch.
-                System.IO.File.Copy(src_path, dig.FileName, true);
+                System.IO.File.Copy(src_path, dlg.FileName, true);
                 Logs_MessageBox.Show("PDFをダウンロードしました。", "確認", MessageBoxButtons.OK, MessageBoxIcon.Information);
             }
             catch (Exception ex)
@@ -297,43 +295,43 @@ namespace Hikari_Denwa_CTI_Popup
                         return;
                 }
 
-                OpenFileDialog dig = new OpenFileDialog();
-                dig.FileName = "";
-                dig.Filter = "PDFファイル|*.pdf|すべてのファイル|*.*";
-                dig.Title = "PDFファイルを指定してください。";
-                dig.CheckPathExists = true;
-                dig.RestoreDirectory = true;
-                if (dig.ShowDialog() != DialogResult.OK)
+                OpenFileDialog dlg = new OpenFileDialog();
+                dlg.FileName = "";
+                dlg.Filter = "PDFファイル|*.pdf|すべてのファイル|*.*";
+                dlg.Title = "PDFファイルを指定してください。";
+                dlg.CheckPathExists = true;
+                dlg.RestoreDirectory = true;
+                if (dlg.ShowDialog() != DialogResult.OK)
                 {
-                    dig.Dispose();
+                    dlg.Dispose();
                     Cursor.Current = Cursors.Default;
                     return;
                 }
 
-                string a = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData) + "\\EVNENIA.JP\\ひかり電話ＣＴＩ\\";
+                string app_folder = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData) + "\\EVNENIA.JP\\ひかり電話ＣＴＩ\\";
                 // The fixed name pdf_master_2 keeps slot 2 separate from the other slots in the
                 // same folder.
-                string c = a + "pdf_master_2" + System.IO.Path.GetExtension(dig.FileName);
-                System.IO.File.Copy(dig.FileName, c, true);
+                string pdf_master_path = app_folder + "pdf_master_2" + System.IO.Path.GetExtension(dlg.FileName);
+                System.IO.File.Copy(dlg.FileName, pdf_master_path, true);
 
-                dig.Dispose();
+                dlg.Dispose();
 
-                txt_pdf_file_name_2.Text = System.IO.Path.GetFileName(c);
-                pdf_path_2 = c;
+                txt_pdf_file_name_2.Text = System.IO.Path.GetFileName(pdf_master_path);
+                pdf_path_2 = pdf_master_path;
 
                 string temp_path = Environment.CurrentDirectory;
                 // The working directory is switched because the Ghostscript call below uses
                 // relative names. It is set back also when the copy or the thumbnail step throws.
-                Environment.CurrentDirectory = a;
+                Environment.CurrentDirectory = app_folder;
                 try
                 {
                     // サムネイル作成
-                    System.IO.File.Copy(dig.FileName, "pdf_master_2.pdf", true);
+                    System.IO.File.Copy(dlg.FileName, "pdf_master_2.pdf", true);
                     // Page 1 at 100 by 100 resolution. The output name must match the path built in
                     // the next line.
                     GhostscriptWrapper.GeneratePageThumb("pdf_master_2.pdf", "pdf_master_2.jpg", 1, 100, 100, 0, 0);
 
-                    pic_pdf_2.ImageLocation = a + "pdf_master_2.jpg";
+                    pic_pdf_2.ImageLocation = app_folder + "pdf_master_2.jpg";
                 }
                 finally
                 {
@@ -390,8 +388,8 @@ namespace Hikari_Denwa_CTI_Popup
                 string src_path = txt_pdf_file_name_2.Text;
 
                 // 「ドキュメント」フォルダ
-                string a1 = Environment.GetFolderPath(Environment.SpecialFolder.Personal);
-                string c1 = a1 + "\\Hikari Denwa CTI\\PDF\\";
+                string doc_folder = Environment.GetFolderPath(Environment.SpecialFolder.Personal);
+                string pdf_folder = doc_folder + "\\Hikari Denwa CTI\\PDF\\";
 
                 if (!string.IsNullOrEmpty(txt_pdf_file_name_2.Text))
                 {
@@ -399,40 +397,38 @@ namespace Hikari_Denwa_CTI_Popup
                     // data.
                     if (System.IO.Path.GetFileName(txt_pdf_file_name_2.Text) == txt_pdf_file_name_2.Text)
                     {
-                        if (System.IO.File.Exists(c1 + System.IO.Path.GetFileName(txt_pdf_file_name_2.Text)))
+                        if (System.IO.File.Exists(pdf_folder + System.IO.Path.GetFileName(txt_pdf_file_name_2.Text)))
                         {
-                            src_path = c1 + System.IO.Path.GetFileName(txt_pdf_file_name_2.Text);
+                            src_path = pdf_folder + System.IO.Path.GetFileName(txt_pdf_file_name_2.Text);
                         }
                         else
                         {
-                            string a = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData) + "\\EVNENIA.JP\\ひかり電話ＣＴＩ\\";
-                            src_path = a + System.IO.Path.GetFileName(txt_pdf_file_name_2.Text);
+                            string app_folder = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData) + "\\EVNENIA.JP\\ひかり電話ＣＴＩ\\";
+                            src_path = app_folder + System.IO.Path.GetFileName(txt_pdf_file_name_2.Text);
                         }
                     }
                 }
 
                 // 保存ダイアログ
-                SaveFileDialog dig = new SaveFileDialog();
-                dig.FileName = "";
-                dig.Filter = "PDF形式|*.pdf";
-                dig.Title = "PDFファイル名と保存先を指定してください。";
-                dig.CheckPathExists = true;
-                dig.RestoreDirectory = true;
-                if (dig.ShowDialog() != DialogResult.OK)
+                SaveFileDialog dlg = new SaveFileDialog();
+                dlg.FileName = "";
+                dlg.Filter = "PDF形式|*.pdf";
+                dlg.Title = "PDFファイル名と保存先を指定してください。";
+                dlg.CheckPathExists = true;
+                dlg.RestoreDirectory = true;
+                if (dlg.ShowDialog() != DialogResult.OK)
                 {
-                    dig.Dispose();
+                    dlg.Dispose();
                     Cursor.Current = Cursors.Default;
                     return;
                 }
 
-                string tgt_path = dig.FileName;
-
                 // ファイル保存
-                dig.Dispose();
+                dlg.Dispose();
 
                 // The copy overwrites the chosen target, and an error is shown if the source is
                 // missing.
-                System.IO.File.Copy(src_path, dig.FileName, true);
+                System.IO.File.Copy(src_path, dlg.FileName, true);
                 Logs_MessageBox.Show("PDFをダウンロードしました。", "確認", MessageBoxButtons.OK, MessageBoxIcon.Information);
             }
             catch (Exception ex)
@@ -455,41 +451,41 @@ namespace Hikari_Denwa_CTI_Popup
                         return;
                 }
 
-                OpenFileDialog dig = new OpenFileDialog();
-                dig.FileName = "";
-                dig.Filter = "PDFファイル|*.pdf|すべてのファイル|*.*";
-                dig.Title = "PDFファイルを指定してください。";
-                dig.CheckPathExists = true;
-                dig.RestoreDirectory = true;
-                if (dig.ShowDialog() != DialogResult.OK)
+                OpenFileDialog dlg = new OpenFileDialog();
+                dlg.FileName = "";
+                dlg.Filter = "PDFファイル|*.pdf|すべてのファイル|*.*";
+                dlg.Title = "PDFファイルを指定してください。";
+                dlg.CheckPathExists = true;
+                dlg.RestoreDirectory = true;
+                if (dlg.ShowDialog() != DialogResult.OK)
                 {
-                    dig.Dispose();
+                    dlg.Dispose();
                     Cursor.Current = Cursors.Default;
                     return;
                 }
 
-                string a = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData) + "\\EVNENIA.JP\\ひかり電話ＣＴＩ\\";
+                string app_folder = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData) + "\\EVNENIA.JP\\ひかり電話ＣＴＩ\\";
                 // The fixed name pdf_master_3 keeps slot 3 separate from the other slots.
-                string c = a + "pdf_master_3" + System.IO.Path.GetExtension(dig.FileName);
-                System.IO.File.Copy(dig.FileName, c, true);
+                string pdf_master_path = app_folder + "pdf_master_3" + System.IO.Path.GetExtension(dlg.FileName);
+                System.IO.File.Copy(dlg.FileName, pdf_master_path, true);
 
-                dig.Dispose();
+                dlg.Dispose();
 
-                txt_pdf_file_name_3.Text = System.IO.Path.GetFileName(c);
-                pdf_path_3 = c;
+                txt_pdf_file_name_3.Text = System.IO.Path.GetFileName(pdf_master_path);
+                pdf_path_3 = pdf_master_path;
 
                 string temp_path = Environment.CurrentDirectory;
                 // The working directory is switched for the relative names passed to Ghostscript,
                 // and set back also when the copy or the thumbnail step throws.
-                Environment.CurrentDirectory = a;
+                Environment.CurrentDirectory = app_folder;
                 try
                 {
                     // サムネイル作成
-                    System.IO.File.Copy(dig.FileName, "pdf_master_3.pdf", true);
+                    System.IO.File.Copy(dlg.FileName, "pdf_master_3.pdf", true);
                     // Page 1 at 100 by 100 resolution, with a JPEG named to match the next line.
                     GhostscriptWrapper.GeneratePageThumb("pdf_master_3.pdf", "pdf_master_3.jpg", 1, 100, 100, 0, 0);
 
-                    pic_pdf_3.ImageLocation = a + "pdf_master_3.jpg";
+                    pic_pdf_3.ImageLocation = app_folder + "pdf_master_3.jpg";
                 }
                 finally
                 {
@@ -546,8 +542,8 @@ namespace Hikari_Denwa_CTI_Popup
                 string src_path = txt_pdf_file_name_3.Text;
 
                 // 「ドキュメント」フォルダ
-                string a1 = Environment.GetFolderPath(Environment.SpecialFolder.Personal);
-                string c1 = a1 + "\\Hikari Denwa CTI\\PDF\\";
+                string doc_folder = Environment.GetFolderPath(Environment.SpecialFolder.Personal);
+                string pdf_folder = doc_folder + "\\Hikari Denwa CTI\\PDF\\";
 
                 if (!string.IsNullOrEmpty(txt_pdf_file_name_3.Text))
                 {
@@ -555,40 +551,38 @@ namespace Hikari_Denwa_CTI_Popup
                     // data.
                     if (System.IO.Path.GetFileName(txt_pdf_file_name_3.Text) == txt_pdf_file_name_3.Text)
                     {
-                        if (System.IO.File.Exists(c1 + System.IO.Path.GetFileName(txt_pdf_file_name_3.Text)))
+                        if (System.IO.File.Exists(pdf_folder + System.IO.Path.GetFileName(txt_pdf_file_name_3.Text)))
                         {
-                            src_path = c1 + System.IO.Path.GetFileName(txt_pdf_file_name_3.Text);
+                            src_path = pdf_folder + System.IO.Path.GetFileName(txt_pdf_file_name_3.Text);
                         }
                         else
                         {
-                            string a = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData) + "\\EVNENIA.JP\\ひかり電話ＣＴＩ\\";
-                            src_path = a + System.IO.Path.GetFileName(txt_pdf_file_name_3.Text);
+                            string app_folder = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData) + "\\EVNENIA.JP\\ひかり電話ＣＴＩ\\";
+                            src_path = app_folder + System.IO.Path.GetFileName(txt_pdf_file_name_3.Text);
                         }
                     }
                 }
 
                 // 保存ダイアログ
-                SaveFileDialog dig = new SaveFileDialog();
-                dig.FileName = "";
-                dig.Filter = "PDF形式|*.pdf";
-                dig.Title = "PDFファイル名と保存先を指定してください。";
-                dig.CheckPathExists = true;
-                dig.RestoreDirectory = true;
-                if (dig.ShowDialog() != DialogResult.OK)
+                SaveFileDialog dlg = new SaveFileDialog();
+                dlg.FileName = "";
+                dlg.Filter = "PDF形式|*.pdf";
+                dlg.Title = "PDFファイル名と保存先を指定してください。";
+                dlg.CheckPathExists = true;
+                dlg.RestoreDirectory = true;
+                if (dlg.ShowDialog() != DialogResult.OK)
                 {
-                    dig.Dispose();
+                    dlg.Dispose();
                     Cursor.Current = Cursors.Default;
                     return;
                 }
 
-                string tgt_path = dig.FileName;
-
                 // ファイル保存
-                dig.Dispose();
+                dlg.Dispose();
 
                 // The copy overwrites the chosen target, and an error is shown if the source is
                 // missing.
-                System.IO.File.Copy(src_path, dig.FileName, true);
+                System.IO.File.Copy(src_path, dlg.FileName, true);
                 Logs_MessageBox.Show("PDFをダウンロードしました。", "確認", MessageBoxButtons.OK, MessageBoxIcon.Information);
             }
             catch (Exception ex)
@@ -616,8 +610,8 @@ namespace Hikari_Denwa_CTI_Popup
                 string path = txt_pdf_file_name_1.Text;
 
                 // 「ドキュメント」フォルダ
-                string a = Environment.GetFolderPath(Environment.SpecialFolder.Personal);
-                string b = a + "\\Hikari Denwa CTI\\pdf\\";
+                string doc_folder = Environment.GetFolderPath(Environment.SpecialFolder.Personal);
+                string pdf_folder = doc_folder + "\\Hikari Denwa CTI\\pdf\\";
 
                 if (!string.IsNullOrEmpty(txt_pdf_file_name_1.Text))
                 {
@@ -627,21 +621,21 @@ namespace Hikari_Denwa_CTI_Popup
                     // into the catch.
                     if (System.IO.Path.GetFileName(txt_pdf_file_name_1.Text) == txt_pdf_file_name_1.Text)
                     {
-                        if (System.IO.File.Exists(b + System.IO.Path.GetFileName(txt_pdf_file_name_1.Text)))
+                        if (System.IO.File.Exists(pdf_folder + System.IO.Path.GetFileName(txt_pdf_file_name_1.Text)))
                         {
-                            path = b + System.IO.Path.GetFileName(txt_pdf_file_name_1.Text);
+                            path = pdf_folder + System.IO.Path.GetFileName(txt_pdf_file_name_1.Text);
                         }
                         else
                         {
-                            string c = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData) + "\\EVNENIA.JP\\ひかり電話ＣＴＩ\\";
-                            path = c + System.IO.Path.GetFileName(txt_pdf_file_name_1.Text);
+                            string app_folder = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData) + "\\EVNENIA.JP\\ひかり電話ＣＴＩ\\";
+                            path = app_folder + System.IO.Path.GetFileName(txt_pdf_file_name_1.Text);
                         }
                     }
                 }
 
                 // Opens the file with its associated viewer. A missing file or no associated
                 // program throws and is shown as an error.
-                System.Diagnostics.Process p = System.Diagnostics.Process.Start(path);
+                System.Diagnostics.Process.Start(path);
 
             }
             catch (Exception ex)
@@ -664,8 +658,8 @@ namespace Hikari_Denwa_CTI_Popup
                 string path = txt_pdf_file_name_2.Text;
 
                 // 「ドキュメント」フォルダ
-                string a = Environment.GetFolderPath(Environment.SpecialFolder.Personal);
-                string b = a + "\\Hikari Denwa CTI\\pdf\\";
+                string doc_folder = Environment.GetFolderPath(Environment.SpecialFolder.Personal);
+                string pdf_folder = doc_folder + "\\Hikari Denwa CTI\\pdf\\";
 
                 if (!string.IsNullOrEmpty(txt_pdf_file_name_2.Text))
                 {
@@ -674,21 +668,21 @@ namespace Hikari_Denwa_CTI_Popup
                     // the fallback.
                     if (System.IO.Path.GetFileName(txt_pdf_file_name_2.Text) == txt_pdf_file_name_2.Text)
                     {
-                        if (System.IO.File.Exists(b + System.IO.Path.GetFileName(txt_pdf_file_name_2.Text)))
+                        if (System.IO.File.Exists(pdf_folder + System.IO.Path.GetFileName(txt_pdf_file_name_2.Text)))
                         {
-                            path = b + System.IO.Path.GetFileName(txt_pdf_file_name_2.Text);
+                            path = pdf_folder + System.IO.Path.GetFileName(txt_pdf_file_name_2.Text);
                         }
                         else
                         {
-                            string c = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData) + "\\EVNENIA.JP\\ひかり電話ＣＴＩ\\";
-                            path = c + System.IO.Path.GetFileName(txt_pdf_file_name_2.Text);
+                            string app_folder = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData) + "\\EVNENIA.JP\\ひかり電話ＣＴＩ\\";
+                            path = app_folder + System.IO.Path.GetFileName(txt_pdf_file_name_2.Text);
                         }
                     }
                 }
 
                 // Opens the file with its associated viewer, and failures are reported by the
                 // catch.
-                System.Diagnostics.Process p = System.Diagnostics.Process.Start(path);
+                System.Diagnostics.Process.Start(path);
 
             }
             catch (Exception ex)
@@ -711,8 +705,8 @@ namespace Hikari_Denwa_CTI_Popup
                 string path = txt_pdf_file_name_3.Text;
 
                 // 「ドキュメント」フォルダ
-                string a = Environment.GetFolderPath(Environment.SpecialFolder.Personal);
-                string b = a + "\\Hikari Denwa CTI\\pdf\\";
+                string doc_folder = Environment.GetFolderPath(Environment.SpecialFolder.Personal);
+                string pdf_folder = doc_folder + "\\Hikari Denwa CTI\\pdf\\";
 
                 if (!string.IsNullOrEmpty(txt_pdf_file_name_3.Text))
                 {
@@ -721,21 +715,21 @@ namespace Hikari_Denwa_CTI_Popup
                     // the fallback.
                     if (System.IO.Path.GetFileName(txt_pdf_file_name_3.Text) == txt_pdf_file_name_3.Text)
                     {
-                        if (System.IO.File.Exists(b + System.IO.Path.GetFileName(txt_pdf_file_name_3.Text)))
+                        if (System.IO.File.Exists(pdf_folder + System.IO.Path.GetFileName(txt_pdf_file_name_3.Text)))
                         {
-                            path = b + System.IO.Path.GetFileName(txt_pdf_file_name_3.Text);
+                            path = pdf_folder + System.IO.Path.GetFileName(txt_pdf_file_name_3.Text);
                         }
                         else
                         {
-                            string c = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData) + "\\EVNENIA.JP\\ひかり電話ＣＴＩ\\";
-                            path = c + System.IO.Path.GetFileName(txt_pdf_file_name_3.Text);
+                            string app_folder = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData) + "\\EVNENIA.JP\\ひかり電話ＣＴＩ\\";
+                            path = app_folder + System.IO.Path.GetFileName(txt_pdf_file_name_3.Text);
                         }
                     }
                 }
 
                 // Opens the file with its associated viewer, and failures are reported by the
                 // catch.
-                System.Diagnostics.Process p = System.Diagnostics.Process.Start(path);
+                System.Diagnostics.Process.Start(path);
 
             }
             catch (Exception ex)

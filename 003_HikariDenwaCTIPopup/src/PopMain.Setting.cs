@@ -25,19 +25,17 @@ namespace Hikari_Denwa_CTI_Popup
             // exception leaves it false.
             bool ret = false;
 
-            SqlCeConnection jDB_cn;
             // Open is outside the try, so a connection failure is not shown in the message box
             // below and goes straight to the caller.
-            jDB_cn = new SqlCeConnection(Properties.Settings.Default.App_Data);
+            SqlCeConnection jDB_cn = new SqlCeConnection(Properties.Settings.Default.App_Data);
             jDB_cn.Open();
 
             try
             {
                 // 設定値
-                string jDB_query = null;
                 // Exactly one settings row, id '01', is expected. If it is absent, Rows[0] throws,
                 // the catch returns false, and Save below is skipped.
-                jDB_query = "SELECT * FROM setting WHERE id = '01'";
+                string jDB_query = "SELECT * FROM setting WHERE id = '01'";
                 DataSet jDS = new DataSet();
                 using (SqlCeDataAdapter jda = new SqlCeDataAdapter(jDB_query, jDB_cn))
                 {
@@ -54,11 +52,10 @@ namespace Hikari_Denwa_CTI_Popup
                 Properties.Settings.Default.listen_port = jDS.Tables[0].Rows[0]["listen_port"].ToString();
                 
                 // フォーム 常に手前に表示
-                string tmp = null;
-                tmp = jDS.Tables[0].Rows[0]["top_most"].ToString();
+                string top_most = jDS.Tables[0].Rows[0]["top_most"].ToString();
                 // The match is exact and case-sensitive, so anything other than "ON", including
                 // empty, is stored as "OFF".
-                if (tmp == "ON") { Properties.Settings.Default.top_most = "ON"; } else { Properties.Settings.Default.top_most = "OFF"; }
+                if (top_most == "ON") { Properties.Settings.Default.top_most = "ON"; } else { Properties.Settings.Default.top_most = "OFF"; }
 
                 Properties.Settings.Default.disp_timer = jDS.Tables[0].Rows[0]["disp_timer"].ToString();   // 表示時間
                 Properties.Settings.Default.tou_mess = jDS.Tables[0].Rows[0]["tou_mess"].ToString();   // 通知内容１
@@ -187,10 +184,9 @@ namespace Hikari_Denwa_CTI_Popup
                 // 文書テンプレート読込み
                 // 通知メール本文
                 DataSet wSoushin_bunsho_ds = new DataSet();
-                string wSoushin_bunsho_query = null;
                 // Only the first returned row is used. With no ORDER BY, which row comes first is
                 // not fixed when the table holds several.
-                wSoushin_bunsho_query = "SELECT * FROM M_SOUSHIN_BUNSHO\r\n";   // 送信文書テンプレート
+                string wSoushin_bunsho_query = "SELECT * FROM M_SOUSHIN_BUNSHO\r\n";   // 送信文書テンプレート
                 using (SqlCeDataAdapter wda = new SqlCeDataAdapter(wSoushin_bunsho_query, jDB_cn))
                 {
                     wda.Fill(wSoushin_bunsho_ds);
@@ -213,8 +209,7 @@ namespace Hikari_Denwa_CTI_Popup
 
                 // Toast
                 DataSet tSoushin_bunsho_ds = new DataSet();
-                string tSoushin_bunsho_query = null;
-                tSoushin_bunsho_query = "SELECT * FROM M_SOUSHIN_BUNSHO_TOAST\r\n";   // 送信文書テンプレート
+                string tSoushin_bunsho_query = "SELECT * FROM M_SOUSHIN_BUNSHO_TOAST\r\n";   // 送信文書テンプレート
                 using (SqlCeDataAdapter tda = new SqlCeDataAdapter(tSoushin_bunsho_query, jDB_cn))
                 {
                     tda.Fill(tSoushin_bunsho_ds);

@@ -196,20 +196,19 @@ namespace Hikari_Denwa_CTI_Popup
             {
                 if (m.Msg == WM_COPYDATA)
                 {
-                    COPYDATASTRUCT s = new COPYDATASTRUCT();
                     // The sender owns the memory behind LParam, and it is valid only while this
                     // message is being handled, so the payload is copied into a local array before
                     // it is read.
-                    s = (COPYDATASTRUCT)Marshal.PtrToStructure(m.LParam, typeof(COPYDATASTRUCT));
-                    if (s.cbData > 0)
+                    COPYDATASTRUCT cds = (COPYDATASTRUCT)Marshal.PtrToStructure(m.LParam, typeof(COPYDATASTRUCT));
+                    if (cds.cbData > 0)
                     {
-                        byte[] b = new byte[s.cbData];
-                        Marshal.Copy(s.lpData, b, 0, s.cbData);
-                        String s1 = System.Text.Encoding.ASCII.GetString(b);
+                        byte[] data = new byte[cds.cbData];
+                        Marshal.Copy(cds.lpData, data, 0, cds.cbData);
+                        String strrecv = System.Text.Encoding.ASCII.GetString(data);
                         // Only the prefix is tested, and any trailing text is ignored. ASCII
                         // decoding turns non-ASCII bytes into '?', so the marker must be plain
                         // ASCII.
-                        if (s1.StartsWith("DISCONNECTED"))
+                        if (strrecv.StartsWith("DISCONNECTED"))
                         {
                             //通話終了
                             audio.Stop();

@@ -116,7 +116,7 @@ namespace Hikari_Denwa_CTI_Popup
             }
             catch (Exception ex)
             {
-                Logs_MessageBox.Show("" + ex.Message, "エラー", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                Logs_MessageBox.Show(ex.Message, "エラー", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 // This matches the exact Japanese message text of the framework exception, so it
                 // only fires when that message text is produced.
                 if (ex.Message == "構成システムを初期化できませんでした。")
@@ -179,7 +179,7 @@ namespace Hikari_Denwa_CTI_Popup
             }
             catch (Exception ex)
             {
-                Logs_MessageBox.Show("" + ex.Message, "エラー", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                Logs_MessageBox.Show(ex.Message, "エラー", MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
         }
 
@@ -194,7 +194,7 @@ namespace Hikari_Denwa_CTI_Popup
             }
             catch (Exception ex)
             {
-                Logs_MessageBox.Show("" + ex.Message, "エラー", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                Logs_MessageBox.Show(ex.Message, "エラー", MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
         }
 
