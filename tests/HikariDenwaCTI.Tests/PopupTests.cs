@@ -194,9 +194,9 @@ namespace HikariDenwaCTI.Tests
             return l;
         }
 
-        // ---- 業務 (issue 2 の 1〜15) ----
+        // ---- 業務 ----
         [Fact]
-        public void Job01_StartupSavesArgumentsAndChoosesDb()
+        public void StartupSavesArgumentsAndChoosesDb()
         {
             Sql("UPDATE setting SET disp_timer = '1' WHERE id = '01'");
             Main(TEL, "<sip:0312345678@ntt.example>", "<tel:0501234567;phone-context=ntt.example>");
@@ -213,7 +213,7 @@ namespace HikariDenwaCTI.Tests
         }
 
         [Fact]
-        public void Job02_SettingsAndTemplatesReadFromRow01()
+        public void SettingsAndTemplatesReadFromRow01()
         {
             Sql("UPDATE setting SET disp_timer = '7', RecvPoringFlag = '1', trb_toumeido = NULL WHERE id = '01'",
                 "UPDATE M_SOUSHIN_BUNSHO SET Kenmei = '件名T', Send_Mode = '1'",
@@ -227,7 +227,7 @@ namespace HikariDenwaCTI.Tests
         }
 
         [Fact]
-        public void Job03_KnownCallerShownUnknownCallerPrefilled()
+        public void KnownCallerShownUnknownCallerPrefilled()
         {
             PopMain f = Open();
             Assert.Equal("9001|株式会社テスト", f.txt_id.Text + "|" + f.txt_corp_name.Text);
@@ -244,7 +244,7 @@ namespace HikariDenwaCTI.Tests
         }
 
         [Fact]
-        public void Job04_SpeechAndRingStoppedByCountdownButton()
+        public void SpeechAndRingStoppedByCountdownButton()
         {
             string wav = xdg + "/ring.wav";
             using (var w = new BinaryWriter(File.Create(wav)))
@@ -265,7 +265,7 @@ namespace HikariDenwaCTI.Tests
         }
 
         [Fact]
-        public void Job05_ClosesAfterDispTimer()
+        public void ClosesAfterDispTimer()
         {
             Sql("UPDATE setting SET disp_timer = '1' WHERE id = '01'");
             PopMain f = Open();
@@ -273,7 +273,7 @@ namespace HikariDenwaCTI.Tests
         }
 
         [Fact]
-        public void Job06_MiniPopupAndToast()
+        public void MiniPopupAndToast()
         {
             Sql("UPDATE setting SET popup_disp = '2', trb_toumeido = 80 WHERE id = '01'");
             string mini = null;
@@ -290,7 +290,7 @@ namespace HikariDenwaCTI.Tests
         }
 
         [Fact]
-        public void Job06_SilentModeAndFaxStayBehindBlackForm()
+        public void SilentModeAndFaxStayBehindBlackForm()
         {
             Sql("UPDATE setting SET popup_disp = '3', disp_timer = '1' WHERE id = '01'");
             // 着信時と同じく exe を別プロセスで起動: 表示時間で黒塗りフォームごと閉じて終わる
@@ -314,7 +314,7 @@ namespace HikariDenwaCTI.Tests
         }
 
         [Fact]
-        public void Job07_NoticeMailsToEnabledAddresses()
+        public void NoticeMailsToEnabledAddresses()
         {
             var mails = new List<string>();
             var sb = new StringBuilder();
@@ -345,7 +345,7 @@ namespace HikariDenwaCTI.Tests
         }
 
         [Fact]
-        public void Job08_CallLoggedInTyakushinRireki()
+        public void CallLoggedInTyakushinRireki()
         {
             PopMain f = Open();
             DataRowCollection r = Q("SELECT taiou_bi, tel_no, jikyoku_tel_no, youto, id FROM tyakushin_rireki");
@@ -353,7 +353,7 @@ namespace HikariDenwaCTI.Tests
         }
 
         [Fact]
-        public void Job09_ResponseHistorySavedEditedDeleted()
+        public void ResponseHistorySavedEditedDeleted()
         {
             Sql("INSERT INTO taiou_rireki (id, taiou_bi, kenmei) VALUES (9001, '2020/02/02 10:00:00', '削除する')");
             PopMain f = Open();
@@ -375,7 +375,7 @@ namespace HikariDenwaCTI.Tests
         }
 
         [Fact]
-        public void Job10_MailFetchedByPop3AndSaved()
+        public void MailFetchedByPop3AndSaved()
         {
             string eml = "Message-ID: <m1@example.jp>\r\nSubject: test\r\n\r\nhello\r\n";
             TcpListener l = Serve("+OK ready", line =>
@@ -399,7 +399,7 @@ namespace HikariDenwaCTI.Tests
         }
 
         [Fact]
-        public void Job11_RegisterInsertsThenUpdatesCustomer()
+        public void RegisterInsertsThenUpdatesCustomer()
         {
             Call("0698765432");
             PopMain f = Open();
@@ -414,7 +414,7 @@ namespace HikariDenwaCTI.Tests
         }
 
         [Fact]
-        public void Job12_ChangedRowLocksUntilReload()
+        public void ChangedRowLocksUntilReload()
         {
             Sql("INSERT INTO m_status (id, status) VALUES (1, '対応中')", "INSERT INTO m_status (id, status) VALUES (2, '完了')");
             PopMain f = Open();
@@ -432,7 +432,7 @@ namespace HikariDenwaCTI.Tests
         }
 
         [Fact]
-        public void Job13_PhotoImageMemoAndPdfAttachments()
+        public void PhotoImageMemoAndPdfAttachments()
         {
             string png = xdg + "/face.png";
             new Bitmap(4, 4).Save(png, ImageFormat.Png);
@@ -467,7 +467,7 @@ namespace HikariDenwaCTI.Tests
         }
 
         [Fact]
-        public void Job13_ImageDownloadedUnderJpgAndTifNames()
+        public void ImageDownloadedUnderJpgAndTifNames()
         {
             string png = xdg + "/face.png";
             new Bitmap(4, 4).Save(png, ImageFormat.Png);
@@ -484,7 +484,7 @@ namespace HikariDenwaCTI.Tests
         }
 
         [Fact]
-        public void Job14_HomepageMailMapValidatedBeforeShell()
+        public void HomepageMailMapValidatedBeforeShell()
         {
             PopMain f = Open();
             var url = F<TextBox>(f, "txt_url");
@@ -501,7 +501,7 @@ namespace HikariDenwaCTI.Tests
         }
 
         [Fact]
-        public void Job15_PopSocketConnectsAndShowsShiftJisText()
+        public void PopSocketConnectsAndShowsShiftJisText()
         {
             var l = new TcpListener(IPAddress.Loopback, 0);
             l.Start();
